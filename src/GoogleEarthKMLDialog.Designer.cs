@@ -8,7 +8,7 @@ namespace SquawkBox
     using System.Linq;
     using System.Windows.Forms;
     using System.Diagnostics;
-    using GoogleEarthKML;
+    using static SquawkBox.GoogleEarthKML;
 
     public class GoogleEarthKMLDialog : DialogCommon
     {

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Diagnostics;
-using GoogleEarthKML;
+using static SquawkBox.GoogleEarthKML;
 
 namespace SquawkBox
 {
@@ -878,7 +878,7 @@ namespace SquawkBox
          string actualMapType = "TERRAIN";
          if (iGoogleMapsOptions.InitialMapType == GoogleMapsOptions.StartupMapType.Hybrid)
             actualMapType = "HYBRID";
-         if (iGoogleMapsOptions.InitialMapType == GoogleMapsOptions.StartupMapType.Mapnik)
+         if (iGoogleMapsOptions.InitialMapType == GoogleMapsOptions.StartupMapType.RoadMap)
             actualMapType = "ROADMAP";
          if (iGoogleMapsOptions.InitialMapType == GoogleMapsOptions.StartupMapType.Satellite)
             actualMapType = "SATELLITE";

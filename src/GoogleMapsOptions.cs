@@ -220,10 +220,10 @@ namespace SquawkBox
             iTransitionAltitude = 5000;
 
             // Clearing first stops repeated resets from adding duplicate entries. After a reset
-            // the label always holds CallSign followed by LevelStatus, in that order.
+            // the label always holds FlightNumber followed by FlightLevel, in that order.
             iLabelItems.Clear();    //Empty the list
-            iLabelItems.Add(GoogleMapLabelItem.LabelItem.CallSign);
-            iLabelItems.Add(GoogleMapLabelItem.LabelItem.LevelStatus);
+            iLabelItems.Add(GoogleMapLabelItem.LabelItem.FlightNumber);
+            iLabelItems.Add(GoogleMapLabelItem.LabelItem.FlightLevel);
         }
 
         #endregion Functions

@@ -2,7 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using Finisar.SQLite;
+using System.Data.SQLite;
 
 namespace SquawkBox
 {

@@ -2374,7 +2374,7 @@ namespace SquawkBox
                 }
                 iGoogleEarthKML.ShowArrowsOnStaticFile = reader.ReadBoolean();
                 iGoogleEarthKML.FlightLabelPosition = (GoogleEarthKML.LabelPosition)reader.ReadByte();
-                iGoogleEarthKML.FlightPathWidth = (int)reader.ReadByte();
+                iGoogleEarthKML.FlightPathWidth = reader.ReadByte();
             }
 
             // Aircraft database
