@@ -249,6 +249,7 @@ namespace SquawkBox
                 }
 			}
 			while (count > 0); // any more data to read?
+			MyHttpWebResponse.Close();
 			return stringBuilder.ToString();
 		}
 		#endregion netwking

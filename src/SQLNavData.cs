@@ -169,10 +169,9 @@ namespace SquawkBox
 					{
 						// Only the first matching row is read. When there is no row, the empty
 						// default is returned.
-						reader.Read();
 						// A failed read is swallowed, so the result stays empty rather than
 						// throwing.
-						if (reader[fieldName] != null)
+						if (reader.Read() && reader[fieldName] != null)
 						{
 							try
 							{
@@ -217,8 +216,7 @@ namespace SquawkBox
 					{
 						// As with the registration lookup, only the first row counts, and any
 						// failure leaves the type empty.
-						reader.Read();
-						if (reader[fieldName] != null)
+						if (reader.Read() && reader[fieldName] != null)
 						{
 							try
 							{

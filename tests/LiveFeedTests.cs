@@ -1,0 +1,139 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Xunit;
+
+namespace SquawkBox.Tests
+{
+    /// The live feed from the host program, remote feeds and recorded files
+    public class LiveFeedTests
+    {
+        static readonly string[] Flights =
+        {
+            Harness.Msg(1, "4CA5E1", callSign: "EIN154"),
+            Harness.Msg(6, "4CA5E1", callSign: "EIN154", squawk: "7700"),
+            Harness.Msg(1, "400A1B", callSign: "BAW123"),
+            Harness.Msg(6, "400A1B", callSign: "BAW123", squawk: "4012"),
+        };
+
+        [Fact]
+        public void HostFeedScrollsFlightsUntilTheHostCloses()
+        {
+            using (FeedListener feed = new FeedListener("127.0.0.1", Flights))
+            using (Form host = new Form { Text = "BaseStation test host" })
+            using (SquawkForm form = Harness.Start())
+            {
+                host.Show();
+                form.Show();
+                Harness.PumpUntil(() => Harness.Marquee(form).Contains("EIN154"));
+                Assert.Equal("BAW123|4012|400A1B|Assigned by ATC, en-route code block\tEIN154|7700|4CA5E1|Emergency", Harness.Marquee(form));
+                Assert.Equal("SquawkBox - Local connection", form.Text);
+                Assert.Equal(host.Left + 208, form.Left);
+
+                // A click on the marquee pauses and resumes it
+                MarqueeLabel marquee = Harness.Field<MarqueeLabel>(form, "iMarqueeLabel");
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(marquee, new object[] { EventArgs.Empty });
+                Assert.Equal("SquawkBox - Local connection - Paused", form.Text);
+                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(marquee, new object[] { EventArgs.Empty });
+                Assert.Equal("SquawkBox - Local connection", form.Text);
+
+                host.Close();
+                Label pleaseStart = Harness.Field<Label>(form, "iPleaseStartLabel");
+                Harness.PumpUntil(() => pleaseStart.Visible);
+                Assert.Equal("Please start AirNav RadarBox or SBS-1 BaseStation", pleaseStart.Text);
+            }
+        }
+
+        [Fact]
+        public void OldFlightsTimeOut()
+        {
+            using (SquawkForm form = Harness.Start())
+            {
+                Harness.Feed(form, Flights);
+                form.TimeoutOnFlights = 1;
+                Harness.Call(form, "OnMarqueeLabelScrollCompleted");
+                Assert.Contains("EIN154", (string)Harness.Call(form, "BuildSquawkText"));
+                System.Threading.Thread.Sleep(2100);
+                Harness.Call(form, "OnMarqueeLabelScrollCompleted");
+                Assert.Equal("", (string)Harness.Call(form, "BuildSquawkText"));
+            }
+        }
+
+        [Fact]
+        public void RemoteAddressesConnectWithoutAHostWindow()
+        {
+            using (FeedListener feed1 = new FeedListener("127.0.0.2", Flights.Take(2).ToArray()))
+            using (FeedListener feed2 = new FeedListener("127.0.0.3", Flights.Skip(2).ToArray()))
+            using (SquawkForm form = Harness.Start())
+            {
+                form.Show();
+                Harness.WhenShown<OptionsDialog>(d =>
+                {
+                    Harness.Field<RadioButton>(d, "iGetDataRemotelyRadioButton").Checked = true;
+                    Harness.Field<TextBox>(d, "iRemoteIPAddressTextBox").Text = "127.0.0.2,127.0.0.3";
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6015);
+                Harness.PumpUntil(() => Harness.Marquee(form).Contains("EIN154") && Harness.Marquee(form).Contains("BAW123"));
+                Assert.Equal("SquawkBox - 2 connections", form.Text);
+            }
+        }
+
+        /// Loads a recorded file through the system menu's file dialog
+        static void LoadRecordedFile(SquawkForm form, string path)
+        {
+            Harness.WhenShown<Form>(d =>
+            {
+                Control[] all = Descendants(d).ToArray();
+                all.OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+                all.OfType<Button>().First(b => b.Text.Replace("&", "") == "Open").PerformClick();
+            }, d => d.Text == "Open");
+            Harness.SendSysCommand(form, 6002);
+            Harness.PumpUntil(() => form.Text.EndsWith(Path.GetFileName(path)));
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        {
+            foreach (Control child in parent.Controls)
+            {
+                yield return child;
+                foreach (Control grandChild in Descendants(child)) yield return grandChild;
+            }
+        }
+
+        [Fact]
+        public void BaseStationRecordingShowsItsFlightsAndLaterLines()
+        {
+            string now = DateTime.Now.ToString("yyyy/MM/dd") + "\",\"" + DateTime.Now.ToString("HH:mm:ss.fff");
+            string path = Path.Combine(Harness.Folder, "recording.bst");
+            File.WriteAllText(path, "\"" + now + "\",\"1\",\"4CA5E1\",\"EIN154\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"7700\",\"0\",\"0\",\"0\",\"0\"\r\n");
+            using (FeedListener feed = new FeedListener("127.0.0.1"))
+            using (Form host = new Form { Text = "BaseStation test host" })
+            using (SquawkForm form = Harness.Start())
+            {
+                host.Show();
+                form.Show();
+                Harness.PumpUntil(() => form.Text == "SquawkBox - Connected, Waiting for flights");
+                LoadRecordedFile(form, path);
+                Assert.Equal("EIN154|7700|4CA5E1|Emergency", Harness.Marquee(form));
+
+                File.AppendAllText(path, "\"" + now + "\",\"1\",\"400A1B\",\"BAW123\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"4012\",\"0\",\"0\",\"0\",\"0\"\r\n");
+                Harness.PumpUntil(() => Harness.Marquee(form).Contains("BAW123|4012|400A1B"));
+            }
+        }
+
+        [Fact]
+        public void RadarBoxRecordingShowsItsFlights()
+        {
+            string path = Path.Combine(Harness.Folder, "recording.rbl");
+            File.WriteAllText(path, "$PTA," + DateTime.Now.ToString("yyyyMMddHHmmssfff") + ",4CA5E1,EIN154,,,,,,,,7700\r\n");
+            using (SquawkForm form = Harness.Start())
+            {
+                form.Show();
+                LoadRecordedFile(form, path);
+                Assert.Equal("EIN154|7700|4CA5E1|Emergency", Harness.Marquee(form));
+            }
+        }
+    }
+}
