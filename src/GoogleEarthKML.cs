@@ -829,7 +829,7 @@ namespace SquawkBox
                                  string countrySelectedForVORs,
                                  GoogleEarthKMLDialog.DisplayOptions dispOptions)
         {
-            if (!File.Exists(iWatchLiveFlightsKMLFile))
+            if (!File.Exists(Path.GetFullPath(iWatchLiveFlightsKMLFile)))
             {
                 CreateWatchLiveFlightsFile();
             }
@@ -2037,7 +2037,7 @@ namespace SquawkBox
                 {
                     string navAidFileToCheck = KNavAidsDirectory + "\\" +
                         countryCodesToUse[k] + "_NavAids.dat";
-                    if (!File.Exists(navAidFileToCheck))
+                    if (!File.Exists(Path.GetFullPath(navAidFileToCheck)))
                     {
                         MessageBox.Show("Can't find file " +
                                navAidFileToCheck);
@@ -2136,51 +2136,55 @@ namespace SquawkBox
         /// </summary>
         private void AddSigPointsToFile(ref System.IO.StreamWriter wr)
         {
-            string sigPointsFileToUse = KNavAidsDirectory + "\\" +
-                iCountrySelectedForSigPoints + "_SigPoints.dat";
-            if (!File.Exists(sigPointsFileToUse))
+            // The countries come comma separated, as AddNavAidsToFile takes them.
+            foreach (string country in iCountrySelectedForSigPoints.Split(','))
             {
-                MessageBox.Show("Can't find file " +
-                       sigPointsFileToUse);
-                return;
-            }
-            System.IO.FileStream fs =
-                new System.IO.FileStream(sigPointsFileToUse, System.IO.FileMode.Open);
-            System.IO.BinaryReader br =
-                new System.IO.BinaryReader(fs);
-            byte fileType = br.ReadByte();
-            byte majorVersionNo = br.ReadByte();
-            byte minorVersionNo = br.ReadByte();
-            while (true)
-            {
-                string sigPointName = string.Empty;
-                try
+                string sigPointsFileToUse = KNavAidsDirectory + "\\" +
+                    country + "_SigPoints.dat";
+                if (!File.Exists(Path.GetFullPath(sigPointsFileToUse)))
                 {
-                    sigPointName = br.ReadString();
+                    MessageBox.Show("Can't find file " +
+                           sigPointsFileToUse);
+                    return;
                 }
-                catch
+                System.IO.FileStream fs =
+                    new System.IO.FileStream(sigPointsFileToUse, System.IO.FileMode.Open);
+                System.IO.BinaryReader br =
+                    new System.IO.BinaryReader(fs);
+                byte fileType = br.ReadByte();
+                byte majorVersionNo = br.ReadByte();
+                byte minorVersionNo = br.ReadByte();
+                while (true)
                 {
-                    break;
+                    string sigPointName = string.Empty;
+                    try
+                    {
+                        sigPointName = br.ReadString();
+                    }
+                    catch
+                    {
+                        break;
+                    }
+                    float lati = br.ReadSingle();
+                    float longi = br.ReadSingle();
+                    wr.WriteLine("  <Placemark>");
+                    wr.WriteLine("     <name>" + SecurityElement.Escape(sigPointName) + "</name>");
+                    string styleName = "SigPoint";
+                    wr.WriteLine("     <styleUrl>#" + styleName + "</styleUrl>");
+                    wr.WriteLine("        <Point>");
+                    wr.WriteLine("        <extrude>0</extrude>");                
+                    wr.WriteLine("        <coordinates>");
+                    wr.WriteLine("            " + longi.ToString(SquawkForm.iUSNumberCulture) +
+                                  "," +
+                                  lati.ToString(SquawkForm.iUSNumberCulture) +
+                                  ",0");
+                    wr.WriteLine("        </coordinates>");
+                    wr.WriteLine("        </Point>");
+                    wr.WriteLine("  </Placemark>");
                 }
-                float lati = br.ReadSingle();
-                float longi = br.ReadSingle();
-                wr.WriteLine("  <Placemark>");
-                wr.WriteLine("     <name>" + SecurityElement.Escape(sigPointName) + "</name>");
-                string styleName = "SigPoint";
-                wr.WriteLine("     <styleUrl>#" + styleName + "</styleUrl>");
-                wr.WriteLine("        <Point>");
-                wr.WriteLine("        <extrude>0</extrude>");                
-                wr.WriteLine("        <coordinates>");
-                wr.WriteLine("            " + longi.ToString(SquawkForm.iUSNumberCulture) +
-                              "," +
-                              lati.ToString(SquawkForm.iUSNumberCulture) +
-                              ",0");
-                wr.WriteLine("        </coordinates>");
-                wr.WriteLine("        </Point>");
-                wr.WriteLine("  </Placemark>");
+                br.Close();
+                fs.Close();
             }
-            br.Close();
-            fs.Close();
         }
         /// <summary>
         /// Reads the fractional part as minutes and seconds. 51.3030 gives 51 + 30/60 + 30/3600,

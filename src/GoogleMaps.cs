@@ -178,7 +178,7 @@ namespace SquawkBox
          // the flight file has gone missing.
          TimeSpan timeWhenLastWroteFlightData = startWriteTime.Subtract(iWhenLastWroteFlightData);
 
-         if ( File.Exists ( fileName ) && timeWhenLastWroteFlightData.TotalMilliseconds < ( googleMapsOptions.DataOutputUpdateFrequency * 1000 ) )
+         if ( File.Exists ( Path.GetFullPath ( fileName ) ) && timeWhenLastWroteFlightData.TotalMilliseconds < ( googleMapsOptions.DataOutputUpdateFrequency * 1000 ) )
             return ;
          // The timestamp is taken before writing, so the interval is measured from the start of
          // one write to the next call.
@@ -407,11 +407,11 @@ namespace SquawkBox
          // the full pages, CSS and icons still have to be generated, which happens on the first
          // live write after start or stop.
          bool needToAddCSSandLabels = false;
-         if ( !File.Exists(iViewInBrowserHTMLFile))
+         if ( !File.Exists(Path.GetFullPath(iViewInBrowserHTMLFile)))
             needToAddCSSandLabels = true;
          else
          {
-            FileInfo fileInfoCheckEnoughSpace = new FileInfo ( iViewInBrowserHTMLFile );
+            FileInfo fileInfoCheckEnoughSpace = new FileInfo ( Path.GetFullPath ( iViewInBrowserHTMLFile ) );
             if ( fileInfoCheckEnoughSpace.Length < 1024 )
                needToAddCSSandLabels = true;
          }
@@ -427,7 +427,7 @@ namespace SquawkBox
             {
                firstCheckRenameDone = false;
                string requiredJavascript = KGoogleMapsOutputDir + @"\" + KRequiredAddFlightsJavaScriptFile;
-               if ( !File.Exists(requiredJavascript) )
+               if ( !File.Exists(Path.GetFullPath(requiredJavascript)) )
                   MessageBox.Show ( "Required file: \"" + KRequiredAddFlightsJavaScriptFile + "\" is missing!" +
                      "\n\nDid you forget to unzip with \"Use folder names\"?" +
                      "\n\nGoogle map output will not work without this file." ,"File error" );
@@ -453,9 +453,9 @@ namespace SquawkBox
                BoolToInt ( iGoogleMapsOptions.UseLabelBoxBackgroundColour ) + "/" + ColorToHex ( iGoogleMapsOptions.LabelTextColour ) + "/" +
                ColorToHex ( iGoogleMapsOptions.LabelBoxBackGroundColour ) + "/" + iGoogleMapsOptions.LabelTransparency + "/" +
                iGoogleMapsOptions.TextSize + "/" + iGoogleMapsOptions.TransitionAltitude + "/" + BoolToInt ( iGoogleMapsOptions.ShowLabelBoxBorder ) +
-               "/" + AircraftLabelLayout() + "\"";
+               "/" + AircraftLabelLayout();
          }
-         data += "/>";
+         data += "\"/>";
          wr.WriteLine ( data );
       }
 
@@ -601,7 +601,7 @@ namespace SquawkBox
          
          // If the template is missing, the output CSS is left empty because the writer was already
          // opened with truncation.
-         if ( File.Exists(inputFilenamePath ))
+         if ( File.Exists(Path.GetFullPath(inputFilenamePath) ))
          {
             try
             {
@@ -1040,7 +1040,7 @@ namespace SquawkBox
          // When changed, we clear the map image cache directory
          // If it exists
          //
-         string mapImagesDirectory = KGoogleMapsOutputDir + @"\" + KGoogleMapImagesDir;
+         string mapImagesDirectory = Path.Combine ( KGoogleMapsOutputDir, KGoogleMapImagesDir );
          try
          {
             Directory.Delete ( mapImagesDirectory, true );

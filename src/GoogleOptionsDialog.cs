@@ -967,9 +967,15 @@ namespace SquawkBox {
 
 		private void OnSaveButtonClicked(object sender, System.EventArgs e) {
 			
-			this.GetColorFromColorPicker(this.iLevelColorPicker1, ref this.BlueShades[0]);
-			this.GetColorFromColorPicker(this.iUpColorPicker1, ref this.RedShades[0]);
-			this.GetColorFromColorPicker(this.iDownColorPicker1, ref this.GreenShades[0]);
+			// Every row that SetDialogControls fills is read back.
+			Com.Windows.Forms.ColorPicker[] aLevel = {iLevelColorPicker1, iLevelColorPicker2, iLevelColorPicker3, iLevelColorPicker4, iLevelColorPicker5, iLevelColorPicker6 };
+			Com.Windows.Forms.ColorPicker[] aUp = { iUpColorPicker1, iUpColorPicker2, iUpColorPicker3, iUpColorPicker4, iUpColorPicker5, iUpColorPicker6 };
+			Com.Windows.Forms.ColorPicker[] aDown = { iDownColorPicker1, iDownColorPicker2, iDownColorPicker3, iDownColorPicker4, iDownColorPicker5, iDownColorPicker6 };
+			for (int lCount = 0; lCount < aLevel.Length; lCount++) {
+				this.GetColorFromColorPicker(aLevel[lCount], ref this.BlueShades[lCount]);
+				this.GetColorFromColorPicker(aUp[lCount], ref this.RedShades[lCount]);
+				this.GetColorFromColorPicker(aDown[lCount], ref this.GreenShades[lCount]);
+			}
 
 			this.iShowArrowsOnStaticFile = this.iAddArrowCheckBox.Checked;
 			// Anything but End maps to InMiddle.

@@ -479,6 +479,7 @@ namespace SquawkBox
             set
             {
                 iDataUpdateFrequency = value;
+                iUpdateFrequencyUumericUpDown.Value = value;
             }
         }
 

@@ -133,6 +133,7 @@ namespace SquawkBox
 			iInternetLookupTimeoutTextBox.Text = iParentForm.InternetLookupTimeout.ToString("0.0"); 
 
 			// Show display priority check box options we've got
+			iFirstPriorityComboBox.Items.Clear();
 			for (int ii = 0; ii < iDisplayPriorityTexts.Length; ii++)
 			{
 				// Don't load the last one "None" as its not allowed on the first drop down

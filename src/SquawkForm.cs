@@ -2314,10 +2314,6 @@ namespace SquawkBox
             iMarqueeLabel.SquawkCodeColour  = (Color)iFormatter.Deserialize( istream );
             iMarqueeLabel.DescriptionColour = (Color)iFormatter.Deserialize( istream );
             iMarqueeLabel.ShowingSquawkCodes = iShowSquawkCode;
-            // The alert lists are still empty at this point, since they are read later in the
-            // file, so these two calls have nothing to act on yet.
-            GiveMarqueeColourChangeInfo();
-            MinimizeWindowIfRestoreAlertUsed();
 
             iLocationIsRemembered           = reader.ReadBoolean() ;
             int locationX                   = reader.ReadInt32();
@@ -2470,6 +2466,8 @@ namespace SquawkBox
                 }
                 iAlert.Add(alert);
             }
+            GiveMarqueeColourChangeInfo();
+            MinimizeWindowIfRestoreAlertUsed();
 
             // Web Service information
             if( iGoogleEarthKML != null )

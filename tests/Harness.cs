@@ -34,16 +34,50 @@ namespace SquawkBox.Tests
             AppDomain.CurrentDomain.ProcessExit += delegate { Directory.SetCurrentDirectory(Folder); };
         }
 
-        /// A new SquawkForm with default options, or with those saved by an earlier one
-        public static SquawkForm Start(bool keepOptions = false)
+        static System.Windows.Forms.Timer iMessageWatch;
+
+        /// A message box that no test step closes within five seconds is written out and closed,
+        /// so that the test fails instead of waiting for ever
+        static void WatchForMessageBoxes()
         {
+            if (iMessageWatch != null) return;
+            Dictionary<Form, DateTime> seen = new Dictionary<Form, DateTime>();
+            iMessageWatch = new System.Windows.Forms.Timer { Interval = 500 };
+            iMessageWatch.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                {
+                    if (!seen.ContainsKey(box)) seen[box] = DateTime.Now;
+                    else if (DateTime.Now - seen[box] > TimeSpan.FromSeconds(5))
+                    {
+                        Console.WriteLine("Unexpected message box: " + Field<string>(box, "msgbox_text"));
+                        box.Close();
+                    }
+                }
+            };
+            iMessageWatch.Start();
+        }
+
+        /// A new SquawkForm with default options, or with those saved by an earlier one; it works
+        /// in the temporary folder, or in its start folder as the README's start command has it
+        public static SquawkForm Start(bool keepOptions = false, bool inStartupPath = false)
+        {
+            WatchForMessageBoxes();
             if (!keepOptions)
             {
                 File.Delete(OptionsFile);
             }
-            Directory.CreateDirectory(Path.Combine(Folder, "GoogleEarth"));
-            Directory.CreateDirectory(Path.Combine(Folder, "NavAids"));
-            Directory.SetCurrentDirectory(Folder);
+            // The start folder's data folders, as the program finds them beside it
+            foreach (string file in Directory.GetFiles(StartupPath, "*", SearchOption.AllDirectories))
+            {
+                string relative = file.Substring(StartupPath.Length + 1);
+                if (relative.StartsWith("GoogleEarth") || relative.StartsWith("NavAids"))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(Folder, relative)));
+                    File.Copy(file, Path.Combine(Folder, relative), true);
+                }
+            }
+            Directory.SetCurrentDirectory(inStartupPath ? StartupPath : Folder);
             SquawkForm form = new SquawkForm();
             // There is no network here: tests that look up on the Internet turn this on again
             form.AllowInternetAccess = false;

@@ -1,0 +1,203 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Com.Windows.Forms;
+using Xunit;
+
+namespace SquawkBox.Tests
+{
+    /// Filters and alerts, options, the About box's actions, window position and saved options
+    public class FiltersAlertsOptionsTests
+    {
+        static readonly string[] Flights =
+        {
+            Harness.Msg(1, "4CA5E1", callSign: "EIN154"),
+            Harness.Msg(6, "4CA5E1", callSign: "EIN154", squawk: "7700"),
+            Harness.Msg(1, "400A1B", callSign: "BAW123"),
+            Harness.Msg(6, "400A1B", callSign: "BAW123", squawk: "4012"),
+        };
+
+        static SquawkForm StartWithFlights(bool keepOptions = false)
+        {
+            SquawkForm form = Harness.Start(keepOptions);
+            form.Show();
+            Harness.Feed(form, Flights);
+            return form;
+        }
+
+        /// Runs the Filters and Alerts dialog with what fill sets, then OK
+        static void FiltersAndAlerts(SquawkForm form, System.Action<FiltersAndAlertsDialog> fill)
+        {
+            bool done = false;
+            Harness.WhenShown<FiltersAndAlertsDialog>(d => { fill(d); Harness.Click(d, "iOKButton"); done = true; });
+            Harness.SendSysCommand(form, 6004);
+            Harness.PumpUntil(() => done && !Application.OpenForms.OfType<FiltersAndAlertsDialog>().Any());
+        }
+
+        static void AddFilter(FiltersAndAlertsDialog d, string codes, bool show)
+        {
+            Harness.Field<RadioButton>(d, show ? "iFilterShowRadioButton" : "iFilterHideRadioButton").Checked = true;
+            Harness.Field<TextBox>(d, "iFiltersTextBox").Text = codes;
+            Harness.Click(d, "iAddFilterButton");
+        }
+
+        static void AddAlert(FiltersAndAlertsDialog d, string code, string soundFile)
+        {
+            Harness.Field<TextBox>(d, "iAlertsTextBox").Text = code;
+            Harness.Field<CheckBox>(d, "iFlashWindowCheckBox").Checked = true;
+            Harness.Field<CheckBox>(d, "iChangeColourCheckBox").Checked = true;
+            Harness.Field<ColorPicker>(d, "iTextColorPicker").Value = Color.Red;
+            Harness.Field<TextBox>(d, "iSoundFilenameTextBox").Text = soundFile;
+            Harness.Field<TextBox>(d, "iTimesTextBox").Text = "2";
+            Harness.Click(d, "iAddAlertButton");
+        }
+
+        static string Wav()
+        {
+            string path = Path.Combine(Harness.Folder, "alert.wav");
+            File.WriteAllBytes(path, System.Text.Encoding.ASCII.GetBytes("RIFF\x24\0\0\0WAVEfmt "));
+            return path;
+        }
+
+        static List<SpecialSquawkDisplayDefinition> ColouredCodes(SquawkForm form)
+        {
+            return Harness.Field<List<SpecialSquawkDisplayDefinition>>(Harness.Field<MarqueeLabel>(form, "iMarqueeLabel"), "iSpecialCodes");
+        }
+
+        [Fact]
+        public void ShowAndHideFiltersChooseTheFlights()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                FiltersAndAlerts(form, d => AddFilter(d, "7700", true));
+                Assert.Equal("EIN154|7700|4CA5E1|Emergency", Harness.Marquee(form));
+                Assert.EndsWith(" - Filter(Show:7700)", form.Text);
+            }
+            using (SquawkForm form = StartWithFlights())
+            {
+                FiltersAndAlerts(form, d => AddFilter(d, "7000-7777", false));
+                Assert.Equal("BAW123|4012|400A1B|Assigned by ATC, en-route code block", Harness.Marquee(form));
+                Assert.EndsWith(" - Filter(Hide:7000-7777)", form.Text);
+            }
+        }
+
+        [Fact]
+        public void AlertOn7700FiresUntilCancelled()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                FiltersAndAlerts(form, d => AddAlert(d, "7700", Wav()));
+                Assert.Contains(" - SquawkCode:7700, Flight:EIN154 triggered alert at ", form.Text);
+                // The next rebuild of the marquee puts "Cancel alert" in the menu
+                Harness.Call(form, "BuildSquawkText");
+                Assert.True(Harness.Field<bool>(form, "iAlertTriggered"));
+                SpecialSquawkDisplayDefinition coloured = ColouredCodes(form).Single();
+                Assert.Equal(7700, coloured.FromSquawkCode);
+                Assert.Equal(Color.Red.ToArgb(), coloured.SquawkTextColor.ToArgb());
+
+                Harness.SendSysCommand(form, 6005);
+                Harness.PumpUntil(() => !Harness.Field<bool>(form, "iAlertTriggered"));
+                Assert.DoesNotContain("SquawkCode:7700", form.Text);
+            }
+        }
+
+        [Fact]
+        public void OptionsPriorityLeadsTheMarquee()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                Harness.WhenShown<OptionsDialog>(d =>
+                {
+                    Harness.Field<ComboBox>(d, "iFirstPriorityComboBox").Text = "Aircraft Registration";
+                    Harness.Field<ComboBox>(d, "iSecondPriorityComboBox").Text = "Flight Number";
+                    Harness.Field<ComboBox>(d, "iThirdPriorityComboBox").Text = "ModeS";
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6015);
+                Harness.PumpUntil(() => form.FirstDisplayPriority == SquawkForm.DisplayPriorities.Registration);
+                Assert.Equal("EI-DEA|7700|4CA5E1|Emergency\tG-EUPA|4012|400A1B|Assigned by ATC, en-route code block", Harness.Marquee(form));
+            }
+        }
+
+        [Fact]
+        public void RestoreDefaultsThenOkSavesTheDefaultPriorities()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                form.FirstDisplayPriority = SquawkForm.DisplayPriorities.ModeS;
+                form.SecondDisplayPriority = SquawkForm.DisplayPriorities.None;
+                form.ThirdDisplayPriority = SquawkForm.DisplayPriorities.None;
+                int firstListItems = 0;
+                Harness.WhenShown<OptionsDialog>(d =>
+                {
+                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.Click(d, "iRestoreDefaultsButton");
+                    firstListItems = Harness.Field<ComboBox>(d, "iFirstPriorityComboBox").Items.Count;
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6015);
+                Harness.PumpUntil(() => firstListItems > 0 && !Application.OpenForms.OfType<OptionsDialog>().Any());
+                Assert.Equal(3, firstListItems);
+                Assert.Equal(SquawkForm.DisplayPriorities.FlightNumber, form.FirstDisplayPriority);
+                Assert.Equal(SquawkForm.DisplayPriorities.Registration, form.SecondDisplayPriority);
+                Assert.Equal(SquawkForm.DisplayPriorities.ModeS, form.ThirdDisplayPriority);
+            }
+        }
+
+        [Fact]
+        public void FiltersAlertsAndPositionComeBackAfterARestart()
+        {
+            Point remembered;
+            using (SquawkForm form = StartWithFlights())
+            {
+                FiltersAndAlerts(form, d => { AddFilter(d, "4012", false); AddAlert(d, "7700", Wav()); });
+                form.Location = new Point(40, 300);
+                Harness.WhenShown<Form>(box => { }, box => box.GetType().Name == "MessageBoxForm");
+                Harness.SendSysCommand(form, 6006);
+                Harness.PumpUntil(() => Harness.Field<bool>(form, "iLocationIsRemembered"));
+                remembered = form.Location;
+                form.Close();
+            }
+            using (SquawkForm form = StartWithFlights(keepOptions: true))
+            {
+                // Saved colour alerts colour the marquee from the start
+                Assert.Equal(Color.Red.ToArgb(), ColouredCodes(form).Single().SquawkTextColor.ToArgb());
+                Assert.Equal("EIN154|7700|4CA5E1|Emergency", (string)Harness.Call(form, "BuildSquawkText"));
+                Assert.Contains("SquawkCode:7700", form.Text);
+                Assert.Equal(remembered, Harness.Field<Point>(form, "iRememberedLocation"));
+                Assert.True(Harness.Field<bool>(form, "iLocationIsRemembered"));
+            }
+        }
+
+        [Fact]
+        public void AboutActionsLogDiagnoseAndToggleMapDebugging()
+        {
+            string log = Path.Combine(Harness.StartupPath, "MessageLog.txt");
+            File.Delete(log);
+            using (ProxyListener proxy = new ProxyListener(url => "127.0.0.1"))
+            using (FeedListener feed = new FeedListener("127.0.0.1", Flights))
+            using (Form host = new Form { Text = "BaseStation test host" })
+            using (SquawkForm form = Harness.Start())
+            {
+                form.Show();
+                foreach (string action in new[] { "Log messages on/off", "System diagnostics", "Debug Google Maps on/off" })
+                {
+                    Harness.WhenShown<AboutBox>(d => d.Controls.OfType<FlowLayoutPanel>().Single().Controls.OfType<Button>().Single(b => b.Text == action).PerformClick());
+                    Harness.SendSysCommand(form, 6016);
+                    Harness.PumpUntil(() => !Application.OpenForms.OfType<AboutBox>().Any());
+                    Application.DoEvents();
+                }
+                Assert.True(form.DebugMessagesEnabled);
+                Assert.True(Harness.Field<GoogleMapsOptions>(form, "iGoogleMapsOptions").DebugGoogleMaps);
+                string diagnostics = File.ReadAllText(Directory.GetFiles(Harness.Folder, "SquawkBox_diagnostics_*.txt").Single());
+                Assert.Contains("External IP Address: 127.0.0.1", diagnostics);
+
+                host.Show();
+                Harness.PumpUntil(() => File.Exists(log) && File.ReadAllText(log).Contains("MSG,6,111,11111,4CA5E1"));
+            }
+        }
+    }
+}
