@@ -11,13 +11,7 @@ namespace SquawkBox.Tests
     /// Filters and alerts, options, the About box's actions, window position and saved options
     public class FiltersAlertsOptionsTests
     {
-        static readonly string[] Flights =
-        {
-            Harness.Msg(1, "4CA5E1", callSign: "EIN154"),
-            Harness.Msg(6, "4CA5E1", callSign: "EIN154", squawk: "7700"),
-            Harness.Msg(1, "400A1B", callSign: "BAW123"),
-            Harness.Msg(6, "400A1B", callSign: "BAW123", squawk: "4012"),
-        };
+        static readonly string[] Flights = LiveFeedTests.Flights;
 
         static SquawkForm StartWithFlights(bool keepOptions = false)
         {

@@ -9,7 +9,7 @@ namespace SquawkBox.Tests
     /// The live feed from the host program, remote feeds and recorded files
     public class LiveFeedTests
     {
-        static readonly string[] Flights =
+        internal static readonly string[] Flights =
         {
             Harness.Msg(1, "4CA5E1", callSign: "EIN154"),
             Harness.Msg(6, "4CA5E1", callSign: "EIN154", squawk: "7700"),
