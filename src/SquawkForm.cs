@@ -1123,8 +1123,9 @@ namespace SquawkBox
                 {
                     String route = iSquawkCodeDatabase.GetAircraftRouteFromModeS( modeS );
                     // Known routes are passed to iRouteICAOLookup on every later message, so
-                    // AddRoute sees the same route many times.
-                    if( route != "<Unknown>" )
+                    // AddRoute sees the same route many times. Without a database no route is
+                    // looked up, and an empty one names no airport.
+                    if( route.Length > 0 && route != "<Unknown>" )
                     {
                         iRouteICAOLookup.AddRoute( route );
                     }

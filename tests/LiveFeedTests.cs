@@ -61,6 +61,20 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void FlightsShowWithoutAnAircraftDatabase()
+        {
+            using (SquawkForm form = Harness.Start())
+            {
+                // As when the user chose to run without a database
+                Harness.Call(Harness.Field<object>(form, "iSQLNavData"), "CloseConnectionToDatabase");
+                Harness.SetField(form, "iSQLNavData", null);
+                Harness.Feed(form, Flights);
+                Harness.Feed(form, Flights);
+                Assert.Contains("EIN154|7700|4CA5E1|Emergency", (string)Harness.Call(form, "BuildSquawkText"));
+            }
+        }
+
+        [Fact]
         public void RemoteAddressesConnectWithoutAHostWindow()
         {
             using (FeedListener feed1 = new FeedListener("127.0.0.2", Flights.Take(2).ToArray()))

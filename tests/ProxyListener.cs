@@ -48,6 +48,7 @@ namespace SquawkBox.Tests
             }
             catch (SocketException) { }
             catch (ObjectDisposedException) { }
+            catch (InvalidOperationException) { }
         }
 
         public void Dispose()
