@@ -72,6 +72,8 @@ namespace SquawkBox.Tests
         [Fact]
         public void LiveFlightsAreRewrittenUntilStoppedAndKeepTheirUpdateFrequency()
         {
+            // The local web server's document folder, named by the program's own override
+            File.WriteAllText(Path.Combine(Harness.StartupPath, "GoogleEarth", "Override_LocalHost.txt"), Path.GetDirectoryName(Harness.StartupPath) + "\n");
             using (ProxyListener proxy = new ProxyListener(url => "127.0.0.1"))
             using (SquawkForm form = StartWithFlights())
             {
@@ -85,6 +87,7 @@ namespace SquawkBox.Tests
                 Harness.Feed(form, Harness.Msg(3, "4CA5E1", altitude: "33200", latitude: "52.8600", longitude: "-3.4200"));
                 Assert.Contains("EIN154", File.ReadAllText(Path.Combine("GoogleEarth", "~temp.kml")));
                 Assert.Contains("~temp.kml", File.ReadAllText(Path.Combine("GoogleEarth", "WATCH_LIVE_FLIGHTS.kml")));
+                Assert.Contains("<href>http://127.0.0.1/bin/GoogleEarth/~temp.kml</href>", File.ReadAllText(Path.Combine("GoogleEarth", "Broadcast_flights.kml")));
 
                 Harness.SendSysCommand(form, 6010);
                 Harness.PumpUntil(() => !Harness.Field<bool>(form, "iExportingLiveFlights"));
@@ -97,6 +100,7 @@ namespace SquawkBox.Tests
                 Harness.PumpUntil(() => Harness.Field<bool>(form, "iExportingLiveFlights"));
                 Assert.Equal(7, Kml(form).DataUpdateFrequency);
             }
+            File.Delete(Path.Combine(Harness.StartupPath, "GoogleEarth", "Override_LocalHost.txt"));
         }
 
         [Fact]
