@@ -191,6 +191,7 @@ namespace SquawkBox.Tests
 
                 host.Show();
                 Harness.PumpUntil(() => File.Exists(log) && File.ReadAllText(log).Contains("MSG,6,111,11111,4CA5E1"));
+                Harness.Stop(form);
             }
         }
     }

@@ -89,8 +89,25 @@ namespace SquawkBox.Tests
                 {
                     Call(form, "OnFormClosed", form, new FormClosedEventArgs(CloseReason.ApplicationExitCall));
                 }
+                // The program's finalizers write offline pages: let them run now, in the test's
+                // own working folder, rather than while the process shuts down
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
             };
             return form;
+        }
+
+        /// Closes a connected form's sockets and database as its closing does, and lets any
+        /// message already received finish while the form still has its window
+        public static void Stop(SquawkForm form)
+        {
+            Call(form, "OnFormClosed", form, new FormClosedEventArgs(CloseReason.ApplicationExitCall));
+            DateTime end = DateTime.Now.AddMilliseconds(500);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
         }
 
         /// Pumps the message loop until the condition holds

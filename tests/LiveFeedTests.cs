@@ -42,6 +42,7 @@ namespace SquawkBox.Tests
                 Label pleaseStart = Harness.Field<Label>(form, "iPleaseStartLabel");
                 Harness.PumpUntil(() => pleaseStart.Visible);
                 Assert.Equal("Please start AirNav RadarBox or SBS-1 BaseStation", pleaseStart.Text);
+                Harness.Stop(form);
             }
         }
 
@@ -91,6 +92,7 @@ namespace SquawkBox.Tests
                 Harness.SendSysCommand(form, 6015);
                 Harness.PumpUntil(() => Harness.Marquee(form).Contains("EIN154") && Harness.Marquee(form).Contains("BAW123"));
                 Assert.Equal("SquawkBox - 2 connections", form.Text);
+                Harness.Stop(form);
             }
         }
 
@@ -134,6 +136,7 @@ namespace SquawkBox.Tests
 
                 File.AppendAllText(path, "\"" + now + "\",\"1\",\"400A1B\",\"BAW123\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"4012\",\"0\",\"0\",\"0\",\"0\"\r\n");
                 Harness.PumpUntil(() => Harness.Marquee(form).Contains("BAW123|4012|400A1B"));
+                Harness.Stop(form);
             }
         }
 
