@@ -834,13 +834,22 @@ namespace SquawkBox {
 			this.SetDialogControls();
 		}
 
+		/// <summary>
+		/// The level, ascending and descending colour pickers, row by row.
+		/// </summary>
+		private Com.Windows.Forms.ColorPicker[][] ColorPickerRows() {
+			Com.Windows.Forms.ColorPicker[] aLevel = {iLevelColorPicker1, iLevelColorPicker2, iLevelColorPicker3, iLevelColorPicker4, iLevelColorPicker5, iLevelColorPicker6 };
+			Com.Windows.Forms.ColorPicker[] aUp = { iUpColorPicker1, iUpColorPicker2, iUpColorPicker3, iUpColorPicker4, iUpColorPicker5, iUpColorPicker6 };
+			Com.Windows.Forms.ColorPicker[] aDown = { iDownColorPicker1, iDownColorPicker2, iDownColorPicker3, iDownColorPicker4, iDownColorPicker5, iDownColorPicker6 };
+			return new Com.Windows.Forms.ColorPicker[][] { aLevel, aUp, aDown };
+		}
+
 		private void SetDialogControls() {
 			
 			// Row n of the grid is index n of each shade array: level uses blue shades, ascending
 			// uses red and descending uses green.
-			Com.Windows.Forms.ColorPicker[] aLevel = {iLevelColorPicker1, iLevelColorPicker2, iLevelColorPicker3, iLevelColorPicker4, iLevelColorPicker5, iLevelColorPicker6 };
-			Com.Windows.Forms.ColorPicker[] aUp = { iUpColorPicker1, iUpColorPicker2, iUpColorPicker3, iUpColorPicker4, iUpColorPicker5, iUpColorPicker6 };
-			Com.Windows.Forms.ColorPicker[] aDown = { iDownColorPicker1, iDownColorPicker2, iDownColorPicker3, iDownColorPicker4, iDownColorPicker5, iDownColorPicker6 };
+			Com.Windows.Forms.ColorPicker[][] rows = this.ColorPickerRows();
+			Com.Windows.Forms.ColorPicker[] aLevel = rows[0], aUp = rows[1], aDown = rows[2];
 			for (int lCount = 0; lCount < aLevel.Length; lCount++) {
 				this.SetColorPickerWithColor(aLevel[lCount], this.BlueShades[lCount]);
 				this.SetColorPickerWithColor(aUp[lCount], this.RedShades[lCount]);
@@ -968,13 +977,11 @@ namespace SquawkBox {
 		private void OnSaveButtonClicked(object sender, System.EventArgs e) {
 			
 			// Every row that SetDialogControls fills is read back.
-			Com.Windows.Forms.ColorPicker[] aLevel = {iLevelColorPicker1, iLevelColorPicker2, iLevelColorPicker3, iLevelColorPicker4, iLevelColorPicker5, iLevelColorPicker6 };
-			Com.Windows.Forms.ColorPicker[] aUp = { iUpColorPicker1, iUpColorPicker2, iUpColorPicker3, iUpColorPicker4, iUpColorPicker5, iUpColorPicker6 };
-			Com.Windows.Forms.ColorPicker[] aDown = { iDownColorPicker1, iDownColorPicker2, iDownColorPicker3, iDownColorPicker4, iDownColorPicker5, iDownColorPicker6 };
-			for (int lCount = 0; lCount < aLevel.Length; lCount++) {
-				this.GetColorFromColorPicker(aLevel[lCount], ref this.BlueShades[lCount]);
-				this.GetColorFromColorPicker(aUp[lCount], ref this.RedShades[lCount]);
-				this.GetColorFromColorPicker(aDown[lCount], ref this.GreenShades[lCount]);
+			Com.Windows.Forms.ColorPicker[][] rows = this.ColorPickerRows();
+			for (int lCount = 0; lCount < rows[0].Length; lCount++) {
+				this.GetColorFromColorPicker(rows[0][lCount], ref this.BlueShades[lCount]);
+				this.GetColorFromColorPicker(rows[1][lCount], ref this.RedShades[lCount]);
+				this.GetColorFromColorPicker(rows[2][lCount], ref this.GreenShades[lCount]);
 			}
 
 			this.iShowArrowsOnStaticFile = this.iAddArrowCheckBox.Checked;

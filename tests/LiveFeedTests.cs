@@ -33,9 +33,10 @@ namespace SquawkBox.Tests
 
                 // A click on the marquee pauses and resumes it
                 MarqueeLabel marquee = Harness.Field<MarqueeLabel>(form, "iMarqueeLabel");
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(marquee, new object[] { EventArgs.Empty });
+                Action click = () => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(marquee, new object[] { EventArgs.Empty });
+                click();
                 Assert.Equal("SquawkBox - Local connection - Paused", form.Text);
-                typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(marquee, new object[] { EventArgs.Empty });
+                click();
                 Assert.Equal("SquawkBox - Local connection", form.Text);
 
                 host.Close();
