@@ -104,6 +104,44 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void BroadcastAsksWhichWebServerWhenTheRegistryNamesBothAndRemembersTheChoice()
+        {
+            // Mono's registry (MONO_REGISTRY_PATH, set by ./test) keeps key folders in lower case;
+            // the host's Windows-cased service name is listed from a folder of that name.
+            const string Services = @"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Services\";
+            string conf = Path.Combine(Harness.Folder, "httpd.conf");
+            File.WriteAllText(conf, "DocumentRoot \"C:/www\"\n");
+            Microsoft.Win32.Registry.SetValue(Services + @"W3SVC\Parameters\Virtual Roots", "/", Path.GetDirectoryName(Harness.StartupPath) + ",,201");
+            Microsoft.Win32.Registry.SetValue(Services + @"Apache2.2\Parameters", "ConfigArgs", new[] { "-f", conf });
+            Directory.CreateDirectory(Path.Combine(System.Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "system", "currentcontrolset", "services", "Apache2.2"));
+            try
+            {
+                using (ProxyListener proxy = new ProxyListener(url => "127.0.0.1"))
+                using (SquawkForm form = StartWithFlights())
+                {
+                    Harness.WhenShown<Form>(d =>
+                    {
+                        Harness.Field<RadioButton>(d, "iIISRadioButton").Checked = true;
+                        Harness.Field<CheckBox>(d, "iRememberSelectionCheckBox").Checked = true;
+                        Harness.Click(d, "iOKButton");
+                    }, d => d.GetType().Name == "WebHostingDialog");
+                    Harness.WhenShown<LiveFlightsDialog>(d => Harness.Click(d, "iOKButton"));
+                    Harness.SendSysCommand(form, 6010);
+                    Harness.PumpUntil(() => Harness.Field<bool>(form, "iExportingLiveFlights"));
+                    Harness.Feed(form, Harness.Msg(3, "4CA5E1", altitude: "33200", latitude: "52.8600", longitude: "-3.4200"));
+                    Harness.PumpUntil(() => Kml(form).RememberWebService);
+                    Assert.Equal(WebHosting.WebService.IIS, Kml(form).WebServiceInUse);
+                    Assert.Contains("<href>http://127.0.0.1/bin/GoogleEarth/~temp.kml</href>", File.ReadAllText(Path.Combine("GoogleEarth", "Broadcast_flights.kml")));
+                }
+            }
+            finally
+            {
+                Directory.Delete(Path.Combine(System.Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "system", "currentcontrolset", "services", "Apache2.2"));
+                Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet\Services");
+            }
+        }
+
+        [Fact]
         public void OptionsReachTheKmlAndTheOptionsFileForEveryColourRow()
         {
             using (SquawkForm form = StartWithFlights())
