@@ -113,7 +113,8 @@ namespace SquawkBox.Tests
             File.WriteAllText(conf, "DocumentRoot \"C:/www\"\n");
             Microsoft.Win32.Registry.SetValue(Services + @"W3SVC\Parameters\Virtual Roots", "/", Path.GetDirectoryName(Harness.StartupPath) + ",,201");
             Microsoft.Win32.Registry.SetValue(Services + @"Apache2.2\Parameters", "ConfigArgs", new[] { "-f", conf });
-            Directory.CreateDirectory(Path.Combine(System.Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "system", "currentcontrolset", "services", "Apache2.2"));
+            string casedApache = Path.Combine(System.Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "system", "currentcontrolset", "services", "Apache2.2");
+            Directory.CreateDirectory(casedApache);
             try
             {
                 using (ProxyListener proxy = new ProxyListener(url => "127.0.0.1"))
@@ -136,7 +137,7 @@ namespace SquawkBox.Tests
             }
             finally
             {
-                Directory.Delete(Path.Combine(System.Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), "LocalMachine", "system", "currentcontrolset", "services", "Apache2.2"));
+                Directory.Delete(casedApache);
                 Microsoft.Win32.Registry.LocalMachine.DeleteSubKeyTree(@"SYSTEM\CurrentControlSet\Services");
             }
         }
