@@ -587,16 +587,18 @@ namespace SquawkBox
             for( int i=0; i<addresses.Length; i++)
             {
                 SocketDefinition socketDefinition = new SocketDefinition(this);
+                // Listed before it connects: its first data can arrive in OnDataReceived at once
+                iSocket.Add(socketDefinition);
                 this.Text = iProgramName + " - Connect to " + addresses[i];
                 // Each address attempt blocks the UI thread for one second before connecting.
                 Thread.Sleep(1000);
                 if( ! socketDefinition.ConnectToSocket( addresses[i], port) )
                 {
+                    iSocket.Remove(socketDefinition);
                     this.Text = iProgramName;
                     continue;
                 }
                 this.Text = iProgramName;
-                iSocket.Add(socketDefinition);
                 iNumOfConnections++;
             }
             this.UpdateTitle(true);
