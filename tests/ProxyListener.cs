@@ -40,7 +40,7 @@ namespace SquawkBox.Tests
                         while (reader.ReadLine().Length > 0) { }
                         lock (Requests) Requests.Add(url);
                         byte[] body = Encoding.ASCII.GetBytes(iReply(url));
-                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
                         stream.Write(head, 0, head.Length);
                         stream.Write(body, 0, body.Length);
                     }

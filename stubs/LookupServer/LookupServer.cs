@@ -65,7 +65,7 @@ static class LookupServer
                 Console.WriteLine(requestLine + " -> " + (body.Length > 60 ? body.Substring(0, 60) + "..." : body));
                 byte[] bytes = Encoding.UTF8.GetBytes(body);
                 byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: " + contentType + "\r\nContent-Length: " +
-                                                      bytes.Length + "\r\nConnection: close\r\n\r\n");
+                                                      bytes.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
                 stream.Write(head, 0, head.Length);
                 stream.Write(bytes, 0, bytes.Length);
             }
