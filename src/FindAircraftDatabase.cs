@@ -83,6 +83,7 @@ namespace SquawkBox
 			{
 				// Indicate to run without a database
 				iDatabaseLocation = string.Empty;
+				this.DialogResult = DialogResult.OK;
 
 				return;
 			}
@@ -91,8 +92,7 @@ namespace SquawkBox
 			if(iDatabaseLocationTextBox.Text.Length == 0)
 			{
 				MessageBox.Show("A database location has not been chosen");
-				// Clearing the button's OK result keeps the dialog open so the user can enter a
-				// path.
+				// The dialog stays open, with no result, so the user can enter a path.
 				this.DialogResult = DialogResult.None;
 
 				return;
@@ -100,6 +100,7 @@ namespace SquawkBox
 
 			// Store the database location in our member var
 			iDatabaseLocation = iDatabaseLocationTextBox.Text;
+			this.DialogResult = DialogResult.OK;
 		}
 
 		#endregion
@@ -152,7 +153,6 @@ namespace SquawkBox
 			// iOKButton
 			// 
 			this.iOKButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom)));
-			this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.iOKButton.Location = new System.Drawing.Point(116, 164);
 			this.iOKButton.Name = "iOKButton";
 			this.iOKButton.Size = new System.Drawing.Size(75, 23);

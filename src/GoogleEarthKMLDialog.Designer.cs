@@ -196,7 +196,6 @@ namespace SquawkBox
             // iOKButton
             // 
             this.iOKButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.iOKButton.Location = new System.Drawing.Point(275, 510);
             this.iOKButton.Name = "iOKButton";
             this.iOKButton.Size = new System.Drawing.Size(75, 23);
@@ -1173,6 +1172,7 @@ namespace SquawkBox
             {
                 DataProcessAction = ProcessAction.DeleteAllFlights;
             }
+            this.DialogResult = DialogResult.OK;
 
         }
 

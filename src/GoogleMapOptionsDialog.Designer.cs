@@ -1067,7 +1067,6 @@ namespace SquawkBox
             // iOKButton
             // 
             this.iOKButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.iOKButton.Location = new System.Drawing.Point(175, 319);
             this.iOKButton.Name = "iOKButton";
             this.iOKButton.Size = new System.Drawing.Size(75, 23);

@@ -28,10 +28,9 @@ namespace SquawkBox
         }
 
         /// <summary>
-        /// A DialogResult of None keeps the dialog open, because the OK button's DialogResult is OK
-        /// and the form would otherwise close when this handler returns. Each check follows this
-        /// pattern. Values written to iGoogleMapsOptions before a later check rejects the input
-        /// stay written.
+        /// A DialogResult of None keeps the dialog open, and only a pass through every check sets
+        /// OK, which closes it. Each check follows this pattern. Values written to
+        /// iGoogleMapsOptions before a later check rejects the input stay written.
         /// </summary>
         private void OnOKButtonClicked(object sender, EventArgs e)
         {
@@ -432,6 +431,7 @@ namespace SquawkBox
                 iGoogleMapsOptions.HorizonOffsetTilt = horizonOffset;
             }
             iGoogleMapsOptions.GoogleMapsEnabled = iEnableGoogleMapsCheckBox.Checked;
+            DialogResult = DialogResult.OK;
 
 
             #endregion

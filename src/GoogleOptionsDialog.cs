@@ -223,7 +223,6 @@ namespace SquawkBox {
 			// iOKButton
 			// 
 			this.iOKButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-			this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.iOKButton.Location = new System.Drawing.Point(134, 307);
 			this.iOKButton.Name = "iOKButton";
 			this.iOKButton.Size = new System.Drawing.Size(75, 23);
@@ -1006,8 +1005,8 @@ namespace SquawkBox {
 			if (this.iShowHomeCheckBox.Checked) {
 				if (this.iHomeLatitudeTextBox.Text.Length == 0 || this.iHomeLongitudeTextBox.Text.Length == 0) {
 					MessageBox.Show("To have your home location added you must supply a latitude and longitude");
-					// DialogResult None cancels the close that the OK button's DialogResult would
-					// do, so the user can correct the input.
+					// DialogResult None keeps the dialog open, so the user can correct the input;
+					// only a pass through every check sets OK.
 					this.DialogResult = System.Windows.Forms.DialogResult.None;
 					return;
 				}
@@ -1047,6 +1046,7 @@ namespace SquawkBox {
 				this.DialogResult = System.Windows.Forms.DialogResult.None;
 				return;
 			}
+			this.DialogResult = System.Windows.Forms.DialogResult.OK;
 		}
 	}
 }

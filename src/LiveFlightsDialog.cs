@@ -101,7 +101,6 @@ namespace SquawkBox
             // iOKButton
             // 
             this.iOKButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom;
-            this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.iOKButton.Location = new System.Drawing.Point(153, 250);
             this.iOKButton.Name = "iOKButton";
             this.iOKButton.Size = new System.Drawing.Size(75, 23);
@@ -555,8 +554,8 @@ namespace SquawkBox
             if (this.iVORPanel.NoVORNamingSelected)
             {
                 MessageBox.Show("If you want navigational aids included you must choose to see either Names and/or Abbreviations");
-                // Setting DialogResult to None cancels the close that the OK button's own
-                // DialogResult would cause. Every failed check below relies on this.
+                // A DialogResult of None keeps the dialog open; only a pass through every check
+                // below sets OK and closes it.
                 this.DialogResult = DialogResult.None;
             }
             else
@@ -641,6 +640,7 @@ namespace SquawkBox
                 // Final thing is update frequency. This cannot be invalid as the Numeric Up-Down control will invalidate,
                 //  so we can just read it and save it
                 iDataUpdateFrequency = (int)iUpdateFrequencyUumericUpDown.Value;
+                this.DialogResult = DialogResult.OK;
             }
         }
     }

@@ -241,8 +241,8 @@ namespace SquawkBox
 			if ((ul < 1) || (ul > 999))
 			{
 				MessageBox.Show("Entered timeout value is illegal. Enter 1-999 only");
-				// Resetting DialogResult keeps the dialog open after the OK button's preset
-				// result, so the user can correct the entry.
+				// The dialog stays open, with no result, so the user can correct the entry; only
+				// a passing OK sets the OK result.
 				DialogResult = DialogResult.None;
 				return;
 			}
@@ -321,7 +321,7 @@ namespace SquawkBox
 			iParentForm.MarqueeFlightNumberColour = iFlightNumberColorPicker.Value;
 			iParentForm.MarqueeDescriptionColour = iSquawkDescColorPicker.Value;
 			iParentForm.MarqueeSquawkCodeColour = iSquawkCodeColorPicker.Value;
-			Close();
+			DialogResult = DialogResult.OK;
 		}
 
 		private void OnCancelButtonClick(object sender, System.EventArgs e)
@@ -587,7 +587,6 @@ namespace SquawkBox
 			// iOKButton
 			// 
 			this.iOKButton.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
-			this.iOKButton.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.iOKButton.Location = new System.Drawing.Point(202, 367);
 			this.iOKButton.Name = "iOKButton";
 			this.iOKButton.Size = new System.Drawing.Size(75, 23);

@@ -116,6 +116,34 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void RejectedEntryKeepsTheDialogOpenUntilCorrected()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                bool openAfterRejection = false;
+                string keptText = null;
+                Harness.WhenShown<OptionsDialog>(d =>
+                {
+                    TextBox timeout = Harness.Field<TextBox>(d, "iTimeoutOnFlightsTextBox");
+                    timeout.Text = "ab";
+                    Harness.WhenShown<Form>(box => { }, box => box.GetType().Name == "MessageBoxForm");
+                    Harness.Click(d, "iOKButton");
+                    System.DateTime until = System.DateTime.Now.AddSeconds(0.5);
+                    Harness.PumpUntil(() => System.DateTime.Now > until);
+                    openAfterRejection = d.Visible && Application.OpenForms.OfType<OptionsDialog>().Any();
+                    keptText = timeout.Text;
+                    timeout.Text = "5";
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6015);
+                Harness.PumpUntil(() => keptText != null && !Application.OpenForms.OfType<OptionsDialog>().Any());
+                Assert.True(openAfterRejection);
+                Assert.Equal("ab", keptText);
+                Assert.Equal(5, form.TimeoutOnFlights);
+            }
+        }
+
+        [Fact]
         public void RestoreDefaultsThenOkSavesTheDefaultPriorities()
         {
             using (SquawkForm form = StartWithFlights())
