@@ -29,6 +29,9 @@ namespace SquawkBox
 		SquawkForm.DisplayPriorities i1stDisplayPriority = SquawkForm.DisplayPriorities.None;
 		SquawkForm.DisplayPriorities i2ndDisplayPriority = SquawkForm.DisplayPriorities.None;
 		SquawkForm.DisplayPriorities i3rdDisplayPriority = SquawkForm.DisplayPriorities.None;
+		// Set while a list is tidied: under Mono, removing an item before the chosen one raises
+		// SelectedIndexChanged while Text still reads the removed item, which is no user's choice.
+		bool iTidyingPriorityLists = false;
 		
 		int iTimeOutOnFlights = 60;
 		int iScrollAmount = 6;
@@ -413,6 +416,7 @@ namespace SquawkBox
 		/// </summary>
 		private void TidyUpSecondPriorityComboOptions()
 		{
+			iTidyingPriorityLists = true;
 			int index = 0;
 			while (index < iSecondPriorityComboBox.Items.Count)
 			{
@@ -429,6 +433,7 @@ namespace SquawkBox
 					index++;
 				}
 			}
+			iTidyingPriorityLists = false;
 		}
 		
 		/// <summary>
@@ -437,6 +442,7 @@ namespace SquawkBox
 		/// </summary>
 		private void TidyUpThirdPriorityComboOptions()
 		{
+			iTidyingPriorityLists = true;
 			int	index = 0;
 			while (index < iThirdPriorityComboBox.Items.Count)
 			{
@@ -453,6 +459,7 @@ namespace SquawkBox
 					index++;
 				}
 			}
+			iTidyingPriorityLists = false;
 		}
 
 		private SquawkForm.DisplayPriorities SavePrioritySetting(ComboBox comboBox)
@@ -485,6 +492,8 @@ namespace SquawkBox
 		
 		private void SecondDispPrioritySelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (iTidyingPriorityLists)
+				return;
 			// Changing the second choice only reshapes the third list; the first list never
 			// depends on the lower ones.
 			FillOtherPriorityCombos(iThirdPriorityComboBox);
@@ -499,6 +508,8 @@ namespace SquawkBox
 		
 		private void ThirdDispPrioritySelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (iTidyingPriorityLists)
+				return;
 			i3rdDisplayPriority = SavePrioritySetting(iThirdPriorityComboBox);
 		}
 		

@@ -48,6 +48,18 @@ namespace SquawkBox.Tests
             Harness.Click(d, "iAddAlertButton");
         }
 
+        static void SetPriorities(SquawkForm form, params SquawkForm.DisplayPriorities[] priorities)
+        {
+            form.FirstDisplayPriority = priorities[0];
+            form.SecondDisplayPriority = priorities[1];
+            form.ThirdDisplayPriority = priorities[2];
+        }
+
+        static SquawkForm.DisplayPriorities[] Priorities(SquawkForm form)
+        {
+            return new[] { form.FirstDisplayPriority, form.SecondDisplayPriority, form.ThirdDisplayPriority };
+        }
+
         static string Wav()
         {
             string path = Path.Combine(Harness.Folder, "alert.wav");
@@ -116,6 +128,28 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void SavedPrioritiesShowAgainAndOkKeepsThem()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                SquawkForm.DisplayPriorities[] saved = { SquawkForm.DisplayPriorities.Registration, SquawkForm.DisplayPriorities.ModeS, SquawkForm.DisplayPriorities.FlightNumber };
+                SetPriorities(form, saved);
+                string[] shown = null;
+                Harness.WhenShown<OptionsDialog>(d =>
+                {
+                    shown = new[] { "iFirstPriorityComboBox", "iSecondPriorityComboBox", "iThirdPriorityComboBox" }
+                        .Select(name => Harness.Field<ComboBox>(d, name))
+                        .Select(c => c.Text + ":" + string.Join(",", c.Items.Cast<string>())).ToArray();
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6015);
+                Harness.PumpUntil(() => shown != null && !Application.OpenForms.OfType<OptionsDialog>().Any());
+                Assert.Equal(new[] { "Aircraft Registration:Flight Number,Aircraft Registration,ModeS", "ModeS:ModeS,None", "Flight Number:Flight Number,None" }, shown);
+                Assert.Equal(saved, Priorities(form));
+            }
+        }
+
+        [Fact]
         public void RejectedEntryKeepsTheDialogOpenUntilCorrected()
         {
             using (SquawkForm form = StartWithFlights())
@@ -148,9 +182,7 @@ namespace SquawkBox.Tests
         {
             using (SquawkForm form = StartWithFlights())
             {
-                form.FirstDisplayPriority = SquawkForm.DisplayPriorities.ModeS;
-                form.SecondDisplayPriority = SquawkForm.DisplayPriorities.None;
-                form.ThirdDisplayPriority = SquawkForm.DisplayPriorities.None;
+                SetPriorities(form, SquawkForm.DisplayPriorities.ModeS, SquawkForm.DisplayPriorities.None, SquawkForm.DisplayPriorities.None);
                 int firstListItems = 0;
                 Harness.WhenShown<OptionsDialog>(d =>
                 {
@@ -163,9 +195,7 @@ namespace SquawkBox.Tests
                 Harness.SendSysCommand(form, 6015);
                 Harness.PumpUntil(() => firstListItems > 0 && !Application.OpenForms.OfType<OptionsDialog>().Any());
                 Assert.Equal(3, firstListItems);
-                Assert.Equal(SquawkForm.DisplayPriorities.FlightNumber, form.FirstDisplayPriority);
-                Assert.Equal(SquawkForm.DisplayPriorities.Registration, form.SecondDisplayPriority);
-                Assert.Equal(SquawkForm.DisplayPriorities.ModeS, form.ThirdDisplayPriority);
+                Assert.Equal(new[] { SquawkForm.DisplayPriorities.FlightNumber, SquawkForm.DisplayPriorities.Registration, SquawkForm.DisplayPriorities.ModeS }, Priorities(form));
             }
         }
 
