@@ -79,6 +79,10 @@ namespace SquawkBox
 			try
 			{
 				iSQLiteConn.Open();
+				// SQLite reads the file only at the first query, so a file that is not a database
+				// is found out here rather than at the first flight.
+				using (var cmd = new SQLiteCommand("SELECT COUNT(*) FROM sqlite_master", iSQLiteConn))
+					cmd.ExecuteScalar();
 			}
 			catch (Exception ex)
 			{

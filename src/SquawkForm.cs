@@ -442,6 +442,11 @@ namespace SquawkBox
 			if (iUseAircraftDatabase && iSQLNavData == null )
 			{
                 iSQLNavData = this.OpenAircraftDatabase();
+                // A database that could not be copied or opened is no database at all
+                if( !AircraftRegInfoAvailable )
+                {
+                    iSQLNavData = null;
+                }
 			}
 			if( iRadarBoxHomeDirectory != null  &&  iRadarBoxHomeDirectory.Length > 0 )
 			{

@@ -77,6 +77,44 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void FlightsShowWhenTheChosenDatabaseCannotBeOpened()
+        {
+            // With no host database beside the program, the start asks for one
+            string[] found = new[] { "BaseStation.sqb", "NavData.db3" }.Select(f => Path.Combine(Harness.StartupPath, f)).ToArray();
+            foreach (string file in found) File.Move(file, file + ".away");
+            try
+            {
+                string notADatabase = Path.Combine(Harness.Folder, "text.sqb");
+                File.WriteAllText(notADatabase, "Not a database, only text that is long enough to be read as the header of one.");
+                Assert.Contains("Could not find a part of the path", StartWithDatabase(Path.Combine(Harness.Folder, "nowhere", "BaseStation.sqb")));
+                Assert.Contains("file is not a database", StartWithDatabase(notADatabase));
+            }
+            finally
+            {
+                foreach (string file in found) File.Move(file + ".away", file);
+            }
+        }
+
+        /// Starts with the database chosen in the start's dialog, feeds the flights and gives the
+        /// message the opening showed
+        static string StartWithDatabase(string path)
+        {
+            string shownBox = null;
+            Harness.WhenShown<Form>(box => shownBox = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+            Harness.WhenShown<FindAircraftDatabase>(d =>
+            {
+                Harness.Field<TextBox>(d, "iDatabaseLocationTextBox").Text = path;
+                Harness.Click(d, "iOKButton");
+            });
+            using (SquawkForm form = Harness.Start())
+            {
+                Harness.Feed(form, Flights);
+                Assert.Contains("EIN154|7700|4CA5E1|Emergency", (string)Harness.Call(form, "BuildSquawkText"));
+            }
+            return shownBox;
+        }
+
+        [Fact]
         public void RemoteAddressesConnectWithoutAHostWindow()
         {
             using (FeedListener feed1 = new FeedListener("127.0.0.2", Flights.Take(2).ToArray()))
