@@ -1063,7 +1063,7 @@ namespace SquawkBox
             wr.WriteLine("<Url>");
             wr.WriteLine("<href>" + KNewLiveUpdateFile + "</href>");
             wr.WriteLine("<refreshMode>onInterval</refreshMode>");
-            wr.WriteLine("<refreshInverval>2</refreshInverval>");
+            wr.WriteLine("<refreshInterval>2</refreshInterval>");
             wr.WriteLine("</Url>");
             wr.WriteLine("</NetworkLink>");
             wr.WriteLine("</Document>");
@@ -1171,7 +1171,7 @@ namespace SquawkBox
                          KGoogleEarthOutputDir + "/" +
                          KNewLiveUpdateFile + "</href>");
             wr.WriteLine("<refreshMode>onInterval</refreshMode>");
-            wr.WriteLine("<refreshInverval>2</refreshInverval>");
+            wr.WriteLine("<refreshInterval>2</refreshInterval>");
             wr.WriteLine("</Url>");
             wr.WriteLine("</NetworkLink>");
             wr.WriteLine("</Document>");

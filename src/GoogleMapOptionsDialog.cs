@@ -705,7 +705,7 @@ namespace SquawkBox
             process.StartInfo.FileName = "IExplore";
             process.StartInfo.Arguments = "http://www.live-clouds.example/live-global-clouds-for-google-earth/";
             process.Start();
-            iGoogleAPILinkLabel.LinkVisited = true;
+            iRealTimeCloudsLinkLabel.LinkVisited = true;
         }
         #endregion
 

@@ -88,6 +88,12 @@ namespace SquawkBox.Tests
                 Assert.Contains("EIN154", File.ReadAllText(Path.Combine("GoogleEarth", "~temp.kml")));
                 Assert.Contains("~temp.kml", File.ReadAllText(Path.Combine("GoogleEarth", "WATCH_LIVE_FLIGHTS.kml")));
                 Assert.Contains("<href>http://127.0.0.1/bin/GoogleEarth/~temp.kml</href>", File.ReadAllText(Path.Combine("GoogleEarth", "Broadcast_flights.kml")));
+                // Both network links refresh every two seconds
+                foreach (string link in new[] { "WATCH_LIVE_FLIGHTS.kml", "Broadcast_flights.kml" })
+                {
+                    System.Xml.Linq.XNamespace kml = "http://www.opengis.net/kml/2.2";
+                    Assert.Equal("2", System.Xml.Linq.XDocument.Load(Path.Combine("GoogleEarth", link)).Descendants(kml + "refreshInterval").Single().Value);
+                }
 
                 Harness.SendSysCommand(form, 6010);
                 Harness.PumpUntil(() => !Harness.Field<bool>(form, "iExportingLiveFlights"));

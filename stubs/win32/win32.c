@@ -426,11 +426,10 @@ static void *MenuThread(void *unused)
         {
             XEvent ev;
             XNextEvent(menuDisplay, &ev);
+            /* The press's grab is kept until the popup takes the pointer, so that the button's
+               release never reaches the window as a click */
             if (ev.type == ButtonPress)
-            {
-                XUngrabPointer(menuDisplay, CurrentTime);
                 RunPopup(menuDisplay, (long)ev.xbutton.window, ev.xbutton.x_root, ev.xbutton.y_root);
-            }
         }
         fd_set fds;
         FD_ZERO(&fds);
