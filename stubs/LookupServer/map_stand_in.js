@@ -1,7 +1,7 @@
 // Stand-in for the Google Maps and Google loader scripts that SquawkBox's live map page loads:
 // just the members the page and showFlights.js use. The map is a plain background; markers,
-// labels and lines are placed on it by a simple equirectangular projection. The Earth plug-in
-// is never available.
+// overlays and lines are placed on it by a simple equirectangular projection. A marker shows its
+// title only as a tooltip. The Earth plug-in is never available.
 var google = window.google || {};
 google.load = function(module, version) {};
 google.setOnLoadCallback = function(callback) { window.addEventListener('load', callback); };
@@ -31,25 +31,25 @@ google.maps = {
       return { x: div.clientWidth / 2 + (p.lng() - center.lng()) * scale, y: div.clientHeight / 2 - (p.lat() - center.lat()) * scale };
     };
   },
+  event: { addListener: function(marker, name, handler) { marker.element.addEventListener(name, handler); } },
+  OverlayView: function() {},
   Marker: function(options) {
     var self = this, map = null, position = options.position;
-    var img = document.createElement('img'), label = document.createElement('div');
-    img.style.position = label.style.position = 'absolute';
+    var img = this.element = document.createElement('img');
+    img.style.position = 'absolute';
     img.className = 'aircrafticon';
-    label.className = 'aircraftlabel';
     this.draw = function() {
       var p = map.toPixels(position);
       img.style.left = (p.x - 10) + 'px'; img.style.top = (p.y - 10) + 'px';
-      label.style.left = (p.x + 12) + 'px'; label.style.top = (p.y - 8) + 'px';
     };
     this.setPosition = function(p) { position = p; if (map) self.draw(); };
     this.getPosition = function() { return position; };
     this.setIcon = function(icon) { img.src = icon; };
-    this.setTitle = function(title) { img.title = title; label.innerText = title; };
+    this.setTitle = function(title) { img.title = title; };
     this.setMap = function(m) {
-      if (map) { map.remove(self); map.div.removeChild(img); map.div.removeChild(label); }
+      if (map) { map.remove(self); map.div.removeChild(img); }
       map = m;
-      if (map) { map.add(self); map.div.appendChild(img); map.div.appendChild(label); self.draw(); }
+      if (map) { map.add(self); map.div.appendChild(img); self.draw(); }
     };
     this.setIcon(options.icon);
     this.setTitle(options.title || '');
@@ -62,6 +62,7 @@ google.maps = {
     line.setAttribute('fill', 'none');
     line.setAttribute('stroke', options.strokeColor || '#000');
     line.setAttribute('stroke-width', options.strokeWeight || 2);
+    line.setAttribute('stroke-opacity', options.strokeOpacity == undefined ? 1 : options.strokeOpacity);
     svg.appendChild(line);
     this.draw = function() {
       line.setAttribute('points', options.path.map(function(p) { var q = map.toPixels(p); return q.x + ',' + q.y; }).join(' '));
@@ -73,4 +74,15 @@ google.maps = {
     };
     this.setMap(options.map || null);
   }
+};
+// An overlay is drawn into the map's own element, in pixels from its top left corner
+google.maps.OverlayView.prototype.setMap = function(m) {
+  if (this.map) { this.map.remove(this); this.onRemove(); }
+  this.map = m;
+  if (m) { m.add(this); this.onAdd(); this.draw(); }
+};
+google.maps.OverlayView.prototype.getPanes = function() { return { floatPane: this.map.div }; };
+google.maps.OverlayView.prototype.getProjection = function() {
+  var map = this.map;
+  return map && { fromLatLngToDivPixel: function(p) { return map.toPixels(p); } };
 };

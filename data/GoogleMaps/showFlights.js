@@ -1,9 +1,41 @@
 // Shows SquawkBox's live flights on the map page: reads the flight data file every
 // updateFrequencyInSecs seconds and keeps one marker with a label per aircraft, and the trails.
-// SquawkBox renames this file to showFlights.js when it writes the page.
+// The page's options: Lbls (0 click to view, 1 mouse over, 2 permanent), TxtSize (per cent),
+// lblTrns (label transparency, per cent) and ConTrans (trail transparency, per cent).
 
 var aircraftMarkers = {};
 var trailLines = [];
+
+// The aircraft's label, drawn by the page beside its marker in LiveMaps.css's aircraftlabel style
+function AircraftLabel(marker)
+{
+  var div = this.div = document.createElement('div');
+  this.marker = marker;
+  div.className = 'aircraftlabel';
+  div.style.position = 'absolute';
+  div.style.fontSize = TxtSize + '%';
+  div.style.opacity = (100 - lblTrns) / 100;
+  div.style.visibility = Lbls == 2 ? 'visible' : 'hidden';
+  if (Lbls == 1)
+  {
+    google.maps.event.addListener(marker, 'mouseover', function() { div.style.visibility = 'visible'; });
+    google.maps.event.addListener(marker, 'mouseout', function() { div.style.visibility = 'hidden'; });
+  }
+  if (Lbls == 0)
+    google.maps.event.addListener(marker, 'click', function() { div.style.visibility = div.style.visibility == 'visible' ? 'hidden' : 'visible'; });
+  this.setMap(map);
+}
+AircraftLabel.prototype = new google.maps.OverlayView();
+AircraftLabel.prototype.onAdd = function() { this.getPanes().floatPane.appendChild(this.div); };
+AircraftLabel.prototype.onRemove = function() { this.div.parentNode.removeChild(this.div); };
+AircraftLabel.prototype.draw = function()
+{
+  var projection = this.getProjection();
+  if (!projection) return;
+  var p = projection.fromLatLngToDivPixel(this.marker.getPosition());
+  this.div.style.left = (p.x + 12) + 'px';
+  this.div.style.top = (p.y - 8) + 'px';
+};
 
 // Applies the saved map view, "latitude,longitude,zoom" in the cookie called name, if there is one
 function getCookie(name)
@@ -26,8 +58,9 @@ function getCookie(name)
   return null;
 }
 
-// The label's text: the layout string's letters, lines separated by ';'
-function labelText(layout, fields)
+// The label's text: the layout string's letters, lines separated by ';'. The altitude is a
+// flight level at or above the transition altitude, in feet below it.
+function labelText(layout, fields, transitionAltitude)
 {
   var names = { M: 2, L: 3, R: 6, F: 7, P: 8, T: 9, S: 10, H: 11, V: 12 };
   var lines = layout.split(';');
@@ -40,7 +73,11 @@ function labelText(layout, fields)
       var index = names[lines[i].charAt(j)];
       if (index == undefined) continue;
       var value = fields[index];
-      if (lines[i].charAt(j) == 'L') value = 'FL' + Math.round(parseInt(value, 10) / 100);
+      if (lines[i].charAt(j) == 'L')
+      {
+        var feet = parseInt(value, 10);
+        value = feet >= transitionAltitude ? 'FL' + Math.round(feet / 100) : feet + 'ft';
+      }
       if (value && value != '-') parts.push(value);
     }
     if (parts.length > 0) text.push(parts.join(' '));
@@ -62,7 +99,7 @@ function showFlightData(xml)
     var modeS = fields[2];
     var position = new google.maps.LatLng(parseFloat(fields[0]), parseFloat(fields[1]));
     var icon = 'MapImages/' + fields[4] + '.png';
-    var label = labelText(layout, fields);
+    var label = labelText(layout, fields, parseInt(o[11], 10));
     seen[modeS] = true;
     var marker = aircraftMarkers[modeS];
     if (marker)
@@ -73,13 +110,17 @@ function showFlightData(xml)
     }
     else
     {
-      aircraftMarkers[modeS] = new google.maps.Marker({ position: position, map: map, icon: icon, title: label });
+      marker = aircraftMarkers[modeS] = new google.maps.Marker({ position: position, map: map, icon: icon, title: label });
+      marker.aircraftLabel = new AircraftLabel(marker);
     }
+    marker.aircraftLabel.div.innerText = label;
+    marker.aircraftLabel.draw();
   }
   for (var key in aircraftMarkers)
   {
     if (!seen[key])
     {
+      aircraftMarkers[key].aircraftLabel.setMap(null);
       aircraftMarkers[key].setMap(null);
       delete aircraftMarkers[key];
     }
@@ -100,7 +141,7 @@ function showFlightData(xml)
       var offset = points[j].split(';');
       path.push(new google.maps.LatLng(lat + parseInt(offset[0], 10) / 10000, lon + parseInt(offset[1], 10) / 10000));
     }
-    trailLines.push(new google.maps.Polyline({ path: path, map: map, strokeColor: style[0], strokeWeight: parseInt(style[1], 10) }));
+    trailLines.push(new google.maps.Polyline({ path: path, map: map, strokeColor: style[0], strokeWeight: parseInt(style[1], 10), strokeOpacity: (100 - ConTrans) / 100 }));
   }
 }
 
