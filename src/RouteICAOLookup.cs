@@ -128,8 +128,8 @@ namespace SquawkBox
             }
 
             // A route such as "EGLL-KJFK" yields one code per segment; empty segments from doubled
-            // dashes reach AddAirport as empty strings.
-            string[] routes = route.Split('-');
+            // or trailing dashes name no airport and are dropped.
+            string[] routes = route.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < routes.Length; ++i)
             {
@@ -173,8 +173,9 @@ namespace SquawkBox
 
             try
             {
-                // The file is opened and scanned for every lookup rather than kept open.
-                fs = new FileStream(iICAOFilePath, FileMode.Open);
+                // The file is opened and scanned for every lookup rather than kept open; reading is
+                // all it needs.
+                fs = new FileStream(iICAOFilePath, FileMode.Open, FileAccess.Read);
             }
             catch (Exception)
             {
@@ -196,10 +197,12 @@ namespace SquawkBox
             long characterDataStartOffset = 0;
 
             Int32 bytesInTable = br.ReadInt32();
+            // The character data ends at the file's end, or at the next table entry's offset
+            long characterDataEndOffset = fs.Length - bytesInTable;
 
             // Table entries are in ascending character order, so the scan stops once it passes
-            // 'Z'; each read consumes the character and its 8-byte offset.
-            while (currentChar != airportCode[0] && currentChar <= 'Z')
+            // 'Z' or the table's end; each read consumes the character and its 8-byte offset.
+            while (currentChar != airportCode[0] && currentChar <= 'Z' && br.BaseStream.Position < bytesInTable)
             {
                 try
                 {
@@ -219,12 +222,17 @@ namespace SquawkBox
 
             // The offset in the table is relative to the character data, so the table length
             // stored at the file start is added to it.
-            if (currentChar > 'Z')
+            if (currentChar != airportCode[0])
             {
                 // Did not find the entry
                 br.Close();
                 fs.Close();
                 return string.Empty;
+            }
+            if (br.BaseStream.Position < bytesInTable)
+            {
+                br.ReadChar();
+                characterDataEndOffset = br.ReadInt64();
             }
 
             // We are now at the start of the entries for a particular character - match second character onwards
@@ -241,12 +249,14 @@ namespace SquawkBox
             string city = string.Empty;
             string state = string.Empty;
 
-            // Entries are read in sequence until a code matches; the scan can run into the next
-            // character's section, so a tail belonging to another first letter may match.
+            // Entries are read in sequence until a code matches; the next character's section
+            // ends the scan as the end of the file does, so no other first letter's tail matches.
             while (airport != match)
             {
                 try
                 {
+                    if (br.BaseStream.Position >= characterDataEndOffset + bytesInTable)
+                        throw new EndOfStreamException();
                     airport = br.ReadString();
                 }
                 catch (Exception)

@@ -128,8 +128,9 @@ namespace SquawkBox
 			}
 
 			SQLiteDataReader reader = cmd.ExecuteReader();
-			// The count drops once per matching flight. Scanning stops early when it reaches zero.
-			// An empty flight list reads no rows at all.
+			// The count drops once per matching flight, which then leaves the list, so a Mode S
+			// held in several rows counts once. Scanning stops early when it reaches zero. An
+			// empty flight list reads no rows at all.
 			int remainingFlightsWithRegistrationsToFind = flightsWithoutFlightNumbers.Count;
 
 			while (remainingFlightsWithRegistrationsToFind > 0 && reader.Read())
@@ -143,9 +144,12 @@ namespace SquawkBox
 					{
 						iSquawkCodeDatabase.SetAircraftRegistration(flightsWithoutFlightNumbers[i].Index, ar);
 						--remainingFlightsWithRegistrationsToFind;
+						flightsWithoutFlightNumbers.RemoveAt(i--);
 					}
 				}
 			}
+			reader.Close();
+			cmd.Dispose();
 		}
 
 		public string GetAircraftRegistrationFromModeS(string modeS)

@@ -487,9 +487,8 @@ namespace SquawkBox
             for (int index = 0; index < squawkCodeDatabase.Count; index++)
             {
                 TimeSpan timeBetweenTimes = thisTime - squawkCodeDatabase[index].TimeLastUpdated;
-                // Days are ignored, so an entry idle for 24h 10s counts as 10 seconds old; for
-                // example 1h 2m 5s gives 3725.
-                int timeBetweenTimesInSecs = timeBetweenTimes.Hours * 3600 + timeBetweenTimes.Minutes * 60 + timeBetweenTimes.Seconds;
+                // Whole seconds, days included: 1h 2m 5s gives 3725, and 1 day 10s gives 86410.
+                long timeBetweenTimesInSecs = (long)timeBetweenTimes.TotalSeconds;
 
                 if (timeBetweenTimesInSecs > numOfSecondsMaxAge)
                 {
@@ -596,12 +595,12 @@ namespace SquawkBox
                 outputString += "\r\n";
             }
 
-            // Each column is as wide as its longest value among entries with a Mode S, so headers
-            // and rows line up.
-            int flightLength = 0;
-            int regLength = 0;
-            int routeLength = 0;
-            int typeLength = 0;
+            // Each column is as wide as its header or its longest value among entries with a Mode
+            // S, so headers and rows line up.
+            int flightLength = "Flight".Length;
+            int regLength = "Reg".Length;
+            int routeLength = "Route".Length;
+            int typeLength = "Type".Length;
 
             //Calculate the max width of each part of the output
             for (int index = 0; index < squawkCodeDatabase.Count; index++)
@@ -631,8 +630,6 @@ namespace SquawkBox
             }
 
             string outputLine = "Pos ModeS  Sqwk";
-            // A column whose values are all empty has width zero, so the "?" placeholder makes
-            // those rows one character wider than the header.
             outputLine += " " + "Flight".PadRight(flightLength);
             outputLine += " " + "Reg".PadRight(regLength);
             outputLine += " " + "Route".PadRight(routeLength);
@@ -686,17 +683,17 @@ namespace SquawkBox
                     }
                     aircraftType = aircraftType.PadRight(typeLength);
 
-                    // A negative speed or heading prints "?"; "###.#" gives 0 as an empty string
-                    // and 250.25 as "250.3".
+                    // A negative speed or heading prints "?"; "##0.#" gives 0 as "0" and 250.25 as
+                    // "250.3".
                     if (squawkCodeDatabase[index].GroundSpeed >= 0)
                     {
-                        groundSpeed = squawkCodeDatabase[index].GroundSpeed.ToString("###.#");
+                        groundSpeed = squawkCodeDatabase[index].GroundSpeed.ToString("##0.#");
                     }
                     groundSpeed = groundSpeed.PadRight(5);
 
                     if (squawkCodeDatabase[index].Heading >= 0)
                     {
-                        heading = squawkCodeDatabase[index].Heading.ToString("###.#");
+                        heading = squawkCodeDatabase[index].Heading.ToString("##0.#");
                     }
                     heading = heading.PadRight(5);
 

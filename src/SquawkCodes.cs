@@ -10,7 +10,7 @@ namespace SquawkBox
 	/// </summary>
 	public class SquawkCodes
 	{
-		private SquawkCodeDef [] squawkCodes = new SquawkCodeDef[9999];
+		private SquawkCodeDef [] squawkCodes = new SquawkCodeDef[10000];
 
 		public SquawkCodes()
 		{
@@ -18,8 +18,8 @@ namespace SquawkBox
 
 			int i;
 			// Every slot gets an entry up front, so CodeDescription returns that entry's
-			// description for any code 0 to 9998 even if the file is missing or partly bad.
-			for(i = 0; i < 9999; i++)
+			// description for any code 0 to 9999 even if the file is missing or partly bad.
+			for(i = 0; i < 10000; i++)
 				squawkCodes[i] = new SquawkCodeDef();
 
 			bool Found;
@@ -71,18 +71,18 @@ namespace SquawkBox
 				{
 					string msg = "On line " + LineCount + ", the characters '|' and '~' may not be used, line ignored";
 					MessageBox.Show(msg);
-					// This skip leaves LineCount unchanged, so later line numbers in messages come
-					// out one lower per rejected line.
+					LineCount++;
 					continue;
 				}
 
 				// It appears to start with a 4 digit code followed by a minus sign
 				// Possibly with spaces. We'll be tolerant of what we accept here.
-				string Code23 = InputLine.Substring(0, 4);
+				string Code23;
 				ushort First = 0;
 				int FirstEnd = 0;
 				try
 				{
+					Code23 = InputLine.Substring(0, 4);
 					First = Convert.ToUInt16(Code23);
 					FirstEnd = 4;
 				}
@@ -90,6 +90,7 @@ namespace SquawkBox
 				{
 					string msg = "Bad squawk code format on line " + LineCount + ", line ignored";
 					MessageBox.Show(msg);
+					LineCount++;
 					continue;
 				}
 
@@ -106,8 +107,10 @@ namespace SquawkBox
 
 				if(SecondStart < InputLine.Length && InputLine[SecondStart] == '-')
 				{
-					// Skip to the first character of a potential return code.
-					while(SecondStart < InputLine.Length && !Char.IsNumber(InputLine[SecondStart]))
+					// Skip the dash and any spaces to the first character of a potential return
+					// code; a description's own digits further on are not a range end.
+					while(SecondStart < InputLine.Length
+						&& (InputLine[SecondStart] == '-' || Char.IsWhiteSpace(InputLine[SecondStart])))
 					{
 						SecondStart++;
 					}
@@ -115,10 +118,10 @@ namespace SquawkBox
 					if(SecondStart < InputLine.Length && Char.IsNumber(InputLine[SecondStart]))
 					{
 						// A range end needs four characters after the dash, as in "7500-7577";
-						// fewer throws outside the try and stops the file load.
-						Code23 = InputLine.Substring(SecondStart, 4);
+						// fewer rejects the line.
 						try
 						{
+							Code23 = InputLine.Substring(SecondStart, 4);
 							Second = Convert.ToUInt16(Code23);
 							FirstEnd = SecondStart + 4;
 						}
@@ -126,6 +129,7 @@ namespace SquawkBox
 						{
 							string msg = "Bad squawk code on line " + LineCount + ", line ignored";
 							MessageBox.Show(msg);
+							LineCount++;
 							continue;
 						}
 					}

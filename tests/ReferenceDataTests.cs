@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -39,6 +40,38 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void CodeFileIsReadUpTo9999AndItsBadLinesAreSkippedByNumber()
+        {
+            string file = Path.Combine(Harness.StartupPath, "squawk_codes.txt");
+            string shipped = File.ReadAllText(file);
+            List<string> messages = new List<string>();
+            Timer closer = new Timer { Interval = 50 };
+            closer.Tick += delegate
+            {
+                foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                {
+                    messages.Add(Harness.Field<string>(box, "msgbox_text"));
+                    box.Close();
+                }
+            };
+            try
+            {
+                File.WriteAllLines(file, new[] { "Comment", "12", "7000 - VFR, 3 digits", "7500-75", "9999 Largest code", "7700 Emergency" });
+                closer.Start();
+                SquawkCodes codes = new SquawkCodes();
+                Assert.Equal("- VFR, 3 digits", codes.CodeDescription(7000));
+                Assert.Equal("Largest code", codes.CodeDescription(9999));
+                Assert.Equal("Emergency", codes.CodeDescription(7700));
+                Assert.Equal(new[] { "Bad squawk code format on line 2, line ignored", "Bad squawk code on line 4, line ignored" }, messages);
+            }
+            finally
+            {
+                closer.Stop();
+                File.WriteAllText(file, shipped);
+            }
+        }
+
+        [Fact]
         public void CountryComesFromTheModeSRange()
         {
             CountryFromModeS countries = new CountryFromModeS();
@@ -52,11 +85,18 @@ namespace SquawkBox.Tests
         public void RouteAirportsGetTheirNames()
         {
             RouteICAOLookup airports = new RouteICAOLookup();
-            airports.AddRoute("EIDW-EGLL-KJFK-ZZZZ");
+            // The data file may be open elsewhere for reading only: a lookup only reads it
+            using (File.Open(Path.Combine(Harness.StartupPath, "ICAOData.dat"), FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                // Doubled and trailing dashes, a code missing from its letter's section but whose
+                // tail is a later letter's airport, letters past the table's last and lower case
+                airports.AddRoute("EIDW-EGLL--KJFK-ZZZZ-KFPG-OMDB-eidw-");
+            }
             string path = Path.Combine(Harness.Folder, "airports.txt");
             File.Delete(path);
             airports.DumpICAOData(path);
             string[] lines = File.ReadAllLines(path);
+            Assert.Contains("ICAO Airport data, total entries: 3", lines);
             Assert.Contains(lines, l => l.StartsWith("EIDW ") && l.EndsWith(" Ireland, Dublin"));
             Assert.Contains(lines, l => l.StartsWith("EGLL ") && l.EndsWith(" United Kingdom, London Heathrow"));
             Assert.Contains(lines, l => l.StartsWith("KJFK ") && l.EndsWith(" United States, New York John F Kennedy, New York"));
