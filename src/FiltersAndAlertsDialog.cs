@@ -976,6 +976,12 @@ namespace SquawkBox
                 {
                     return false;
                 }
+                // Both ends of a range are of the first part's kind
+                if ((loop1 > 0) && ((split[0].Length > 4) != (type == FilterType.Hex)))
+                {
+                    MessageBox.Show("Both codes of a range must be squawk codes or both hex ICAO codes");
+                    return false;
+                }
             }
 
             int fro = 0;
@@ -1055,8 +1061,7 @@ namespace SquawkBox
                 return false;
             }
 
-            // The type follows the first part only, so a range may mix a short and a long part. In
-            // that case the second part is still parsed under its own rule.
+            // The type follows the first part, which the second part of a range matches.
             if (split[0].Length > 4)
             {
                 filterType = FilterType.Hex;
@@ -1130,6 +1135,7 @@ namespace SquawkBox
                 iSoundFilenameTextBox.SelectionStart = iSoundFilenameTextBox.Text.Length - 1;
                 iTimesTextBox.Text = "1";
             }
+            openWaveFilelDialog.Dispose();
         }
 
         /// <summary>
@@ -1320,7 +1326,8 @@ namespace SquawkBox
             }
 
             /* Draw the text */
-            e.Graphics.DrawString(iAlertListBoxStrings[e.Index].Text, iAlertListBoxFont, new SolidBrush(iAlertListBoxStrings[e.Index].Colour), e.Bounds);
+            using (SolidBrush brush = new SolidBrush(iAlertListBoxStrings[e.Index].Colour))
+                e.Graphics.DrawString(iAlertListBoxStrings[e.Index].Text, iAlertListBoxFont, brush, e.Bounds);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace SquawkBox
 
             // The timer starts with the Windows Forms default interval until ScrollInterval is
             // set. Each tick moves the text by ScrollAmount pixels.
-            tmrScroll = new Timer(new System.ComponentModel.Container());
+            tmrScroll = new Timer(components = new System.ComponentModel.Container());
             tmrScroll.Tick += new EventHandler(tmrScroll_Tick);
             this.Size = new Size(360, 104);
             // iVerticalScroll is still false here, so the text starts at the right edge (x = 360).
@@ -336,12 +336,11 @@ namespace SquawkBox
                 if (action == OutputTextAction.Display)
                 {
                     // check for special code and assign colours accordingly
-                    int area2Int = 0;
-                    int area2HexInt = 0;
+                    int area2Int = -1;
+                    int area2HexInt = -1;
                     try
                     {
-                        // Unparsable or empty codes stay 0, so they still match any special range
-                        // that includes 0.
+                        // Unparsable or empty codes stay -1, so they match no special range.
                         area2Int = int.Parse(area2Str);
                     }
                     catch
@@ -383,22 +382,23 @@ namespace SquawkBox
                         // Always place in the middle - in fact adjust the others to be by this!!!
                         iYposition = (height - iFlightNumberFont.Height) / 2;
                     }
-                    graphics.DrawString(area1Str, iFlightNumberFont, new System.Drawing.SolidBrush(flightNumberColour), iXposition + width, iYposition + yoffset);
+                    using (Brush brush = new System.Drawing.SolidBrush(flightNumberColour))
+                        graphics.DrawString(area1Str, iFlightNumberFont, brush, iXposition + width, iYposition + yoffset);
                     // After the loop this holds the last flight number drawn before the break, or
                     // the final one if there was no break.
                     iLastVisibleFlightNumber = area1Str;
 
                     if (iVerticalScroll)
                     {
-                        // Once the text start is past the far edge, nothing more can be visible.
+                        // Once this entry starts past the far edge, nothing more can be visible.
                         // Only the display pass breaks, so the measured size always covers every
                         // entry.
-                        if (this.iYposition > this.Height)
+                        if (this.iYposition + yoffset > this.Height)
                             break;
                     }
                     else
                     {
-                        if (this.iXposition > this.Width)
+                        if (this.iXposition + width > this.Width)
                             break;
                     }
                 }
@@ -427,7 +427,8 @@ namespace SquawkBox
                             // Always place in the middle - in fact adjust the others to be by this!!!
                             iYposition = (height - iSquawkCodeFont.Height) / 2;
                         }
-                        graphics.DrawString(area2Str, iSquawkCodeFont, new System.Drawing.SolidBrush(squawkCodeColour), iXposition + width, iYposition + yoffset);
+                        using (Brush brush = new System.Drawing.SolidBrush(squawkCodeColour))
+                            graphics.DrawString(area2Str, iSquawkCodeFont, brush, iXposition + width, iYposition + yoffset);
                     }
                     size = graphics.MeasureString(area2Str, iSquawkCodeFont);
                     areaSquawkCodeWidth = (int)size.Width;
@@ -452,7 +453,8 @@ namespace SquawkBox
                     {
                         iYposition = (height - iDescriptionFont.Height) / 2;
                     }
-                    graphics.DrawString(area3Str, iDescriptionFont, new System.Drawing.SolidBrush(descriptionColour), iXposition + width, iYposition + yoffset);
+                    using (Brush brush = new System.Drawing.SolidBrush(descriptionColour))
+                        graphics.DrawString(area3Str, iDescriptionFont, brush, iXposition + width, iYposition + yoffset);
                 }
                 // Entries are spaced 12 pixels apart.
                 width += (int)graphics.MeasureString(area3Str, iDescriptionFont).Width + iSeparationOfFlightDetails;

@@ -131,9 +131,9 @@ namespace SquawkBox
 			iAlwaysOnTopCheckBox.CheckState = (iTopMostForm == true) ? CheckState.Checked : CheckState.Unchecked;
 			iShowSquawkCodeCheckBox.CheckState = (iShowSquawkCode == true) ? CheckState.Checked : CheckState.Unchecked;
 			iAllowInternetLookupCheckBox.CheckState = (iAllowInternetLookup == true) ? CheckState.Checked : CheckState.Unchecked;
-			// "0.0" shows one decimal place, so a stored 0.05 appears as 0.1 and is saved that way
-			// if OK is pressed unchanged.
-			iInternetLookupTimeoutTextBox.Text = iParentForm.InternetLookupTimeout.ToString("0.0"); 
+			// "0.0#" shows up to two decimal places, so a stored 0.05 appears as 0.05 and is saved
+			// that way if OK is pressed unchanged.
+			iInternetLookupTimeoutTextBox.Text = iParentForm.InternetLookupTimeout.ToString("0.0#"); 
 
 			// Show display priority check box options we've got
 			iFirstPriorityComboBox.Items.Clear();
@@ -333,6 +333,13 @@ namespace SquawkBox
 			// back as it was before the dialog was started
 			iParentForm.TopMost = iTempSaveTopMostForm;
 			Close();
+		}
+
+		private void OnFormClosed(object sender, FormClosedEventArgs e)
+		{
+			// Closed by anything but OK, the title bar's close button too: put topmost back
+			if (DialogResult != DialogResult.OK)
+				iParentForm.TopMost = iTempSaveTopMostForm;
 		}
 
 		private void OnAlwaysOnTopCheckedChanged(object sender, System.EventArgs e)
@@ -1085,6 +1092,7 @@ namespace SquawkBox
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Options";
 			this.Load += new System.EventHandler(this.OnFormLoad);
+			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.OnFormClosed);
 			((System.ComponentModel.ISupportInitialize)(this.iScrollAmountTrackBar)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.iScrollIntervalTrackBar)).EndInit();
 			this.iFlightNumberGroupBox.ResumeLayout(false);

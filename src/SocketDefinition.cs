@@ -83,7 +83,7 @@ namespace SquawkBox
             System.Net.IPHostEntry hostInfo;
 
             // Any character other than a digit or '.' makes the text be treated as a host name. An
-            // empty string skips this loop and then fails in IPAddress.Parse, which throws.
+            // empty string skips this loop and is then reported as no IP address.
             for (i = 0; i < ipAddress.Length; i++)
             {
                 if (!char.IsDigit(ipAddress[i]) && ipAddress[i] != '.')
@@ -107,14 +107,19 @@ namespace SquawkBox
                     System.Windows.Forms.MessageBox.Show(str, "Connection problem");
                     return false;
                 }
-                // Uses only the first resolved address, which may be IPv6 and would not match the
-                // IPv4 socket created in the constructor.
-                ipAddress = hostInfo.AddressList[0].ToString();
+                // Uses the first IPv4 resolved address, which the IPv4 socket created in the
+                // constructor can reach, else the first one.
+                ipAddress = (Array.Find(hostInfo.AddressList, a => a.AddressFamily == AddressFamily.InterNetwork) ?? hostInfo.AddressList[0]).ToString();
 
             }
 
             // Convert the ipAddress to the internal format (bytes)
-            System.Net.IPAddress serverAddress = System.Net.IPAddress.Parse(ipAddress);
+            System.Net.IPAddress serverAddress;
+            if (!System.Net.IPAddress.TryParse(ipAddress, out serverAddress))
+            {
+                System.Windows.Forms.MessageBox.Show("\"" + ipAddress + "\" is not an IP address\n\nAddress ignored!", "Connection problem");
+                return false;
+            }
             System.Net.IPEndPoint connectMachineInfo = new System.Net.IPEndPoint(serverAddress, portNo);
 
             // Call the connect function.

@@ -437,7 +437,15 @@ namespace SquawkBox
 
             iGoogleEarthKML = new GoogleEarthKML();
             iGoogleMaps     = new GoogleMaps();
-            ReadOptions();
+            try
+            {
+                ReadOptions();
+            }
+            catch( Exception )
+            {
+                // A truncated or unreadable options file keeps what was read before the error;
+                // the rest keeps its defaults, and the file is written afresh on closing.
+            }
 
 			if (iUseAircraftDatabase && iSQLNavData == null )
 			{
@@ -606,10 +614,9 @@ namespace SquawkBox
                 this.Text = iProgramName;
                 iNumOfConnections++;
             }
-            this.UpdateTitle(true);
-            // This always returns true even when no socket connected, so callers never see a
-            // failed attempt this way.
-            return true;
+            // Success is at least one socket connected; otherwise the caller counts a failed attempt.
+            this.UpdateTitle(iNumOfConnections > 0);
+            return iNumOfConnections > 0;
         }
 
         /// Data Arrived, from the socket see if it contains anything we want
@@ -2280,11 +2287,12 @@ namespace SquawkBox
         /// Read the options files from the working directory
 	    private void ReadOptions()
         {
-            FileStream istream = null;
+            Stream istream = null;
             string fullPath = Path.GetDirectoryName(Application.ExecutablePath) + @"\" + iOptionsFilename;
             try
             {
-                istream = new FileStream(fullPath, FileMode.Open);
+                // Read whole, so the file is closed however the reading below ends
+                istream = new MemoryStream(File.ReadAllBytes(fullPath));
             }
             catch
             {
@@ -2567,10 +2575,10 @@ namespace SquawkBox
             writer.Write((bool)            iLocationIsRemembered );
             writer.Write((int)             iRememberedLocation.X );
             writer.Write((int)             iRememberedLocation.Y );
-            // The current Width and Height are stored, not iRememberedSize, so the size saved is
-            // whatever the window has at the time of writing.
-            writer.Write((int)             this.Width );
-            writer.Write((int)             this.Height );
+            // The remembered size is stored with the remembered location, whatever size the window
+            // has at the time of writing.
+            writer.Write((int)             iRememberedSize.Width );
+            writer.Write((int)             iRememberedSize.Height );
             writer.Write((bool)            this.ScrollVertically);
             writer.Write((bool)            false);
             if( iGoogleEarthKML != null )
@@ -2900,8 +2908,7 @@ namespace SquawkBox
                 bool connected = false;
                 String errorMessage = String.Empty;
                 // After KMaxConnectionAttempts (100) failed attempts, connecting stops until the
-                // count is reset; ConnectToSocket currently never reports failure, so this counter
-                // does not decrease.
+                // count is reset.
                 if(iConnectionAttemptsLeft > 0)     // Stop socket connection attempts if we have already attempted too many times to connect
                 {
                     connected = ConnectToSocket(ref errorMessage);
@@ -2969,19 +2976,23 @@ namespace SquawkBox
                 squawk_reply_id_pos = 3;
             }
             // Reading resumes at iRecordedFilePosition, so each scroll of the marquee picks up
-            // only the lines added to the file since the last call.
-            using( FileStream iInstream = new FileStream( fullPath, FileMode.Open) )
+            // only the lines added to the file since the last call; the recorder may still have
+            // the file open for writing.
+            using( FileStream iInstream = new FileStream( fullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite) )
             {
             iInstream.Seek(iRecordedFilePosition,SeekOrigin.Begin);
             while(iInstream.Position < iInstream.Length)
             {
                 int readPosn  = 0;
-                // Each line is read byte by byte into a 256-character buffer until a carriage
-                // return or end of file; a line longer than 256 bytes overflows the buffer and
-                // throws.
+                // Each line is read byte by byte into a 256-character buffer, doubled whenever a
+                // longer line fills it, until a carriage return or end of file.
                 char[] buffer = new char[256];
                 do
                 {
+                    if( readPosn == buffer.Length )
+                    {
+                        Array.Resize( ref buffer, buffer.Length * 2 );
+                    }
                     buffer[readPosn++] = (char)iInstream.ReadByte();
                 } while(buffer[readPosn-1] != '\r' && iInstream.Position < iInstream.Length);
                 if( iInstream.Position < iInstream.Length )
@@ -3054,10 +3065,9 @@ namespace SquawkBox
                     }
                     catch
                     {
-                        // A malformed date or numeric id ends the whole pass with false, and
-                        // iRecordedFilePosition is not advanced, so the same line is read again
-                        // next time.
-                        return false;
+                        // A malformed date or numeric id skips its line, as a short line is
+                        // skipped, and the rest of the file is still read.
+                        continue;
                     }
                     DateTime modeSTimeOut = DateTime.Now;
                     try
@@ -3066,7 +3076,7 @@ namespace SquawkBox
                     }
                     catch
                     {
-                        return false;
+                        continue;
                     }
                     if( iTimeoutOnFlights != kNeverTimeout )
                     {
@@ -3087,7 +3097,7 @@ namespace SquawkBox
                     }
                     catch
                     {
-                        return false;
+                        continue;
                     }
                     String flightNumber = String.Empty;
                     if( data[hex_id_pos].Length > 0 )

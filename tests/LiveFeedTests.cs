@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -44,6 +45,20 @@ namespace SquawkBox.Tests
                 Harness.PumpUntil(() => pleaseStart.Visible);
                 Assert.Equal("Please start AirNav RadarBox or SBS-1 BaseStation", pleaseStart.Text);
                 Harness.Stop(form);
+            }
+        }
+
+        [Fact]
+        public void MarqueeDrawsUpToTheFirstEntryPastItsEdge()
+        {
+            using (MarqueeLabel marquee = new MarqueeLabel { Width = 300 })
+            using (Bitmap bitmap = new Bitmap(300, 104))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                marquee.DisplayText = string.Join("\t", new[] { "A", "B", "C", "D" }.Select(f => f + "|4012|400A1B|Assigned by ATC, en-route code block"));
+                Harness.SetField(marquee, "iXposition", 0);
+                Harness.Call(marquee, "OnPaint", new PaintEventArgs(graphics, marquee.ClientRectangle));
+                Assert.Equal("C", marquee.LastVisibleFlightNumber);
             }
         }
 
@@ -115,6 +130,25 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void HostWithoutAFeedCountsAFailedAttempt()
+        {
+            using (Form host = new Form { Text = "BaseStation test host" })
+            using (SquawkForm form = Harness.Start())
+            {
+                string problem = null;
+                Harness.WhenShown<Form>(box => problem = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+                host.Show();
+                form.Show();
+                Label pleaseStart = Harness.Field<Label>(form, "iPleaseStartLabel");
+                Harness.PumpUntil(() => pleaseStart.Visible);
+                Assert.Equal("Connection to port 30003 failed, attempt no.: 1", pleaseStart.Text);
+                Assert.Equal("SquawkBox - Not Connected", form.Text);
+                Assert.StartsWith("Connection failed to 127.0.0.1:30003", problem);
+                Harness.Stop(form);
+            }
+        }
+
+        [Fact]
         public void RemoteAddressesConnectWithoutAHostWindow()
         {
             using (FeedListener feed1 = new FeedListener("127.0.0.2", Flights.Take(2).ToArray()))
@@ -125,12 +159,16 @@ namespace SquawkBox.Tests
                 Harness.WhenShown<OptionsDialog>(d =>
                 {
                     Harness.Field<RadioButton>(d, "iGetDataRemotelyRadioButton").Checked = true;
-                    Harness.Field<TextBox>(d, "iRemoteIPAddressTextBox").Text = "127.0.0.2,127.0.0.3";
+                    Harness.Field<TextBox>(d, "iRemoteIPAddressTextBox").Text = "1..2,127.0.0.2,127.0.0.3";
                     Harness.Click(d, "iOKButton");
                 });
+                // The first address is no IP address: it is passed over
+                string problem = null;
+                Harness.WhenShown<Form>(box => problem = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
                 Harness.SendSysCommand(form, 6015);
                 Harness.PumpUntil(() => Harness.Marquee(form).Contains("EIN154") && Harness.Marquee(form).Contains("BAW123"));
                 Assert.Equal("SquawkBox - 2 connections", form.Text);
+                Assert.StartsWith("\"1..2\" is not an IP address", problem);
                 Harness.Stop(form);
             }
         }
@@ -157,24 +195,36 @@ namespace SquawkBox.Tests
             }
         }
 
+        /// A BaseStation recording's line; more fields lengthen it
+        static string RecordedLine(string date, string modeS, string flight, string squawk, int moreFields = 0)
+        {
+            string[] fields = new[] { date, DateTime.Now.ToString("HH:mm:ss.fff"), "1", modeS, flight }.Concat(Enumerable.Repeat("", 12))
+                .Concat(new[] { squawk, "0", "0", "0", "0" }).Concat(Enumerable.Repeat("", moreFields)).ToArray();
+            return string.Join(",", fields.Select(f => "\"" + f + "\"")) + "\r\n";
+        }
+
         [Fact]
         public void BaseStationRecordingShowsItsFlightsAndLaterLines()
         {
-            string now = DateTime.Now.ToString("yyyy/MM/dd") + "\",\"" + DateTime.Now.ToString("HH:mm:ss.fff");
+            string today = DateTime.Now.ToString("yyyy/MM/dd");
             string path = Path.Combine(Harness.Folder, "recording.bst");
-            File.WriteAllText(path, "\"" + now + "\",\"1\",\"4CA5E1\",\"EIN154\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"7700\",\"0\",\"0\",\"0\",\"0\"\r\n");
             using (FeedListener feed = new FeedListener("127.0.0.1"))
             using (Form host = new Form { Text = "BaseStation test host" })
             using (SquawkForm form = Harness.Start())
+            // The recorder keeps the file open for writing while it grows
+            using (StreamWriter recorder = new StreamWriter(new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.ReadWrite)) { AutoFlush = true })
             {
                 host.Show();
                 form.Show();
                 Harness.PumpUntil(() => form.Text == "SquawkBox - Connected, Waiting for flights");
+                // A line with a malformed date is skipped, and the lines after it are read
+                recorder.Write(RecordedLine(today.Replace('0', 'x'), "400A1B", "BAW999", "4012") + RecordedLine(today, "4CA5E1", "EIN154", "7700"));
                 LoadRecordedFile(form, path);
                 Assert.Equal("EIN154|7700|4CA5E1|Emergency", Harness.Marquee(form));
 
-                File.AppendAllText(path, "\"" + now + "\",\"1\",\"400A1B\",\"BAW123\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"\",\"4012\",\"0\",\"0\",\"0\",\"0\"\r\n");
-                Harness.PumpUntil(() => Harness.Marquee(form).Contains("BAW123|4012|400A1B"));
+                // Later lines, one longer than 256 characters
+                recorder.Write(RecordedLine(today, "400A1B", "BAW123", "4012") + RecordedLine(today, "484412", "KLM1001", "2000", 80));
+                Harness.PumpUntil(() => Harness.Marquee(form).Contains("BAW123|4012|400A1B") && Harness.Marquee(form).Contains("KLM1001|2000|484412"));
                 Harness.Stop(form);
             }
         }
