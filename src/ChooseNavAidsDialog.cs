@@ -69,8 +69,8 @@ namespace SquawkBox
 
                 for (int i = 0; i < iNavAidListBox.Items.Count; i++)
                 {
-                    // A match is any occurrence of the entry name within the chosen string.
-                    if (iNavAidsChosen.IndexOf(iNavAidListBox.Items[i].ToString()) >= 0)
+                    // A match is an entry name that is one of the chosen string's comma separated names.
+                    if (Array.IndexOf(iNavAidsChosen.Split(','), iNavAidListBox.Items[i].ToString()) >= 0)
                     {
                         iNavAidListBox.SelectedIndices.Add(i);
                     }

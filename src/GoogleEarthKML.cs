@@ -1238,7 +1238,7 @@ namespace SquawkBox
             if (iFlightLabelFontSize != 1.0f)
             {
                 wr.WriteLine("<LabelStyle>");
-                wr.WriteLine("<scale>" + iFlightLabelFontSize + "</scale>");
+                wr.WriteLine("<scale>" + iFlightLabelFontSize.ToString(SquawkForm.iUSNumberCulture) + "</scale>");
                 wr.WriteLine("</LabelStyle>");
             }
             wr.WriteLine("</Style>");
@@ -1835,7 +1835,7 @@ namespace SquawkBox
             if (iFlightLabelFontSize != 1.0f)
             {
                 wr.WriteLine("     <LabelStyle>");
-                wr.WriteLine("        <scale>" + iFlightLabelFontSize + "</scale>");
+                wr.WriteLine("        <scale>" + iFlightLabelFontSize.ToString(SquawkForm.iUSNumberCulture) + "</scale>");
                 wr.WriteLine("     </LabelStyle>");
             }
             wr.WriteLine("     <PolyStyle>");

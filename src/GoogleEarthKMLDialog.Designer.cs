@@ -697,10 +697,10 @@ namespace SquawkBox
                 }
                 TimeSpan span = DateTime.Now.Subtract(mostRecent);
                 string displayText=string.Empty;
-                if (span.Hours > 0)
+                if ((int)span.TotalHours > 0)
                 {
-                    displayText += span.Hours + " hour";
-                    if (span.Hours != 1)
+                    displayText += (int)span.TotalHours + " hour";
+                    if ((int)span.TotalHours != 1)
                     {
                         displayText += "s";
                     }
@@ -947,6 +947,11 @@ namespace SquawkBox
         /// </summary>
         private void OnApplyFilterButtonClicked(object sender, System.EventArgs e)
         {
+            // Without a relationship nothing matches, and Show mode would then remove every flight
+            if (iRelationshipComboBox.SelectedIndex < 0)
+            {
+                return;
+            }
             float fltr_alt = 0;
             double fltr_time = 0;
             string stringValue = string.Empty;
@@ -1058,11 +1063,11 @@ namespace SquawkBox
                 {
                     if (iRelationshipComboBox.Text == KBeginsWithTxt)
                     {
-                        remove = string_to_check.StartsWith(stringValue);
+                        remove = string_to_check.ToLower().StartsWith(stringValue.ToLower());
                     }
                     if (iRelationshipComboBox.Text == KEndsWithTxt)
                     {
-                        remove = string_to_check.EndsWith(stringValue);
+                        remove = string_to_check.ToLower().EndsWith(stringValue.ToLower());
                     }
                     if (iRelationshipComboBox.Text == KIsTxt)
                     {
@@ -1149,7 +1154,7 @@ namespace SquawkBox
             int fpos = 0;
             string tmp = iFilenameTextBox.Text.ToLower();
             fpos = tmp.LastIndexOf(".kml");
-            if (fpos > 0)
+            if (fpos > 0 && fpos == tmp.Length - 4)
             {
                 FilenameForSavingData = FilenameForSavingData.Remove(fpos);
             }

@@ -19,10 +19,9 @@ namespace SquawkBox
         }
 
         /// <summary>
-        /// Only indices 0 to 7 are used by the loops below, so FlightNumber (8) and NewLine are
-        /// never counted or listed.
+        /// Indices 0 to 8 are used by the loops below, so NewLine alone is never counted or listed.
         /// </summary>
-        private const int KNumOfLabelTypes = 8;
+        private const int KNumOfLabelTypes = 9;
 
         public static int NumberOfLabelTypes()
         {
@@ -31,7 +30,7 @@ namespace SquawkBox
 
         /// <summary>
         /// Returns the longest label text itself, not its length; on a tie the earlier item wins.
-        /// Of items 0 to 7 this is "Vert. Velocity" (14 characters).
+        /// Of items 0 to 8 this is "Vert. Velocity" (14 characters).
         /// </summary>
         public static string LongestStringLength()
         {

@@ -316,6 +316,7 @@ namespace SquawkBox
                 DialogResult = DialogResult.None;
                 return;
             }
+            iGoogleMapsOptions.GoogleApiKey = iGoogleAPIKeyTextBox.Text;
             // get when the cockpit view is shown
             iGoogleMapsOptions.GEPluginOperation = GoogleMapsOptions.GEPluginOp.ButtonOnPhotoPanel;
             if (iWhenAircraftClickedRadioButton.Checked == true)
@@ -330,8 +331,8 @@ namespace SquawkBox
 
             if (iGoogleMapsOptions.GEPluginOperation != GoogleMapsOptions.GEPluginOp.NeverShown)
             {
-                // The size, tilt, cloud and API key values are read and checked only when the
-                // cockpit view can be shown. With Never, the stored values stay as they were.
+                // The size, tilt and cloud values are read and checked only when the cockpit view
+                // can be shown. With Never, the stored values stay as they were.
                 if (iCockpitViewWidthTextBox.Text.Length == 0)
                 {
                     MessageBox.Show("Enter a width for the cockpit view");
@@ -408,7 +409,6 @@ namespace SquawkBox
                     }
                 }
                 iGoogleMapsOptions.ShowRealTimeClouds = iRealTimeCloudLayerCheckBox.Checked;
-                iGoogleMapsOptions.GoogleApiKey = iGoogleAPIKeyTextBox.Text;
                 float horizonOffset = 0.0f;
                 try
                 {
@@ -537,10 +537,15 @@ namespace SquawkBox
         /// </summary>
         private void OnDrawItem(object sender, DrawItemEventArgs e)
         {
+            // An empty list box draws with index -1, which has no item
+            if (e.Index < 0 || e.Index >= iLabelElements.Count)
+            {
+                return;
+            }
             string item = GoogleMapLabelItem.Item(iLabelElements[(int)e.Index]);
             e.DrawBackground();
             e.DrawFocusRectangle();
-            e.Graphics.DrawString(item, e.Font, new SolidBrush(Color.Black), e.Bounds);
+            e.Graphics.DrawString(item, e.Font, Brushes.Black, e.Bounds);
         }
 
         private void OnMeasureItem(object sender, MeasureItemEventArgs e)
@@ -785,7 +790,8 @@ namespace SquawkBox
 
             g.Dispose();
 
-            // create a data grid view with 8 columns
+            // create a data grid view with 8 columns, in place of those of an earlier call
+            iLabelDataGridView.Columns.Clear();
 
             for (int column = 0; column < KMaxLabelColumns; column++)
             {

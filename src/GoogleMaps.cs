@@ -610,6 +610,7 @@ namespace SquawkBox
             catch
             { 
                MessageBox.Show("CSS creation error. Error opening file: " + inputFilenamePath + "\nSquawkBox can not render aircraft labels without this file!");
+               outputFile.Close();
                return; // If the input file does not exist, just don't create the output file
             }
                
@@ -706,6 +707,7 @@ namespace SquawkBox
             if (iGoogleMapsOptions.LabelView != GoogleMapsOptions.LabelViewType.Permanent )
                outputFile.WriteLine("cursor: pointer;");
             outputFile.WriteLine("}");
+            inputFile.Close();
          }
          outputFile.Close();
       }
@@ -823,7 +825,7 @@ namespace SquawkBox
          // The page receives the local decimal separator separately, while the numbers in the data
          // files always use '.'.
          outputFile.WriteLine ( "var decimalSeparator=\"" +
-            CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator + "\";" );         
+            CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "\";" );         
          outputFile.WriteLine ( "var clientName=\"" + iHostProgram.ToString() + "\";" );
          int iTrans = iGoogleMapsOptions.LabelTransparency;
          outputFile.WriteLine ( "var Lbls=" +  (int) ((byte) iGoogleMapsOptions.LabelView) + ";" );
@@ -922,7 +924,7 @@ namespace SquawkBox
          // down inside it.
          outputFile.WriteLine ( "<div id=\"mapbase\" style=\"position:absolute; left:" + cockpitX + "px; top:" + cockpitY + "px; width:" + (cockpitWidth + 2) + "px; height:" + (cockpitHeight + 20) + "px; z-index:1\"></div>" );
          outputFile.WriteLine ( "<div id=\"map3d\" style=\"position:absolute; left:" + (cockpitX + 1) + "px; top:" + (cockpitY + 20) + "px; width:" + cockpitWidth + "px; height:" + cockpitHeight + "px; z-index:2\"></div>" );
-         outputFile.WriteLine ( "<div id=\"info\" style=\"position:absolute; right:10px; top:28px; width:263x; height:250px; z-index:2\"></div>" );
+         outputFile.WriteLine ( "<div id=\"info\" style=\"position:absolute; right:10px; top:28px; width:263px; height:250px; z-index:2\"></div>" );
          outputFile.WriteLine ( "<div id=\"map_canvas\" style=\"width:100%; height:100%\"></div>" );
          outputFile.WriteLine ( "<script type=\"text/javascript\" src=\"aircraft.js\"></script>" );
          outputFile.WriteLine ( "<script type=\"text/javascript\" src=\"airlines.js\"></script>" );
@@ -1062,7 +1064,7 @@ namespace SquawkBox
                );
             foreach ( FileInfo file in stockImagesDirectory.GetFiles ( "*.png" ) )
             {
-               File.Delete ( file.Name );
+               File.Delete ( file.FullName );
             }
          }
          string  directoryString = KGoogleMapsOutputDir + @"\" + KGoogleStockImagesDir;

@@ -90,22 +90,23 @@ namespace SquawkBox {
 		}
 
 		/// <summary>
-		/// The dialog reads six entries from each shade array on load. A null or shorter array
-		/// throws when the dialog loads.
+		/// The dialog works on copies of the shade arrays, so the caller's change only when it
+		/// takes them back after Save. It reads six entries from each on load: a null array
+		/// throws when set, a shorter one when the dialog loads.
 		/// </summary>
 		public int[] BlueShades {
 			get { return iBlueShades; }
-			set { iBlueShades = value; }
+			set { iBlueShades = (int[])value.Clone(); }
 		}
 
 		public int[] GreenShades {
 			get { return iGreenShades; }
-			set { iGreenShades = value; }
+			set { iGreenShades = (int[])value.Clone(); }
 		}
 
 		public int[] RedShades {
 			get { return iRedShades; }
-			set { iRedShades = value; }
+			set { iRedShades = (int[])value.Clone(); }
 		}
 
 		public byte FlightPathWidth {

@@ -44,6 +44,7 @@ namespace SquawkBox
             if (cnd.ShowDialog() == DialogResult.OK) {
                 CountriesChosen = cnd.NavAidsChosen;
             }
+            cnd.Dispose();
         }
 
         protected override void Dispose(bool disposing) {

@@ -154,6 +154,7 @@ namespace SquawkBox
                         {
                             // User cancelled. Don't do anything
                         }
+                        dlg.Dispose();
                     }
                 }
                 else

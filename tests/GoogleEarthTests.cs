@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -54,6 +55,35 @@ namespace SquawkBox.Tests
                 Assert.Contains("Dublin", kml);
                 Assert.Contains("<name>KONAN</name>", kml);
                 Assert.Contains("<name>LIFFY</name>", kml);
+            }
+        }
+
+        [Fact]
+        public void ShowFilterKeepsTheFlightsThatMatch()
+        {
+            using (SquawkForm form = StartWithFlights())
+            {
+                List<int> counts = new List<int>();
+                Harness.WhenShown<SaveFlightPathsDialog>(d =>
+                {
+                    Harness.Field<RadioButton>(d, "iFilterShowRadioButton").Checked = true;
+                    ComboBox field = Harness.Field<ComboBox>(d, "iFilterItemsComboBox");
+                    TextBox value = Harness.Field<TextBox>(d, "iFilterTextBox");
+                    // A field chosen but no relationship yet filters nothing
+                    field.Text = "Flight ID";
+                    value.Text = "EIN";
+                    Harness.Click(d, "button1");
+                    counts.Add(d.MyFlights.Count);
+                    // A status begins with its first letters as the list shows them, capital included
+                    field.Text = "Status";
+                    Harness.Field<ComboBox>(d, "iRelationshipComboBox").Text = "begins with";
+                    value.Text = d.MyFlights[0].GradientStrg.Substring(0, 3);
+                    Harness.Click(d, "button1");
+                    counts.Add(d.MyFlights.Count);
+                });
+                Harness.SendSysCommand(form, 6008);
+                Harness.PumpUntil(() => counts.Count == 2 && !Application.OpenForms.OfType<SaveFlightPathsDialog>().Any());
+                Assert.Equal(new[] { 1, 1 }, counts);
             }
         }
 
@@ -161,6 +191,20 @@ namespace SquawkBox.Tests
                 });
                 Harness.SendSysCommand(form, 6011);
                 Harness.PumpUntil(() => Kml(form).FlightPathWidth == 9);
+                Assert.Equal(0x332211, Kml(form).BlueShades[2] & 0xFFFFFF);
+
+                // Reset to defaults, then Cancel, leaves the colours as they were
+                bool cancelled = false;
+                Harness.WhenShown<GoogleOptionsDialog>(d =>
+                {
+                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.Click(d, "iResetToDefaultsButton");
+                    Harness.Click(d, "iCancelButton");
+                    cancelled = true;
+                });
+                Harness.SendSysCommand(form, 6011);
+                Harness.PumpUntil(() => cancelled && !Application.OpenForms.OfType<GoogleOptionsDialog>().Any());
                 Assert.Equal(0x332211, Kml(form).BlueShades[2] & 0xFFFFFF);
                 SaveThroughDialog<SaveFlightPathsDialog>(form, 6008, "options");
                 Assert.Contains("<width>9</width>", File.ReadAllText(Path.Combine("GoogleEarth", "options.kml")));

@@ -89,6 +89,43 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
+        public void DialogOffersEveryLabelTypeRestoresItsGridAndKeepsTheKey()
+        {
+            using (SquawkForm form = Harness.Start(inStartupPath: true))
+            {
+                form.Show();
+                GoogleMapsOptions options = Harness.Field<GoogleMapsOptions>(form, "iGoogleMapsOptions");
+                options.ClearLabelItems();
+                options.AddLabelItem(GoogleMapLabelItem.LabelItem.FlightLevel);
+                options.AddLabelItem(GoogleMapLabelItem.LabelItem.NewLine);
+                string[] offered = null;
+                int[] opened = null, restored = null;
+                Harness.WhenShown<GoogleMapOptionsDialog>(d =>
+                {
+                    offered = Harness.Field<ListBox>(d, "iItemsToShowListBox").Items.Cast<string>().ToArray();
+                    DataGridView layout = Harness.Field<DataGridView>(d, "iLabelDataGridView");
+                    opened = new[] { layout.ColumnCount, layout.RowCount };
+                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
+                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.Click(d, "iResetToDefaultsButton");
+                    restored = new[] { layout.ColumnCount, layout.RowCount };
+                    // The cockpit view never shown: the map's key is still taken
+                    Harness.Field<RadioButton>(d, "iNeverShowCockpitViewRadioButton").Checked = true;
+                    Harness.Field<TextBox>(d, "iGoogleAPIKeyTextBox").Text = "new-key";
+                    Harness.Click(d, "iOKButton");
+                });
+                Harness.SendSysCommand(form, 6014);
+                Harness.PumpUntil(() => restored != null && !Application.OpenForms.OfType<GoogleMapOptionsDialog>().Any());
+                Assert.Contains("Flight number", offered);
+                Assert.Equal(8, opened[0]);
+                Assert.Equal(opened, restored);
+                Assert.Equal("new-key", options.GoogleApiKey);
+                Assert.Equal(new[] { GoogleMapLabelItem.LabelItem.FlightNumber, GoogleMapLabelItem.LabelItem.FlightLevel, GoogleMapLabelItem.LabelItem.NewLine },
+                             Enumerable.Range(0, options.NumberOfLabelItems()).Select(options.ItemAt).ToArray());
+            }
+        }
+
+        [Fact]
         public void StoppingWritesOfflinePages()
         {
             using (SquawkForm form = Harness.Start(inStartupPath: true))
