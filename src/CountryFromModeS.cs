@@ -64,7 +64,7 @@ namespace SquawkBox
             try
             {
                 // open country codes file for reading
-                fs = new FileStream(iCountryCodesFilePath, FileMode.Open);
+                fs = new FileStream(iCountryCodesFilePath, FileMode.Open, FileAccess.Read);
             }
             catch
             {

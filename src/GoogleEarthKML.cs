@@ -2044,7 +2044,7 @@ namespace SquawkBox
                         return;
                     }
                     System.IO.FileStream fs =
-                        new System.IO.FileStream(navAidFileToCheck, System.IO.FileMode.Open);
+                        new System.IO.FileStream(navAidFileToCheck, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                     System.IO.BinaryReader br =
                         new System.IO.BinaryReader(fs);
                     // The three header bytes are read only to move past them. Records follow: a
@@ -2148,7 +2148,7 @@ namespace SquawkBox
                     return;
                 }
                 System.IO.FileStream fs =
-                    new System.IO.FileStream(sigPointsFileToUse, System.IO.FileMode.Open);
+                    new System.IO.FileStream(sigPointsFileToUse, System.IO.FileMode.Open, System.IO.FileAccess.Read);
                 System.IO.BinaryReader br =
                     new System.IO.BinaryReader(fs);
                 byte fileType = br.ReadByte();

@@ -1080,7 +1080,7 @@ namespace SquawkBox
                foreach ( FileInfo fileInfo in fileInfos )
                {
                   byte [] readBuffer = new byte[ fileInfo.Length ];
-                  System.IO.BinaryReader reader = new System.IO.BinaryReader ( File.Open ( directoryString + @"\" + fileInfo.Name, FileMode.Open ) );
+                  System.IO.BinaryReader reader = new System.IO.BinaryReader ( File.Open ( directoryString + @"\" + fileInfo.Name, FileMode.Open, FileAccess.Read ) );
                   reader.Read ( readBuffer, 0, ( int) fileInfo.Length );
                   reader.Close();
 
