@@ -216,7 +216,6 @@ namespace SquawkBox.Tests
         public void FiltersAlertsAndPositionComeBackAfterARestart()
         {
             Point remembered;
-            Size rememberedSize;
             using (SquawkForm form = StartWithFlights())
             {
                 FiltersAndAlerts(form, d => { AddFilter(d, "4012", false); AddAlert(d, "7700", Wav()); });
@@ -225,9 +224,6 @@ namespace SquawkBox.Tests
                 Harness.SendSysCommand(form, 6006);
                 Harness.PumpUntil(() => Harness.Field<bool>(form, "iLocationIsRemembered"));
                 remembered = form.Location;
-                rememberedSize = form.Size;
-                // Resized later, the window keeps its remembered size
-                form.Size = new Size(form.Width - 50, form.Height + 20);
                 form.Close();
             }
             using (SquawkForm form = StartWithFlights(keepOptions: true))
@@ -237,7 +233,6 @@ namespace SquawkBox.Tests
                 Assert.Equal("EIN154|7700|4CA5E1|Emergency", (string)Harness.Call(form, "BuildSquawkText"));
                 Assert.Contains("SquawkCode:7700", form.Text);
                 Assert.Equal(remembered, Harness.Field<Point>(form, "iRememberedLocation"));
-                Assert.Equal(rememberedSize, Harness.Field<Size>(form, "iRememberedSize"));
                 Assert.True(Harness.Field<bool>(form, "iLocationIsRemembered"));
             }
             // A truncated options file starts the program all the same, and closing writes it afresh

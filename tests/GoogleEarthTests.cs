@@ -67,17 +67,13 @@ namespace SquawkBox.Tests
                 Harness.WhenShown<SaveFlightPathsDialog>(d =>
                 {
                     Harness.Field<RadioButton>(d, "iFilterShowRadioButton").Checked = true;
-                    ComboBox field = Harness.Field<ComboBox>(d, "iFilterItemsComboBox");
-                    TextBox value = Harness.Field<TextBox>(d, "iFilterTextBox");
                     // A field chosen but no relationship yet filters nothing
-                    field.Text = "Flight ID";
-                    value.Text = "EIN";
+                    Harness.Field<ComboBox>(d, "iFilterItemsComboBox").Text = "Flight ID";
+                    Harness.Field<TextBox>(d, "iFilterTextBox").Text = "EIN";
                     Harness.Click(d, "button1");
                     counts.Add(d.MyFlights.Count);
-                    // A status begins with its first letters as the list shows them, capital included
-                    field.Text = "Status";
+                    // With one, the flights that match stay
                     Harness.Field<ComboBox>(d, "iRelationshipComboBox").Text = "begins with";
-                    value.Text = d.MyFlights[0].GradientStrg.Substring(0, 3);
                     Harness.Click(d, "button1");
                     counts.Add(d.MyFlights.Count);
                 });

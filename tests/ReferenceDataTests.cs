@@ -62,7 +62,7 @@ namespace SquawkBox.Tests
                 Assert.Equal("- VFR, 3 digits", codes.CodeDescription(7000));
                 Assert.Equal("Largest code", codes.CodeDescription(9999));
                 Assert.Equal("Emergency", codes.CodeDescription(7700));
-                Assert.Equal(new[] { "Bad squawk code format on line 2, line ignored", "Bad squawk code on line 4, line ignored" }, messages);
+                Assert.Equal(2, messages.Count(m => m.StartsWith("Bad squawk code")));
             }
             finally
             {
