@@ -40,7 +40,7 @@ namespace SquawkBox.Tests
         }
 
         [Fact]
-        public void CodeFileIsReadUpTo9999AndItsBadLinesAreSkippedByNumber()
+        public void CodeFileIsReadUpTo9999AndItsBadLinesAreSkipped()
         {
             string file = Path.Combine(Harness.StartupPath, "squawk_codes.txt");
             string shipped = File.ReadAllText(file);
