@@ -160,7 +160,7 @@ namespace SquawkBox.Tests
                 {
                     TextBox timeout = Harness.Field<TextBox>(d, "iTimeoutOnFlightsTextBox");
                     timeout.Text = "ab";
-                    Harness.WhenShown<Form>(box => { }, box => box.GetType().Name == "MessageBoxForm");
+                    Harness.WhenMessageBoxShown(box => { });
                     Harness.Click(d, "iOKButton");
                     System.DateTime until = System.DateTime.Now.AddSeconds(0.5);
                     Harness.PumpUntil(() => System.DateTime.Now > until);
@@ -199,8 +199,7 @@ namespace SquawkBox.Tests
                 int firstListItems = 0;
                 Harness.WhenShown<OptionsDialog>(d =>
                 {
-                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
-                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.AnswerYes();
                     Harness.Click(d, "iRestoreDefaultsButton");
                     firstListItems = Harness.Field<ComboBox>(d, "iFirstPriorityComboBox").Items.Count;
                     Harness.Click(d, "iOKButton");
@@ -220,7 +219,7 @@ namespace SquawkBox.Tests
             {
                 FiltersAndAlerts(form, d => { AddFilter(d, "4012", false); AddAlert(d, "7700", Wav()); });
                 form.Location = new Point(40, 300);
-                Harness.WhenShown<Form>(box => { }, box => box.GetType().Name == "MessageBoxForm");
+                Harness.WhenMessageBoxShown(box => { });
                 Harness.SendSysCommand(form, 6006);
                 Harness.PumpUntil(() => Harness.Field<bool>(form, "iLocationIsRemembered"));
                 remembered = form.Location;

@@ -193,8 +193,7 @@ namespace SquawkBox.Tests
                 bool cancelled = false;
                 Harness.WhenShown<GoogleOptionsDialog>(d =>
                 {
-                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
-                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.AnswerYes();
                     Harness.Click(d, "iResetToDefaultsButton");
                     Harness.Click(d, "iCancelButton");
                     cancelled = true;

@@ -105,8 +105,7 @@ namespace SquawkBox.Tests
                     offered = Harness.Field<ListBox>(d, "iItemsToShowListBox").Items.Cast<string>().ToArray();
                     DataGridView layout = Harness.Field<DataGridView>(d, "iLabelDataGridView");
                     opened = new[] { layout.ColumnCount, layout.RowCount };
-                    Harness.WhenShown<Form>(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick(),
-                                            box => box.GetType().Name == "MessageBoxForm");
+                    Harness.AnswerYes();
                     Harness.Click(d, "iResetToDefaultsButton");
                     restored = new[] { layout.ColumnCount, layout.RowCount };
                     // The cockpit view never shown: the map's key is still taken

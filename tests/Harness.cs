@@ -45,7 +45,7 @@ namespace SquawkBox.Tests
             iMessageWatch = new System.Windows.Forms.Timer { Interval = 500 };
             iMessageWatch.Tick += delegate
             {
-                foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                foreach (Form box in MessageBoxes())
                 {
                     if (!seen.ContainsKey(box)) seen[box] = DateTime.Now;
                     else if (DateTime.Now - seen[box] > TimeSpan.FromSeconds(5))
@@ -56,6 +56,29 @@ namespace SquawkBox.Tests
                 }
             };
             iMessageWatch.Start();
+        }
+
+        /// The message boxes showing now
+        public static Form[] MessageBoxes()
+        {
+            return Application.OpenForms.OfType<Form>().Where(f => IsMessageBox(f) && f.Visible).ToArray();
+        }
+
+        static bool IsMessageBox(Form form)
+        {
+            return form.GetType().Name == "MessageBoxForm";
+        }
+
+        /// Runs act on the next message box once it shows, then closes it
+        public static void WhenMessageBoxShown(Action<Form> act)
+        {
+            WhenShown<Form>(act, IsMessageBox);
+        }
+
+        /// Answers the next message box's question Yes
+        public static void AnswerYes()
+        {
+            WhenMessageBoxShown(box => box.Controls.OfType<Button>().Single(b => b.Text.Replace("&", "") == "Yes").PerformClick());
         }
 
         /// A new SquawkForm with default options, or with those saved by an earlier one; it works

@@ -115,7 +115,7 @@ namespace SquawkBox.Tests
         static string StartWithDatabase(string path)
         {
             string shownBox = null;
-            Harness.WhenShown<Form>(box => shownBox = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+            Harness.WhenMessageBoxShown(box => shownBox = Harness.Field<string>(box, "msgbox_text"));
             Harness.WhenShown<FindAircraftDatabase>(d =>
             {
                 Harness.Field<TextBox>(d, "iDatabaseLocationTextBox").Text = path;
@@ -136,7 +136,7 @@ namespace SquawkBox.Tests
             using (SquawkForm form = Harness.Start())
             {
                 string problem = null;
-                Harness.WhenShown<Form>(box => problem = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+                Harness.WhenMessageBoxShown(box => problem = Harness.Field<string>(box, "msgbox_text"));
                 host.Show();
                 form.Show();
                 Label pleaseStart = Harness.Field<Label>(form, "iPleaseStartLabel");
@@ -164,7 +164,7 @@ namespace SquawkBox.Tests
                 });
                 // The first address is no IP address: it is passed over
                 string problem = null;
-                Harness.WhenShown<Form>(box => problem = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+                Harness.WhenMessageBoxShown(box => problem = Harness.Field<string>(box, "msgbox_text"));
                 Harness.SendSysCommand(form, 6015);
                 Harness.PumpUntil(() => Harness.Marquee(form).Contains("EIN154") && Harness.Marquee(form).Contains("BAW123"));
                 Assert.Equal("SquawkBox - 2 connections", form.Text);

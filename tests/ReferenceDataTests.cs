@@ -27,7 +27,7 @@ namespace SquawkBox.Tests
                     code.Text = "1234";
                     Harness.Click(d, "iSquawkCodeLookupButton");
                     undefined = meaning.Text;
-                    Harness.WhenShown<Form>(box => message = Harness.Field<string>(box, "msgbox_text"), box => box.GetType().Name == "MessageBoxForm");
+                    Harness.WhenMessageBoxShown(box => message = Harness.Field<string>(box, "msgbox_text"));
                     code.Text = "77x";
                     Harness.Click(d, "iSquawkCodeLookupButton");
                 });
@@ -48,7 +48,7 @@ namespace SquawkBox.Tests
             Timer closer = new Timer { Interval = 50 };
             closer.Tick += delegate
             {
-                foreach (Form box in Application.OpenForms.OfType<Form>().Where(f => f.GetType().Name == "MessageBoxForm" && f.Visible).ToArray())
+                foreach (Form box in Harness.MessageBoxes())
                 {
                     messages.Add(Harness.Field<string>(box, "msgbox_text"));
                     box.Close();
