@@ -15,12 +15,12 @@ namespace SquawkBox
 	public class CountryFromModeS
 	{
 		// by x256 this really truncates the 8-digit mode-S code to 6-digits - as high-order digits don't vary
-		private class ModeSToCountryMapping2
+		private class ModeSToCountryMapping
 		{
 			private uint iStartModeSCode;
 			private uint iEndModeSCode;
 			private string iCountry = string.Empty;
-			public ModeSToCountryMapping2(uint startCode, uint endCode, string country)
+			public ModeSToCountryMapping(uint startCode, uint endCode, string country)
 			{
 				iStartModeSCode = startCode;
 				iEndModeSCode = endCode;
@@ -45,7 +45,7 @@ namespace SquawkBox
 		#region construction
 		private const string KCountryCodesFile = "CountryCodes.dat";
 		private string iCountryCodesFilePath = string.Empty;
-		private List <ModeSToCountryMapping2> iCountryCodesList = new List<ModeSToCountryMapping2>();
+		private List <ModeSToCountryMapping> iCountryCodesList = new List<ModeSToCountryMapping>();
 		public CountryFromModeS()
 		{
 			// Resolved against the executable's folder, not the working directory, so the data
@@ -109,7 +109,7 @@ namespace SquawkBox
 				// Assumes a one-byte length prefix and one byte per character; a longer or
 				// non-ASCII name would drift this count from the real stream position.
 				fileIndex += 4 + country.Length + 1;
-				iCountryCodesList.Add(new ModeSToCountryMapping2(minModeS, maxModeS, country));
+				iCountryCodesList.Add(new ModeSToCountryMapping(minModeS, maxModeS, country));
 			}
 			br.Close();
 			fs.Close();

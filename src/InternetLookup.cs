@@ -22,7 +22,7 @@ namespace SquawkBox
 		private const string KURLRoot = @"http://www.airnavsystems.com/cgi-bin/ANLV_SV/ANLV_SV_user.exe?";
 		private const string KWhatsMyIPAutoSite = @"http://www.whatismyip.com/automation/n09230945.asp";
 		private const string KUserIDLocation = "HKEY_LOCAL_MACHINE\\SOFTWARE\\AirNav Systems\\ANRB\\1\\Registration";
-		private static RegistryPermission f = new RegistryPermission(RegistryPermissionAccess.Read, KUserIDLocation );
+		private static RegistryPermission kUserIDRegistryPermission = new RegistryPermission(RegistryPermissionAccess.Read, KUserIDLocation );
 		private int iLookupTimeout = 5000;	// ms
 		#endregion
 
@@ -36,14 +36,14 @@ namespace SquawkBox
 			// extract the digits between the first two dashes of the host program title to form the version: e.g. ANRB372
 			if (hostProgramTitle != null && hostProgramTitle.StartsWith("AirNav"))
 			{
-				int iDashIndex1 = -1;
+				int iSecondDashIndex = -1;
 				// A title with no dash, or one starting with a dash, leaves the default version
 				// unchanged.
-				int iDashIndex2 = hostProgramTitle.IndexOf('-');	// first match
-				if (iDashIndex2 > 0)
+				int iFirstDashIndex = hostProgramTitle.IndexOf('-');	// first match
+				if (iFirstDashIndex > 0)
 				{
-					iDashIndex1 = hostProgramTitle.IndexOf('-', iDashIndex2+1);	// second match
-					if (iDashIndex1 < 0)
+					iSecondDashIndex = hostProgramTitle.IndexOf('-', iFirstDashIndex+1);	// second match
+					if (iSecondDashIndex < 0)
 					{
 						// With only one dash there is no version field, so a fixed fallback
 						// version is sent.
@@ -54,7 +54,7 @@ namespace SquawkBox
 						string data = string.Empty;
 						// Only digits between the first and second dash are kept, so "- v3.7.2 -"
 						// yields "ANRB372".
-						for (int i = iDashIndex2 + 1; i < iDashIndex1; i++)
+						for (int i = iFirstDashIndex + 1; i < iSecondDashIndex; i++)
 						{
 							if (char.IsDigit(hostProgramTitle[i]))
 								data += hostProgramTitle[i];	// just keep the digits after the number
@@ -195,8 +195,7 @@ namespace SquawkBox
 		/// </summary>
 		public string ExternalIPAddress()
 		{	// read from an IP site
-			string r = GetData(KWhatsMyIPAutoSite);
-			return r;
+			return GetData(KWhatsMyIPAutoSite);
 		}
 		#region utility
 		#region Networking

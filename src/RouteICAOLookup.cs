@@ -425,8 +425,7 @@ namespace SquawkBox
 
             BinaryReader br = new BinaryReader(sourcefs);
 
-            Byte[] hash = new Byte[sourcefs.Length];
-            hash = br.ReadBytes((Int32)sourcefs.Length);
+            Byte[] hash = br.ReadBytes((Int32)sourcefs.Length);
 
             Int32 hashLength = (Int32)sourcefs.Length;
 
@@ -435,7 +434,7 @@ namespace SquawkBox
             bwHash = new BinaryWriter(hashFs);
 
             // First write the byte length of the hash file
-            bwHash.Write((Int32)(hashLength + 4)); // add 4 bytes for the integer length value
+            bwHash.Write(hashLength + 4); // add 4 bytes for the integer length value
 
             // First write hash file
             bwHash.Write(hash);
@@ -444,8 +443,7 @@ namespace SquawkBox
 
             br = new BinaryReader(sourcefs);
 
-            Byte[] characterData = new Byte[sourcefs.Length];
-            characterData = br.ReadBytes((Int32)sourcefs.Length);
+            Byte[] characterData = br.ReadBytes((Int32)sourcefs.Length);
 
             sourcefs.Close();
 

@@ -201,7 +201,7 @@ namespace SquawkBox
 
 		public string GetAircraftTypeFromModeS(string modeS)
 		{
-			string strRegistration = string.Empty;
+			string strType = string.Empty;
 			string fieldName = string.Empty;
 
 			try
@@ -228,7 +228,7 @@ namespace SquawkBox
 						{
 							try
 							{
-								strRegistration = reader[fieldName].ToString();
+								strType = reader[fieldName].ToString();
 							}
 							catch
 							{
@@ -241,7 +241,7 @@ namespace SquawkBox
 			{
 				MessageBox.Show("SQLite error: " + ex.Message + "\n\niProgramInUse = " + iProgramInUse.ToString() + "\nfieldName = " + fieldName);
 			}
-			return strRegistration;
+			return strType;
 		}
 
 		public string GetAircraftRouteFromFlightNumber(string flightNumber)

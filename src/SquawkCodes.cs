@@ -77,13 +77,13 @@ namespace SquawkBox
 
 				// It appears to start with a 4 digit code followed by a minus sign
 				// Possibly with spaces. We'll be tolerant of what we accept here.
-				string Code23;
+				string CodeText;
 				ushort First = 0;
 				int FirstEnd = 0;
 				try
 				{
-					Code23 = InputLine.Substring(0, 4);
-					First = Convert.ToUInt16(Code23);
+					CodeText = InputLine.Substring(0, 4);
+					First = Convert.ToUInt16(CodeText);
 					FirstEnd = 4;
 				}
 				catch
@@ -121,8 +121,8 @@ namespace SquawkBox
 						// fewer rejects the line.
 						try
 						{
-							Code23 = InputLine.Substring(SecondStart, 4);
-							Second = Convert.ToUInt16(Code23);
+							CodeText = InputLine.Substring(SecondStart, 4);
+							Second = Convert.ToUInt16(CodeText);
 							FirstEnd = SecondStart + 4;
 						}
 						catch

@@ -63,9 +63,9 @@ namespace SquawkBox
 
 			// Digits alone do not make an octal code, so 0089 passes this check; only the 0 to
 			// 7777 range is enforced before the table lookup.
-			if((Code < 0) || (Code > 7777))
+			if((Code < 0) || (Code > SquawkForm.KMaxSquawkCode))
 			{
-				MessageBox.Show("Squawk code " + Code + " out of range 0-" + 7777);
+				MessageBox.Show("Squawk code " + Code + " out of range 0-" + SquawkForm.KMaxSquawkCode);
 				return;
 			}
 
