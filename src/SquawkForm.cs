@@ -152,7 +152,7 @@ namespace SquawkBox
         public const int KUnknownCode    = 0x1000000;    // This const is > 24bit - Used for returning an unknown code to indicate no alert was triggered
 
         /// Window title prefix of AirNav RadarBox
-        const string iRadarBoxiProgramName    = "AirNav RadarBox";
+        const string iRadarBoxProgramName    = "AirNav RadarBox";
 
         /// Window title prefix of BaseStation
         const string iBaseStationProgramName  = "BaseStation ";
@@ -353,7 +353,7 @@ namespace SquawkBox
         string                iRecordedFilenameFullPath = String.Empty;
 
         /// current program version
-        private float         iCurrentProgramVersion  = (float)3.17;
+        private float         iCurrentProgramVersion  = 3.17f;
 
         /// How long to hold flight data for
         private int           iTimeoutOnFlights       = 60;
@@ -570,7 +570,7 @@ namespace SquawkBox
             // Windows whose titles start with "AirNav RadarBox" or "BaseStation " are taken as the
             // host; returning false stops EnumWindows at the first match.
             GetWindowText(hWnd, s, 256);
-            if( s.ToString().StartsWith(iRadarBoxiProgramName) )
+            if( s.ToString().StartsWith(iRadarBoxProgramName) )
             {
                 GetWindowRect(hWnd, out iHostProgramPosition);
                 iRadarBoxhWnd = hWnd;
@@ -1001,7 +1001,7 @@ namespace SquawkBox
                 // we are interested in is currently of the type MSG
                 String[] data = text.Split(',');
                 ushort messageType     = 0;
-                ushort transmissionNum = 9999;
+                ushort squawkCode = 9999;
                 // Check if we are about to get valid data
                 if( data[0] != "MSG")
                 {
@@ -1027,13 +1027,13 @@ namespace SquawkBox
                     return;
                 }
 
-                // An empty data[17] leaves transmissionNum at 9999, which is above KMaxSquawkCode,
+                // An empty data[17] leaves squawkCode at 9999, which is above KMaxSquawkCode,
                 // so BuildSquawkText skips that entry unless a later message supplies a real code.
                 if( data[17].Length > 0 )
                 {
                     try
                     {
-                        transmissionNum = ushort.Parse( data[17] );
+                        squawkCode = ushort.Parse( data[17] );
                     }
                     catch
                     {
@@ -1075,7 +1075,7 @@ namespace SquawkBox
                         // A failed lookup stores "<Unknown>" rather than leaving the field empty,
                         // so the empty-length test above stops the same lookup from being repeated
                         // on every message.
-                        iSquawkCodeDatabase.SetAircraftRegistration( modeS, "<Unknown>" );
+                        iSquawkCodeDatabase.SetAircraftRegistration( modeS, SquawkCodeDatabaseDef.KUnknownData );
                     }
                 }
 
@@ -1099,7 +1099,7 @@ namespace SquawkBox
                     }
                     else
                     {
-                        iSquawkCodeDatabase.SetAircraftType( modeS, "<Unknown>" );
+                        iSquawkCodeDatabase.SetAircraftType( modeS, SquawkCodeDatabaseDef.KUnknownData );
                     }
                 }
 
@@ -1129,7 +1129,7 @@ namespace SquawkBox
                         }
                         else
                         {
-                            iSquawkCodeDatabase.SetAircraftRoute( modeS, "<Unknown>" );
+                            iSquawkCodeDatabase.SetAircraftRoute( modeS, SquawkCodeDatabaseDef.KUnknownData );
                         }
                     }
                 }
@@ -1139,7 +1139,7 @@ namespace SquawkBox
                     // Known routes are passed to iRouteICAOLookup on every later message, so
                     // AddRoute sees the same route many times. Without a database no route is
                     // looked up, and an empty one names no airport.
-                    if( route.Length > 0 && route != "<Unknown>" )
+                    if( route.Length > 0 && route != SquawkCodeDatabaseDef.KUnknownData )
                     {
                         iRouteICAOLookup.AddRoute( route );
                     }
@@ -1152,7 +1152,7 @@ namespace SquawkBox
                     {
                         iGoogleEarthKML.AddFlightNumber( modeS, flightNumber);
                     }
-                    iSquawkCodeDatabase.AddFlightNumber(transmissionNum, modeS, flightNumber);
+                    iSquawkCodeDatabase.AddFlightNumber(squawkCode, modeS, flightNumber);
                 }
                 // Airborne Position - store against the mode S transponder
                 if( messageType == 3 )
@@ -1161,7 +1161,7 @@ namespace SquawkBox
                     {
                         iGoogleEarthKML.AddFlightNumber( modeS, flightNumber);
                     }
-                    iSquawkCodeDatabase.AddFlightNumber(transmissionNum, modeS, flightNumber);
+                    iSquawkCodeDatabase.AddFlightNumber(squawkCode, modeS, flightNumber);
                     SquawkCodeDatabaseDef dbItem = iSquawkCodeDatabase.GetAircraftDetailsFromModeS( modeS );
                     if( dbItem != null)
                     {
@@ -1215,7 +1215,7 @@ namespace SquawkBox
                 // Airborne squawk code reply - Add squawk and flight number if we have it
                 if( messageType == 6 )
                 {
-		            iSquawkCodeDatabase.AddFlightNumber(transmissionNum, modeS, flightNumber);
+		            iSquawkCodeDatabase.AddFlightNumber(squawkCode, modeS, flightNumber);
                 }
             }
 	    }
@@ -1814,42 +1814,42 @@ namespace SquawkBox
             int hmenu = GetSystemMenu(this.Handle.ToInt32(), 0); 
             if( !iCheckConnectionTimer.Enabled)
             {
-                // 0x0A00 appends a separator; MF_POPUP (0x0010) below attaches iGoogleMenu as a
+                // 0x0A00 appends a separator; MF_POPUP below attaches iGoogleMenu as a
                 // submenu.
                 AppendMenu(hmenu, 0x0A00, 0, null);
-                AppendMenu(hmenu, 0, kMenuConnectToPort30003, "Connect to Port 30003 data");
+                AppendMenu(hmenu, MF_STRING, kMenuConnectToPort30003, "Connect to Port 30003 data");
             }
             AppendMenu(hmenu, 0x0A00, 0, null);
-            AppendMenu(hmenu, 0, kMenuLoadARecordedFile, "Load a recorded file...");
+            AppendMenu(hmenu, MF_STRING, kMenuLoadARecordedFile, "Load a recorded file...");
             AppendMenu(hmenu, 0x0A00, 0, null);
-            AppendMenu(hmenu, 0, kMenuLookupASquawkCode, "Look-up a squawk code...");
+            AppendMenu(hmenu, MF_STRING, kMenuLookupASquawkCode, "Look-up a squawk code...");
             AppendMenu(hmenu, 0x0A00, 0, null);
-            AppendMenu(hmenu, 0, kMenuFiltersAndAlerts, "Filters and Alerts...");
+            AppendMenu(hmenu, MF_STRING, kMenuFiltersAndAlerts, "Filters and Alerts...");
             if( iAlertTriggered )
             {
                 AppendMenu(hmenu, 0x0A00, 0, null);
-                AppendMenu(hmenu, 0, kMenuCancelAlert, "Cancel alert");
+                AppendMenu(hmenu, MF_STRING, kMenuCancelAlert, "Cancel alert");
             }
             AppendMenu(hmenu, 0x0A00, 0, null);
-            AppendMenu(hmenu, 0, kMenuRememberWindowPosition, "Remember current window position...");
+            AppendMenu(hmenu, MF_STRING, kMenuRememberWindowPosition, "Remember current window position...");
             if( iLocationIsRemembered )
             {
-                AppendMenu(hmenu, 0, kMenuRestoreDefaultWindowPosition, "Restore default startup window position...");
+                AppendMenu(hmenu, MF_STRING, kMenuRestoreDefaultWindowPosition, "Restore default startup window position...");
             }
             iGoogleMenu = CreateMenu();
-            AppendMenu(iGoogleMenu,    0, kMenuGoogleEarthFlightPathsKML,      "Save flight paths...");
-            AppendMenu(iGoogleMenu,    0, kMenuGoogleEarthAnimatedFlightPathsKML, "Save animated flight paths...");
-            AppendMenu(iGoogleMenu,    0, kMenuGoogleEarthActiveLiveFlightPathsKML, KLiveFlightsMenuText);
+            AppendMenu(iGoogleMenu,    MF_STRING, kMenuGoogleEarthFlightPathsKML,      "Save flight paths...");
+            AppendMenu(iGoogleMenu,    MF_STRING, kMenuGoogleEarthAnimatedFlightPathsKML, "Save animated flight paths...");
+            AppendMenu(iGoogleMenu,    MF_STRING, kMenuGoogleEarthActiveLiveFlightPathsKML, KLiveFlightsMenuText);
             AppendMenu(iGoogleMenu, 0x0A00, 0, null);
-            AppendMenu(iGoogleMenu,    0, kMenuGoogleEarthOptions,       "Options...");
+            AppendMenu(iGoogleMenu,    MF_STRING, kMenuGoogleEarthOptions,       "Options...");
             AppendMenu(hmenu,       0x0A00, 0,                                  null);
-            AppendMenu(hmenu,       0x0010, iGoogleMenu,      "Google Earth");
+            AppendMenu(hmenu,       MF_POPUP, iGoogleMenu,      "Google Earth");
             AppendMenu(hmenu,       0x0A00, 0,                                  null);
-            AppendMenu(hmenu,       0x0000, kMenuGoogleMaps,                "Google Maps...");
+            AppendMenu(hmenu,       MF_STRING, kMenuGoogleMaps,                "Google Maps...");
             AppendMenu(hmenu,       0x0A00, 0,                                  null);
-            AppendMenu(hmenu,       0x0000, kMenuOptions,                   "Options...");
+            AppendMenu(hmenu,       MF_STRING, kMenuOptions,                   "Options...");
             AppendMenu(hmenu,       0x0A00, 0,                                  null);
-            AppendMenu(hmenu,       0x0000, kMenuAboutSquawkBox,            "About SquawkBox...");
+            AppendMenu(hmenu,       MF_STRING, kMenuAboutSquawkBox,            "About SquawkBox...");
         }
 
         /// Intercepts system messages such as a menu item select
@@ -2124,14 +2124,14 @@ namespace SquawkBox
                             this.iLiveFlightTimeout = dlg.TimeoutFlights ;
                             this.iLiveFlightTimeoutTime = dlg.FlightTimeoutTime ;
                             this.iGoogleEarthKML.DataUpdateFrequency = dlg.DataUpdateFrequency ;
-                            ModifyMenu( this.iGoogleMenu, kMenuGoogleEarthActiveLiveFlightPathsKML, 0x00, kMenuGoogleEarthActiveLiveFlightPathsKML, menuText);
+                            ModifyMenu( this.iGoogleMenu, kMenuGoogleEarthActiveLiveFlightPathsKML, MF_BYCOMMAND | MF_STRING, kMenuGoogleEarthActiveLiveFlightPathsKML, menuText);
                             WriteOptions();
                         }
                     }
                     else
                     {
                         this.iExportingLiveFlights = false;
-                        ModifyMenu( this.iGoogleMenu, kMenuGoogleEarthActiveLiveFlightPathsKML, 0x00, kMenuGoogleEarthActiveLiveFlightPathsKML, menuText);
+                        ModifyMenu( this.iGoogleMenu, kMenuGoogleEarthActiveLiveFlightPathsKML, MF_BYCOMMAND | MF_STRING, kMenuGoogleEarthActiveLiveFlightPathsKML, menuText);
                         iGoogleEarthKML.StopWatchingFlights();
                         WriteOptions();
                     }
@@ -2322,13 +2322,13 @@ namespace SquawkBox
             // The fonts and colours are BinaryFormatter objects written straight to the underlying
             // stream between BinaryWriter fields, so the reader and writer must keep using the
             // same stream position with no buffering in between.
-            IFormatter iFormatter           = new BinaryFormatter();
-            iMarqueeLabel.FlightNumberFont  = (Font)iFormatter.Deserialize( istream );
-            iMarqueeLabel.SquawkCodeFont    = (Font)iFormatter.Deserialize( istream );
-            iMarqueeLabel.DescriptionFont   = (Font)iFormatter.Deserialize( istream );
-            iMarqueeLabel.FlightNumberColour= (Color)iFormatter.Deserialize( istream );
-            iMarqueeLabel.SquawkCodeColour  = (Color)iFormatter.Deserialize( istream );
-            iMarqueeLabel.DescriptionColour = (Color)iFormatter.Deserialize( istream );
+            IFormatter formatter            = new BinaryFormatter();
+            iMarqueeLabel.FlightNumberFont  = (Font)formatter.Deserialize( istream );
+            iMarqueeLabel.SquawkCodeFont    = (Font)formatter.Deserialize( istream );
+            iMarqueeLabel.DescriptionFont   = (Font)formatter.Deserialize( istream );
+            iMarqueeLabel.FlightNumberColour= (Color)formatter.Deserialize( istream );
+            iMarqueeLabel.SquawkCodeColour  = (Color)formatter.Deserialize( istream );
+            iMarqueeLabel.DescriptionColour = (Color)formatter.Deserialize( istream );
             iMarqueeLabel.ShowingSquawkCodes = iShowSquawkCode;
 
             iLocationIsRemembered           = reader.ReadBoolean() ;
@@ -2493,12 +2493,12 @@ namespace SquawkBox
             }
 
             // Options files from version 3.14 onwards may carry the Google Maps options
-            if( programVersion >= (float)3.14 )
+            if( programVersion >= 3.14f )
             {
                 if( programVersion >= iCurrentProgramVersion )
                 {
-                    iFormatter            = new BinaryFormatter();
-                    iGoogleMapsOptions    = (GoogleMapsOptions)iFormatter.Deserialize( istream );
+                    formatter            = new BinaryFormatter();
+                    iGoogleMapsOptions    = (GoogleMapsOptions)formatter.Deserialize( istream );
                 }
                 // Correct inconsistancies in the .dat file which have occurred due to .dat format changes since version 3.0
                 // One might occur if the .dat is from a 3.14 user or
@@ -2556,11 +2556,11 @@ namespace SquawkBox
             // Field order here must mirror ReadOptions exactly; see the notes there about obsolete
             // and padding fields.
             BinaryWriter writer = new BinaryWriter(ostream);
-            writer.Write((float) iCurrentProgramVersion);
-            writer.Write((bool) TopMost);
-            writer.Write((bool) this.iShowLastMessageTime);
-            writer.Write((bool) this.iShowSquawkCode);
-            writer.Write((int) this.iTimeoutOnFlights);
+            writer.Write(iCurrentProgramVersion);
+            writer.Write(TopMost);
+            writer.Write(this.iShowLastMessageTime);
+            writer.Write(this.iShowSquawkCode);
+            writer.Write(this.iTimeoutOnFlights);
             writer.Write(MarqueeScrollAmount);
             writer.Write(MarqueeScrollInterval);
             IFormatter formatter = new BinaryFormatter();
@@ -2572,108 +2572,105 @@ namespace SquawkBox
             formatter.Serialize( ostream, iMarqueeLabel.DescriptionColour );
             iMarqueeLabel.ShowingSquawkCodes = iShowSquawkCode;
 
-            writer.Write((bool)            iLocationIsRemembered );
-            writer.Write((int)             iRememberedLocation.X );
-            writer.Write((int)             iRememberedLocation.Y );
+            writer.Write(iLocationIsRemembered);
+            writer.Write(iRememberedLocation.X);
+            writer.Write(iRememberedLocation.Y);
             // The remembered size is stored with the remembered location, whatever size the window
             // has at the time of writing.
-            writer.Write((int)             iRememberedSize.Width );
-            writer.Write((int)             iRememberedSize.Height );
-            writer.Write((bool)            this.ScrollVertically);
-            writer.Write((bool)            false);
+            writer.Write(iRememberedSize.Width);
+            writer.Write(iRememberedSize.Height);
+            writer.Write(this.ScrollVertically);
+            writer.Write(false);
             if( iGoogleEarthKML != null )
             {
-                writer.Write((string)          iGoogleEarthKML.CountrySelectedForVORs );
-                writer.Write((string)          iGoogleEarthKML.CountrySelectedForSigPoints );
-                bool falseValue = false;
-                writer.Write((bool)            falseValue );
-                writer.Write((bool)            falseValue );
-                writer.Write((bool)            falseValue );
-                writer.Write((int)             iVapourTrailTime );
-                writer.Write((bool)            iLiveFlightTimeout );
-                writer.Write((int)             iLiveFlightTimeoutTime );
-                int displaySettings = (int)iGoogleEarthKML.DisplaySettings;
-                writer.Write((int)             displaySettings );
-                writer.Write((int)             iGoogleEarthKML.BlueShades.Length);
+                writer.Write(iGoogleEarthKML.CountrySelectedForVORs);
+                writer.Write(iGoogleEarthKML.CountrySelectedForSigPoints);
+                writer.Write(false);
+                writer.Write(false);
+                writer.Write(false);
+                writer.Write(iVapourTrailTime);
+                writer.Write(iLiveFlightTimeout);
+                writer.Write(iLiveFlightTimeoutTime);
+                writer.Write((int)iGoogleEarthKML.DisplaySettings);
+                writer.Write(iGoogleEarthKML.BlueShades.Length);
                 for(int i=0; i<iGoogleEarthKML.BlueShades.Length; i++)
                 {
                     writer.Write(iGoogleEarthKML.BlueShades[i]);
                 }
-                writer.Write((int)             iGoogleEarthKML.GreenShades.Length);
+                writer.Write(iGoogleEarthKML.GreenShades.Length);
                 for(int i=0; i<iGoogleEarthKML.GreenShades.Length; i++)
                 {
                     writer.Write(iGoogleEarthKML.GreenShades[i]);
                 }
-                writer.Write((int)             iGoogleEarthKML.RedShades.Length);
+                writer.Write(iGoogleEarthKML.RedShades.Length);
                 for(int i=0; i<iGoogleEarthKML.RedShades.Length; i++)
                 {
                     writer.Write(iGoogleEarthKML.RedShades[i]);
                 }
                 writer.Write(   iGoogleEarthKML.ShowArrowsOnStaticFile );
                 writer.Write((byte)iGoogleEarthKML.FlightLabelPosition );
-                writer.Write((byte)iGoogleEarthKML.FlightPathWidth );
+                writer.Write(iGoogleEarthKML.FlightPathWidth);
             }
             else
             {
-                writer.Write((string)          string.Empty );
-                writer.Write((string)          string.Empty );
+                writer.Write(string.Empty);
+                writer.Write(string.Empty);
             }
 
-            writer.Write((string)          iAircraftDatabasePath );
-            writer.Write((bool)            iUseAircraftDatabase );
+            writer.Write(iAircraftDatabasePath);
+            writer.Write(iUseAircraftDatabase);
             writer.Write((byte)            iAssumedProgram );
             if( iGoogleEarthKML != null )
             {
-                writer.Write((bool)            iGoogleEarthKML.ShowHomeLocation );
-                writer.Write((float)           iGoogleEarthKML.HomeLatitude );
-                writer.Write((float)           iGoogleEarthKML.HomeLongitude );
-                writer.Write((int)             iGoogleEarthKML.TransitionAltitude );
-                writer.Write((float)           iGoogleEarthKML.FlightLabelFontSize );
+                writer.Write(iGoogleEarthKML.ShowHomeLocation);
+                writer.Write(iGoogleEarthKML.HomeLatitude);
+                writer.Write(iGoogleEarthKML.HomeLongitude);
+                writer.Write(iGoogleEarthKML.TransitionAltitude);
+                writer.Write(iGoogleEarthKML.FlightLabelFontSize);
             }
             writer.Write((byte)            i1stDisplayPriority );
             writer.Write((byte)            i2ndDisplayPriority );
             writer.Write((byte)            i3rdDisplayPriority );
-            writer.Write((bool)            iAllowInternetAccess );
-            byte[] tempBuffer = new byte[KSizeOfOldGoogleMapOptions];
-            writer.Write((byte[])          tempBuffer );
-            writer.Write((int)             iFilter.Count );
-            writer.Write((bool)            iFilterIsActive );
+            writer.Write(iAllowInternetAccess);
+            writer.Write(new byte[KSizeOfOldGoogleMapOptions]);
+            writer.Write(iFilter.Count);
+            writer.Write(iFilterIsActive);
             for(int i=0; i<iFilter.Count; i++)
             {
-                writer.Write((int)iFilter[i].From );
-                writer.Write((int)iFilter[i].To );
+                writer.Write(iFilter[i].From);
+                writer.Write(iFilter[i].To);
                 writer.Write((int)iFilter[i].Action);
                 writer.Write((int)iFilter[i].Type);
             }
-            writer.Write((int)             iAlert.Count);
-            writer.Write((bool)            iAlertIsActive);
+            writer.Write(iAlert.Count);
+            writer.Write(iAlertIsActive);
             for(int i=0; i<iAlert.Count; i++)
             {
-                writer.Write((int)iAlert[i].From );
-                writer.Write((int)iAlert[i].To );
-                writer.Write((bool)iAlert[i].RestoreMinimizedWindow);
-                writer.Write((bool)iAlert[i].FlashWindow);
-                writer.Write((bool)iAlert[i].ChangeColour);
-                writer.Write((bool)iAlert[i].TextColour.IsNamedColor);
+                writer.Write(iAlert[i].From);
+                writer.Write(iAlert[i].To);
+                writer.Write(iAlert[i].RestoreMinimizedWindow);
+                writer.Write(iAlert[i].FlashWindow);
+                writer.Write(iAlert[i].ChangeColour);
+                writer.Write(iAlert[i].TextColour.IsNamedColor);
                 Color colour = iAlert[i].TextColour;
                 if(colour.IsNamedColor)
                 {
-                    writer.Write((string)iAlert[i].TextColour.Name);
+                    writer.Write(iAlert[i].TextColour.Name);
                 }
                 else
                 {
-                    writer.Write((byte)iAlert[i].TextColour.R );
-                    writer.Write((byte)iAlert[i].TextColour.G );
-                    writer.Write((byte)iAlert[i].TextColour.B );
+                    writer.Write(iAlert[i].TextColour.R);
+                    writer.Write(iAlert[i].TextColour.G);
+                    writer.Write(iAlert[i].TextColour.B);
                 }
-                writer.Write((string)iAlert[i].SoundFile );
-                writer.Write((UInt16)iAlert[i].TimesToPlaySound );
+                writer.Write(iAlert[i].SoundFile);
+                writer.Write(iAlert[i].TimesToPlaySound);
                 writer.Write((int)iAlert[i].Type);
             }
             if( iGoogleEarthKML != null )
             {
                 writer.Write((byte)iGoogleEarthKML.WebServiceInUse );
-                writer.Write((bool)iGoogleEarthKML.RememberWebService );
+                writer.Write(iGoogleEarthKML.RememberWebService);
             }
             // The Google Maps options are serialised only when iGoogleEarthKML exists, whereas
             // ReadOptions deserialises them based only on the file version.
@@ -2683,9 +2680,9 @@ namespace SquawkBox
                 formatter.Serialize( ostream, iGoogleMapsOptions );
             }
 
-            writer.Write((bool)    iRemoteAccess);
-            writer.Write((string)  iRemoteIpAddressToUse);
-            writer.Write((float)   iInternetLookupTimeout);
+            writer.Write(iRemoteAccess);
+            writer.Write(iRemoteIpAddressToUse);
+            writer.Write(iInternetLookupTimeout);
             writer.Close();
             ostream.Close();
         }
@@ -2963,25 +2960,25 @@ namespace SquawkBox
             // Recorded RadarBox lines start with "$PTA" and use these field positions; BaseStation
             // files use positions 17, 4 and 3 instead.
             int min_fields = 12;
-            int numerical_id_pos  = 11;
-            int hex_id_pos = 3;
-            int squawk_reply_id_pos = 2;
+            int squawk_code_pos  = 11;
+            int flight_number_pos = 3;
+            int mode_s_pos = 2;
             if(iHostProgram == Programs.BaseStation )
             {
-                // For BaseStation the minimum field count and the numerical id position are both
-                // 17, so at least 18 fields are needed by the data.Length <= numerical_id_pos
+                // For BaseStation the minimum field count and the squawk code position are both
+                // 17, so at least 18 fields are needed by the data.Length <= squawk_code_pos
                 // check.
-                min_fields = numerical_id_pos  = 17;
-                hex_id_pos = 4;
-                squawk_reply_id_pos = 3;
+                min_fields = squawk_code_pos  = 17;
+                flight_number_pos = 4;
+                mode_s_pos = 3;
             }
             // Reading resumes at iRecordedFilePosition, so each scroll of the marquee picks up
             // only the lines added to the file since the last call; the recorder may still have
             // the file open for writing.
-            using( FileStream iInstream = new FileStream( fullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite) )
+            using( FileStream instream = new FileStream( fullPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite) )
             {
-            iInstream.Seek(iRecordedFilePosition,SeekOrigin.Begin);
-            while(iInstream.Position < iInstream.Length)
+            instream.Seek(iRecordedFilePosition,SeekOrigin.Begin);
+            while(instream.Position < instream.Length)
             {
                 int readPosn  = 0;
                 // Each line is read byte by byte into a 256-character buffer, doubled whenever a
@@ -2993,24 +2990,24 @@ namespace SquawkBox
                     {
                         Array.Resize( ref buffer, buffer.Length * 2 );
                     }
-                    buffer[readPosn++] = (char)iInstream.ReadByte();
-                } while(buffer[readPosn-1] != '\r' && iInstream.Position < iInstream.Length);
-                if( iInstream.Position < iInstream.Length )
+                    buffer[readPosn++] = (char)instream.ReadByte();
+                } while(buffer[readPosn-1] != '\r' && instream.Position < instream.Length);
+                if( instream.Position < instream.Length )
                 {
-                    iInstream.ReadByte();   // Strip /n
+                    instream.ReadByte();   // Strip /n
                 }
                 // The last character read, the carriage return, is overwritten with a null; the
                 // String built from the whole buffer keeps the trailing null characters, so its
                 // Length is never 0 here.
                 buffer[--readPosn]              = '\0';
-                String iLiveData                = new String(buffer);
-                if(iLiveData.Length == 0)
+                String liveData                = new String(buffer);
+                if(liveData.Length == 0)
                 {
                     continue;
                 }
 
-                String[] data = iLiveData.Split(',');
-                if( data.Length < min_fields || data.Length <= numerical_id_pos )
+                String[] data = liveData.Split(',');
+                if( data.Length < min_fields || data.Length <= squawk_code_pos )
                 {
                     continue;
                 }
@@ -3019,7 +3016,7 @@ namespace SquawkBox
                 {
                     continue;
                 }
-                String modeS = data[1];
+                String timeStamp = data[1];
 
                 if(iHostProgram == Programs.BaseStation)
                 {
@@ -3034,20 +3031,20 @@ namespace SquawkBox
                     String firstBit  = data[0].Replace("/", "");
                     String secondBit = data[1].Replace(":", "");
                     secondBit = secondBit.Replace(".", "");
-                    modeS = firstBit + secondBit;
+                    timeStamp = firstBit + secondBit;
                 }
                 // Entries older than 300 seconds plus the flight timeout are skipped, unless
                 // timeouts are turned off with kNeverTimeout.
                 double seconds = 300 + iTimeoutOnFlights;
                 DateTime now    = DateTime.Now.AddSeconds( -seconds );
-                if( modeS.Length >= 17 )
+                if( timeStamp.Length >= 17 )
                 {
-                    String year   = modeS.Substring( 0, 4);
-                    String month  = modeS.Substring( 4, 2);
-                    String day    = modeS.Substring( 6, 2);
-                    String hour   = modeS.Substring( 8, 2);
-                    String minute = modeS.Substring(10, 2);
-                    String second = modeS.Substring(12, 2);
+                    String year   = timeStamp.Substring( 0, 4);
+                    String month  = timeStamp.Substring( 4, 2);
+                    String day    = timeStamp.Substring( 6, 2);
+                    String hour   = timeStamp.Substring( 8, 2);
+                    String minute = timeStamp.Substring(10, 2);
+                    String second = timeStamp.Substring(12, 2);
                     int iYear =  2008;
                     int iMonth = 1;
                     int iDay =   1;
@@ -3069,10 +3066,10 @@ namespace SquawkBox
                         // skipped, and the rest of the file is still read.
                         continue;
                     }
-                    DateTime modeSTimeOut = DateTime.Now;
+                    DateTime recordedTime = DateTime.Now;
                     try
                     {
-                        modeSTimeOut = new DateTime( iYear, (int)iMonth, iDay, iHour, iMinute, iSecond, 0);
+                        recordedTime = new DateTime( iYear, iMonth, iDay, iHour, iMinute, iSecond, 0);
                     }
                     catch
                     {
@@ -3080,7 +3077,7 @@ namespace SquawkBox
                     }
                     if( iTimeoutOnFlights != kNeverTimeout )
                     {
-                        if( modeSTimeOut < now )
+                        if( recordedTime < now )
                         {
                           continue;
                         }
@@ -3088,32 +3085,32 @@ namespace SquawkBox
                 }
 
                 // Squawk codes - Add squawk and flight number to the database
-                if( data[numerical_id_pos].Length > 0 )
+                if( data[squawk_code_pos].Length > 0 )
                 {
-                    ushort    numericalID = 0;
+                    ushort    squawkCode = 0;
                     try
                     {
-                        numericalID = ushort.Parse( data[numerical_id_pos] );
+                        squawkCode = ushort.Parse( data[squawk_code_pos] );
                     }
                     catch
                     {
                         continue;
                     }
                     String flightNumber = String.Empty;
-                    if( data[hex_id_pos].Length > 0 )
+                    if( data[flight_number_pos].Length > 0 )
                     {
-                        flightNumber = data[hex_id_pos];
+                        flightNumber = data[flight_number_pos];
                     }
                     if( flightNumber.Length > 0 )
                     {
-                        iSquawkCodeDatabase.AddFlightNumber(numericalID, data[squawk_reply_id_pos], flightNumber);
+                        iSquawkCodeDatabase.AddFlightNumber(squawkCode, data[mode_s_pos], flightNumber);
                     }
                 }
 
             }
             // The position is stored only after the whole file has been read, so the next call
             // starts after the last full pass.
-            iRecordedFilePosition = iInstream.Position;
+            iRecordedFilePosition = instream.Position;
             }
             return true;
         }
@@ -3170,7 +3167,7 @@ namespace SquawkBox
             }
             // Restoring KUnknownCode removes the alert text from the title bar on the following
             // refresh.
-            iCodeTriggeringAlert = (int)SquawkForm.KUnknownCode;
+            iCodeTriggeringAlert = KUnknownCode;
             iFlightNumberTriggeringAlert = String.Empty;
             this.SetTitleBarText();
         }
@@ -3325,11 +3322,11 @@ namespace SquawkBox
             int countryCodeIndex= 0 ;
 
             // The script file is handy for testing purposes
-            StreamWriter phpFileStream = new StreamWriter("javafunc.txt");
-            phpFileStream.WriteLine("function countryFromCode(countryCode)");
-            phpFileStream.WriteLine("{");
-            phpFileStream.WriteLine("  switch(countryCode)");
-            phpFileStream.WriteLine("  {");
+            StreamWriter scriptFileStream = new StreamWriter("javafunc.txt");
+            scriptFileStream.WriteLine("function countryFromCode(countryCode)");
+            scriptFileStream.WriteLine("{");
+            scriptFileStream.WriteLine("  switch(countryCode)");
+            scriptFileStream.WriteLine("  {");
             BinaryWriter file = new BinaryWriter(ostream);
             
             while(!istream.EndOfStream)
@@ -3352,15 +3349,15 @@ namespace SquawkBox
                     file.Write(sub1);
                     file.Write(sub2);
                     file.Write(str3);
-                    phpFileStream.WriteLine( "  case " + countryCodeIndex++ + ":");
-                    phpFileStream.WriteLine( "     return \"" + str3 + "\";");
+                    scriptFileStream.WriteLine( "  case " + countryCodeIndex++ + ":");
+                    scriptFileStream.WriteLine( "     return \"" + str3 + "\";");
                 }
             }
-            phpFileStream.WriteLine("  default:");
-            phpFileStream.WriteLine("     return \"Unknown\";");
-            phpFileStream.WriteLine("  }");
-            phpFileStream.WriteLine("}");
-            phpFileStream.Close();
+            scriptFileStream.WriteLine("  default:");
+            scriptFileStream.WriteLine("     return \"Unknown\";");
+            scriptFileStream.WriteLine("  }");
+            scriptFileStream.WriteLine("}");
+            scriptFileStream.Close();
             istream.Close();
             file.Close();
         }
@@ -3401,11 +3398,11 @@ namespace SquawkBox
             // Get the local information
             WebHosting webHosting   = new WebHosting(true);
             String externalIPAddress= webHosting.ExternalIPAddress;
-            String hostIpAddress    = webHosting.LocalHostDirectory;
+            String localHostDirectory    = webHosting.LocalHostDirectory;
             String entryPath        = System.Windows.Forms.Application.StartupPath;
 
             retVal += "Startup Path: " + entryPath + "\r\n";
-            retVal += "LocalHost directory: " + hostIpAddress + "\r\n";
+            retVal += "LocalHost directory: " + localHostDirectory + "\r\n";
             retVal += "IIS directory: " + webHosting.IISLocalHostDirectory + "\r\n";
             retVal += "Apache directory: " + webHosting.ApacheLocalHostDirectory + "\r\n";
             retVal += "External IP Address: " + externalIPAddress + "\r\n" ;
