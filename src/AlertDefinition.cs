@@ -6,7 +6,7 @@ namespace SquawkBox
 	public class AlertDefinition
 	{
 		private int iFromSquawkCode;
-		private int iToSquawkCode = 7777;
+		private int iToSquawkCode = SquawkForm.KMaxSquawkCode;
 
 		private bool iRestoreMinimizedWindow;
 		private bool iFlashWindow;
@@ -29,7 +29,7 @@ namespace SquawkBox
       public AlertDefinition()
       {
 			iFromSquawkCode			= 0;
-			iToSquawkCode				= 7777;
+			iToSquawkCode				= SquawkForm.KMaxSquawkCode;
 
 			iRestoreMinimizedWindow	= false;
 			iFlashWindow				= false;

@@ -8,7 +8,7 @@ namespace SquawkBox
    public class FilterDefinition
 	{
 		private int iFromSquawkCode;
-		private int iToSquawkCode = 7777;
+		private int iToSquawkCode = SquawkForm.KMaxSquawkCode;
 
 		private FilterAction iAction;
 		private FilterType   iType;
@@ -18,7 +18,7 @@ namespace SquawkBox
 			// The default range 0 to 7777 spans every four-digit octal squawk code, so a new
 			// filter matches all codes until From and To are narrowed.
 			iFromSquawkCode	= 0;
-			iToSquawkCode		= 7777;
+			iToSquawkCode		= SquawkForm.KMaxSquawkCode;
 
 			iAction				= FilterAction.Show;
 			iType					= FilterType.Squawk;

@@ -1040,9 +1040,9 @@ namespace SquawkBox
                 // already stay at or below it.
                 if ((split[0].Length <= 4) && (split[1].Length <= 4))
                 {
-                    if ((fro > 7777) || (to > 7777))
+                    if ((fro > SquawkForm.KMaxSquawkCode) || (to > SquawkForm.KMaxSquawkCode))
                     {
-                        MessageBox.Show("Squawk codes can not be greater than " + 7777);
+                        MessageBox.Show("Squawk codes can not be greater than " + SquawkForm.KMaxSquawkCode);
                         return false;
                     }
                 }
@@ -1245,19 +1245,19 @@ namespace SquawkBox
             int fro = 0;
             int to = 0;
             string[] split = line.Split(new char[] { '-', ' ' });
-            FilterType liType = FilterType.Squawk;
+            FilterType lineType = FilterType.Squawk;
             // Squawk text starts after four digits and a space, so the actions begin at index 5;
             // hex starts after six digits and a space, at index 7.
             int startpos = 5;
             //using the initial code found, assume its squawk or hex
             if (split[0].Length > 4)
             {
-                liType = FilterType.Hex;
+                lineType = FilterType.Hex;
                 startpos = 7;
             }
             try
             {
-                if (liType == FilterType.Squawk)
+                if (lineType == FilterType.Squawk)
                 {
                     // A single code is stored with To equal to From, so a one-code entry behaves
                     // as a range of one.
@@ -1288,7 +1288,7 @@ namespace SquawkBox
             fromValue = fro;
             toValue = to;
             actions = line.Substring(startpos);
-            type = liType;
+            type = lineType;
         }
 
         /// <summary>

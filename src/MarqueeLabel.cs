@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
-public delegate void ScrollComplete();
-
 namespace SquawkBox
 {
     /// <summary>
@@ -291,10 +289,10 @@ namespace SquawkBox
             while (indexOfPipe >= 0)
             {
                 // The flight number is everything up to the first pipe:
-                string area1Str = strTemp.Substring(0, indexOfPipe);
-                string area2Str = string.Empty;
-                string areaHexStr = string.Empty;
-                string area3Str = string.Empty;
+                string flightNumberStr = strTemp.Substring(0, indexOfPipe);
+                string squawkCodeStr = string.Empty;
+                string hexCodeStr = string.Empty;
+                string descriptionStr = string.Empty;
                 strTemp = strTemp.Remove(0, indexOfPipe + 1);
 
                 // Find what we have left:
@@ -304,7 +302,7 @@ namespace SquawkBox
                 if (indexOfPipe >= 0)
                 {
                     // Extract the squawk code:
-                    area2Str = strTemp.Substring(0, indexOfPipe);
+                    squawkCodeStr = strTemp.Substring(0, indexOfPipe);
                     // Clear all of the first word so that we are on the next one
                     strTemp = strTemp.Remove(0, indexOfPipe + 1);
                 }
@@ -313,7 +311,7 @@ namespace SquawkBox
                 if (indexOfPipe >= 0)
                 {
                     // Extract the hex code:
-                    areaHexStr = strTemp.Substring(0, indexOfPipe);
+                    hexCodeStr = strTemp.Substring(0, indexOfPipe);
                     // Clear all of the first word so that we are on the next one
                     strTemp = strTemp.Remove(0, indexOfPipe + 1);
                 }
@@ -323,7 +321,7 @@ namespace SquawkBox
                 int tabIndex = strTemp.IndexOf('\t');
                 if (tabIndex < 0)
                     tabIndex = strTemp.Length;
-                area3Str = strTemp.Substring(0, tabIndex);
+                descriptionStr = strTemp.Substring(0, tabIndex);
                 if (tabIndex == strTemp.Length)
                     strTemp = string.Empty;
                 else
@@ -336,19 +334,19 @@ namespace SquawkBox
                 if (action == OutputTextAction.Display)
                 {
                     // check for special code and assign colours accordingly
-                    int area2Int = -1;
-                    int area2HexInt = -1;
+                    int squawkCodeInt = -1;
+                    int hexCodeInt = -1;
                     try
                     {
                         // Unparsable or empty codes stay -1, so they match no special range.
-                        area2Int = int.Parse(area2Str);
+                        squawkCodeInt = int.Parse(squawkCodeStr);
                     }
                     catch
                     {
                     }
                     try
                     {
-                        area2HexInt = int.Parse(areaHexStr, System.Globalization.NumberStyles.HexNumber);
+                        hexCodeInt = int.Parse(hexCodeStr, System.Globalization.NumberStyles.HexNumber);
                     }
                     catch
                     {
@@ -360,13 +358,13 @@ namespace SquawkBox
                         // decides the colour.
                         for (int i = 0; i < iSpecialCodes.Count; i++)
                         {
-                            int area2IntOrHex = area2Int;
+                            int codeToMatch = squawkCodeInt;
                             if (iSpecialCodes[i].Type == FilterType.Hex)
                             {
-                                area2IntOrHex = area2HexInt;
+                                codeToMatch = hexCodeInt;
                             }
                             // Both range ends are inclusive.
-                            if (area2IntOrHex >= iSpecialCodes[i].FromSquawkCode && area2IntOrHex <= iSpecialCodes[i].ToSquawkCode)
+                            if (codeToMatch >= iSpecialCodes[i].FromSquawkCode && codeToMatch <= iSpecialCodes[i].ToSquawkCode)
                             {
                                 Color col = iSpecialCodes[i].SquawkTextColor;
                                 descriptionColour = col;
@@ -383,10 +381,10 @@ namespace SquawkBox
                         iYposition = (height - iFlightNumberFont.Height) / 2;
                     }
                     using (Brush brush = new System.Drawing.SolidBrush(flightNumberColour))
-                        graphics.DrawString(area1Str, iFlightNumberFont, brush, iXposition + width, iYposition + yoffset);
+                        graphics.DrawString(flightNumberStr, iFlightNumberFont, brush, iXposition + width, iYposition + yoffset);
                     // After the loop this holds the last flight number drawn before the break, or
                     // the final one if there was no break.
-                    iLastVisibleFlightNumber = area1Str;
+                    iLastVisibleFlightNumber = flightNumberStr;
 
                     if (iVerticalScroll)
                     {
@@ -402,7 +400,7 @@ namespace SquawkBox
                             break;
                     }
                 }
-                SizeF size = graphics.MeasureString(area1Str, iFlightNumberFont);
+                SizeF size = graphics.MeasureString(flightNumberStr, iFlightNumberFont);
                 areaFlightNumberWidth = (int)size.Width;
                 if (areaFlightNumberWidth > maxFlightNumWidth)
                     maxFlightNumWidth = areaFlightNumberWidth;
@@ -418,7 +416,7 @@ namespace SquawkBox
                     // as the squawk codes will then always start at the same x point.
                 }
 
-                if (iShowingSquawkCodes && area2Str.Length > 0)
+                if (iShowingSquawkCodes && squawkCodeStr.Length > 0)
                 {
                     if (action == OutputTextAction.Display)
                     {
@@ -428,9 +426,9 @@ namespace SquawkBox
                             iYposition = (height - iSquawkCodeFont.Height) / 2;
                         }
                         using (Brush brush = new System.Drawing.SolidBrush(squawkCodeColour))
-                            graphics.DrawString(area2Str, iSquawkCodeFont, brush, iXposition + width, iYposition + yoffset);
+                            graphics.DrawString(squawkCodeStr, iSquawkCodeFont, brush, iXposition + width, iYposition + yoffset);
                     }
-                    size = graphics.MeasureString(area2Str, iSquawkCodeFont);
+                    size = graphics.MeasureString(squawkCodeStr, iSquawkCodeFont);
                     areaSquawkCodeWidth = (int)size.Width;
                     if (areaSquawkCodeWidth > maxSquawkCodeWidth)
                         maxSquawkCodeWidth = areaSquawkCodeWidth;
@@ -454,14 +452,14 @@ namespace SquawkBox
                         iYposition = (height - iDescriptionFont.Height) / 2;
                     }
                     using (Brush brush = new System.Drawing.SolidBrush(descriptionColour))
-                        graphics.DrawString(area3Str, iDescriptionFont, brush, iXposition + width, iYposition + yoffset);
+                        graphics.DrawString(descriptionStr, iDescriptionFont, brush, iXposition + width, iYposition + yoffset);
                 }
                 // Entries are spaced 12 pixels apart.
-                width += (int)graphics.MeasureString(area3Str, iDescriptionFont).Width + iSeparationOfFlightDetails;
+                width += (int)graphics.MeasureString(descriptionStr, iDescriptionFont).Width + iSeparationOfFlightDetails;
 
                 if (iVerticalScroll)
                 {
-                    int descriptionHeight = (int)graphics.MeasureString(area3Str, iDescriptionFont).Height;
+                    int descriptionHeight = (int)graphics.MeasureString(descriptionStr, iDescriptionFont).Height;
                     yoffset += descriptionHeight;
                     height += descriptionHeight;
                     width = 0;

@@ -230,18 +230,18 @@ namespace SquawkBox
 
 		private void OnOKButtonClick(object sender, System.EventArgs e)
 		{
-			int	ul = 0;
+			int	timeoutOnFlights = 0;
 			try
 			{
-				ul = int.Parse(iTimeoutOnFlightsTextBox.Text);
+				timeoutOnFlights = int.Parse(iTimeoutOnFlightsTextBox.Text);
 			}
 			catch
 			{
-				ul = 0;
+				timeoutOnFlights = 0;
 			}
 			// A failed parse gives 0, so non-numeric input lands in this range error. The label
 			// shows 999 as "never time out"; the box holds at most three characters.
-			if ((ul < 1) || (ul > 999))
+			if ((timeoutOnFlights < 1) || (timeoutOnFlights > 999))
 			{
 				MessageBox.Show("Entered timeout value is illegal. Enter 1-999 only");
 				// The dialog stays open, with no result, so the user can correct the entry; only
@@ -262,7 +262,7 @@ namespace SquawkBox
 				DialogResult = DialogResult.None;
 				return;
 			}
-			float	ulTout = 0;
+			float	internetLookupTimeout = 0;
 			if (iInternetLookupTimeoutTextBox.Text.Trim().Length == 0)
 			{
 				MessageBox.Show("No internet timeout supplied, enter decimal seconds");
@@ -272,7 +272,7 @@ namespace SquawkBox
 
 			try
 			{
-				ulTout = float.Parse(iInternetLookupTimeoutTextBox.Text);
+				internetLookupTimeout = float.Parse(iInternetLookupTimeoutTextBox.Text);
 			}
 			catch
 			{
@@ -283,7 +283,7 @@ namespace SquawkBox
 
 			// The upper bound checked is 9.9 although the message says 9.99, so values above 9.9
 			// are rejected. Parsing uses the current culture's decimal separator.
-			if ((ulTout < 0.01f) || (ulTout > 9.9f))
+			if ((internetLookupTimeout < 0.01f) || (internetLookupTimeout > 9.9f))
 			{
 				MessageBox.Show("The range on the internet timeout is 0.01 to 9.99s");
 				DialogResult = DialogResult.None;
@@ -294,11 +294,11 @@ namespace SquawkBox
 			iParentForm.TopMost = iTopMostForm;
 			iParentForm.ShowSquawkCode = iShowSquawkCode;
 			iParentForm.AllowInternetAccess = iAllowInternetLookup;
-			iParentForm.InternetLookupTimeout = ulTout;
+			iParentForm.InternetLookupTimeout = internetLookupTimeout;
 			iParentForm.FirstDisplayPriority = i1stDisplayPriority;
 			iParentForm.SecondDisplayPriority = i2ndDisplayPriority;
 			iParentForm.ThirdDisplayPriority = i3rdDisplayPriority;
-			iParentForm.TimeoutOnFlights = ul;
+			iParentForm.TimeoutOnFlights = timeoutOnFlights;
 			iParentForm.MarqueeScrollAmount = iScrollAmount;
 			iParentForm.MarqueeScrollInterval = iScrollInterval;
 			// Read straight from the radio button rather than iVerticalScroll; both are kept the
@@ -479,7 +479,7 @@ namespace SquawkBox
 					// Relies on the DisplayPriorities values matching the index order of
 					// iDisplayPriorityTexts: FlightNumber 0, Registration 1, ModeS 2, None 3.
 					// Reordering either breaks the mapping.
-					return (SquawkForm.DisplayPriorities)(byte)ii;
+					return (SquawkForm.DisplayPriorities)ii;
 				}
 			}
 			// No matching text, e.g. an empty combo, maps to None.

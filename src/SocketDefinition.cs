@@ -167,8 +167,7 @@ namespace SquawkBox
         public bool Connected()
         {
             // Short-circuit evaluation avoids dereferencing the socket after a disconnect.
-            bool result = (iSocket != null) && iSocket.Connected;
-            return result;
+            return (iSocket != null) && iSocket.Connected;
         }
 
         /// <summary>
@@ -231,7 +230,7 @@ namespace SquawkBox
             {
                 return false;
             }
-            iMessageBuffer[iMsgIndex++] = (char)charToStore;
+            iMessageBuffer[iMsgIndex++] = charToStore;
             return true;
         }
 
@@ -252,7 +251,7 @@ namespace SquawkBox
         /// <returns>the character at the position specified</returns>
         public char CharAtBufferPosn(int posn)
         {
-            return (char)iMessageBuffer[posn];
+            return iMessageBuffer[posn];
         }
 
         /// <summary>
@@ -266,8 +265,7 @@ namespace SquawkBox
         {
             // Takes characters 0 to endOfMsgIndex-1 only. The buffer is left unchanged, so
             // RemoveMessage must be called with the same index to drop the message.
-            string msgToCopy = new string(iMessageBuffer, 0, endOfMsgIndex);
-            return msgToCopy;
+            return new string(iMessageBuffer, 0, endOfMsgIndex);
         }
 
 
@@ -314,14 +312,14 @@ namespace SquawkBox
         /// Check the incomming message - there are sometimes some minor bugs in the European version of 
         /// FS (and by inheritance FSIPC) that we need to fix here.
         /// </summary>
-        /// <param name="endOfiMsgIndex">the length of the nessage to convert</param>
+        /// <param name="endOfMsgIndex">the length of the nessage to convert</param>
         /// <returns>true if we made a change, otherwise false</returns>
-        public bool FixEuropeanNumbers(int endOfiMsgIndex)
+        public bool FixEuropeanNumbers(int endOfMsgIndex)
         {
             int i;
             int numCommas = 0;
 
-            for (i = 0; i < endOfiMsgIndex; i++)
+            for (i = 0; i < endOfMsgIndex; i++)
             {
                 if (iMessageBuffer[i] == ',') numCommas++;
             }
@@ -335,7 +333,7 @@ namespace SquawkBox
                 // Walks from the last character back toward the start. Index 0 is never examined.
                 // For a message ending "a,b,c,d,e,f,g,h,i,j", the 7th and 9th commas counted from
                 // the end become dots and the rest stay.
-                for (i = endOfiMsgIndex - 1; i > 0; i--)
+                for (i = endOfMsgIndex - 1; i > 0; i--)
                 {	// Search back along the message and convert the 9th and 7th commas to dots
                     if (iMessageBuffer[i] == ',')
                     {
