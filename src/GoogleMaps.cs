@@ -222,9 +222,9 @@ namespace SquawkBox
 
             // The contrail counter is the number of stored points before the current one. It stays
             // 0 when contrails are off or there is only one point.
-            int bContrailCounter = 0;
+            int nContrailCounter = 0;
             if ( ( nbCoordinates >= 2 ) && googleMapsOptions.ShowContrails  )
-               bContrailCounter = nbCoordinates - 1;
+               nContrailCounter = nbCoordinates - 1;
 
 
             string sFlightNumber = @"-";
@@ -235,7 +235,7 @@ namespace SquawkBox
 
             // Metres are converted to feet, rounded to the nearest foot. Example: 10000 m / 0.3048
             // = 32808.4, which gives 32808.
-            int nFlightLevel = (int) ( kmlFlights [ flightIndex ].CurrentAltitude / 0.3048f + 0.5f );
+            int nFlightLevel = (int) ( kmlFlights [ flightIndex ].CurrentAltitude / KMetresToFeet + 0.5f );
             string sRegistration = @"-";
             string sRoute = @"-";
             if ( kmlFlights [ flightIndex ].AircraftRegistration.Length > 0 )
@@ -281,7 +281,7 @@ namespace SquawkBox
                kmlFlights [ flightIndex ].ModeS + "/" +
                nFlightLevel.ToString() + "/" + 
                sAircraftIcon + "/" + 
-               bContrailCounter + "/" +
+               nContrailCounter + "/" +
                sRegistration + "/" +
                sFlightNumber + "/" + 
                sRoute + "/" + 
@@ -314,11 +314,11 @@ namespace SquawkBox
                // at nbCoordinates - 2 and go back in time.
                if ( nbCoordinates - startIndex >= 2 )
                {
-                  int coordMutateIndex = nbCoordinates - 2;
-                  int nonSerIndex = -1;
-                  float fLastLat = -9999.9f;
-                  float fLastLon = -9999.9f;
-                  while (coordMutateIndex >= startIndex)
+                  int coordIndex = nbCoordinates - 2;
+                  int lastAddedIndex = -1;
+                  float fFirstLat = -9999.9f;
+                  float fFirstLon = -9999.9f;
+                  while (coordIndex >= startIndex)
                   {
                      // Each <l> element holds a colour, a width and the ModeS in "c", and a
                      // '/'-separated list of "lat;lon" points in "p".
@@ -327,64 +327,64 @@ namespace SquawkBox
                      float fLastAddedLon = 0;
                      // A new <l> element starts by repeating the last point of the previous one,
                      // so consecutive segments join without a gap.
-                     if ( nonSerIndex >= 0 )
+                     if ( lastAddedIndex >= 0 )
                      {
                         // Only the first point of the whole trail is written in absolute degrees.
                         // Every later point is an integer offset from that first point, in units
                         // of 1/10000 degree, truncated toward zero. Example: a first latitude of
                         // 51.5 and a later 51.5123 give 123.
-                        if ( fLastLat == -9999.9f )
+                        if ( fFirstLat == -9999.9f )
                         {
-                           fLastLat = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Latitude;
-                           fLastLon = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Longitude;
-                           output += fLastLat.ToString(SquawkForm.iUSNumberCulture) + ";" + fLastLon.ToString(SquawkForm.iUSNumberCulture) + "/";
+                           fFirstLat = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Latitude;
+                           fFirstLon = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Longitude;
+                           output += fFirstLat.ToString(SquawkForm.iUSNumberCulture) + ";" + fFirstLon.ToString(SquawkForm.iUSNumberCulture) + "/";
                         }
                         else
                         {
-                           int nDiffLat = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Latitude - fLastLat ) * 10000 );
-                           int nDiffLon = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Longitude - fLastLon ) * 10000 );
+                           int nDiffLat = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Latitude - fFirstLat ) * 10000 );
+                           int nDiffLon = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Longitude - fFirstLon ) * 10000 );
                            output += nDiffLat + ";" + nDiffLon + "/";
                         }
-                        fLastAddedLat = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Latitude;
-                        fLastAddedLon = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Longitude;
-                        nonSerIndex = -1;
+                        fLastAddedLat = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Latitude;
+                        fLastAddedLon = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Longitude;
+                        lastAddedIndex = -1;
                      }
 
-                     DateTime segmentStartTime = kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Time;
-                     TimeSpan diff1 = segmentStartTime.Subtract(segmentStartTime);
+                     DateTime segmentStartTime = kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Time;
+                     TimeSpan timeFromSegmentStart = segmentStartTime.Subtract(segmentStartTime);
                      // minTimeSpanToBreakFor is 99999 seconds, so a segment only splits when a
                      // point lies more than that before the segment start.
-                     while ( ( diff1.TotalSeconds < minTimeSpanToBreakFor ) && ( coordMutateIndex >= startIndex ) )
+                     while ( ( timeFromSegmentStart.TotalSeconds < minTimeSpanToBreakFor ) && ( coordIndex >= startIndex ) )
                      {
-                        float fDiffCurLat = Math.Abs(kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Latitude - fLastAddedLat);
-                        float fDiffCurLon = Math.Abs(kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Longitude- fLastAddedLon);
+                        float fDiffCurLat = Math.Abs(kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Latitude - fLastAddedLat);
+                        float fDiffCurLon = Math.Abs(kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Longitude- fLastAddedLon);
                         // A point is kept only if it moved at least 0.002 degrees of latitude or
                         // 0.007 degrees of longitude from the last kept point. This thins the
                         // trail. The oldest point, at startIndex, is always kept so the trail
                         // reaches the window's end.
-                        if ( ( fDiffCurLat >= KMinLatDiff ) || ( fDiffCurLon >= KMinLonDiff ) || ( coordMutateIndex == startIndex ) )
+                        if ( ( fDiffCurLat >= KMinLatDiff ) || ( fDiffCurLon >= KMinLonDiff ) || ( coordIndex == startIndex ) )
                         {
-                           if ( fLastLat == -9999.9f )
+                           if ( fFirstLat == -9999.9f )
                            {
-                              fLastLat = kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Latitude;
-                              fLastLon = kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Longitude;
-                              output +=  fLastLat.ToString(SquawkForm.iUSNumberCulture) + ";"  + fLastLon.ToString(SquawkForm.iUSNumberCulture) + "/";
+                              fFirstLat = kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Latitude;
+                              fFirstLon = kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Longitude;
+                              output +=  fFirstLat.ToString(SquawkForm.iUSNumberCulture) + ";"  + fFirstLon.ToString(SquawkForm.iUSNumberCulture) + "/";
                            }
                            else
                            {
-                              int nDiffLat = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Latitude - fLastLat ) * 10000 );
-                              int nDiffLon = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Longitude - fLastLon ) * 10000 );
+                              int nDiffLat = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Latitude - fFirstLat ) * 10000 );
+                              int nDiffLon = (int) ( ( kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Longitude - fFirstLon ) * 10000 );
                               output += nDiffLat + ";" +  nDiffLon + "/" ;
                            }
-                           nonSerIndex = coordMutateIndex;
-                           fLastAddedLat = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Latitude;
-                           fLastAddedLon = kmlFlights [ flightIndex ].Coordinates [ nonSerIndex ].Longitude;
+                           lastAddedIndex = coordIndex;
+                           fLastAddedLat = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Latitude;
+                           fLastAddedLon = kmlFlights [ flightIndex ].Coordinates [ lastAddedIndex ].Longitude;
                         }
 
-                        coordMutateIndex--;
-                        if ( coordMutateIndex >= startIndex )
+                        coordIndex--;
+                        if ( coordIndex >= startIndex )
                         {
-                           diff1 = segmentStartTime.Subtract ( kmlFlights [ flightIndex ].Coordinates [ coordMutateIndex ].Time ) ;
+                           timeFromSegmentStart = segmentStartTime.Subtract ( kmlFlights [ flightIndex ].Coordinates [ coordIndex ].Time ) ;
                         }
                      }
                      // This removes the trailing '/' left by the last point appended.
@@ -411,8 +411,8 @@ namespace SquawkBox
             needToAddCSSandLabels = true;
          else
          {
-            FileInfo fileInfoCheckEnoughSpace = new FileInfo ( Path.GetFullPath ( iViewInBrowserHTMLFile ) );
-            if ( fileInfoCheckEnoughSpace.Length < 1024 )
+            FileInfo viewerFileInfo = new FileInfo ( Path.GetFullPath ( iViewInBrowserHTMLFile ) );
+            if ( viewerFileInfo.Length < 1024 )
                needToAddCSSandLabels = true;
          }
          if ( needToAddCSSandLabels )
@@ -827,8 +827,7 @@ namespace SquawkBox
          outputFile.WriteLine ( "var decimalSeparator=\"" +
             CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator + "\";" );         
          outputFile.WriteLine ( "var clientName=\"" + iHostProgram.ToString() + "\";" );
-         int iTrans = iGoogleMapsOptions.LabelTransparency;
-         outputFile.WriteLine ( "var Lbls=" +  (int) ((byte) iGoogleMapsOptions.LabelView) + ";" );
+         outputFile.WriteLine ( "var Lbls=" +  (int) iGoogleMapsOptions.LabelView + ";" );
          outputFile.WriteLine ( "var Cont=" + BoolToInt ( iGoogleMapsOptions.ShowContrails ) + ";" );
          outputFile.WriteLine ( "var ConTim=" + iGoogleMapsOptions.ContrailTime.ToString() + ";" );
          outputFile.WriteLine ( "var ConTrans=" + iGoogleMapsOptions.ContrailTransparency.ToString() + ";");
@@ -868,7 +867,7 @@ namespace SquawkBox
          outputFile.WriteLine ( "<script type=\"text/javascript\">" );
          outputFile.WriteLine ( "var mapCenter=new google.maps.LatLng(" + sLat + "," + sLon + ");" );
          outputFile.WriteLine ( "var initZoomLvl=8;" );
-         outputFile.WriteLine ( "var lblTrns=" + iTrans + ";" );
+         outputFile.WriteLine ( "var lblTrns=" + iGoogleMapsOptions.LabelTransparency + ";" );
          outputFile.WriteLine ( "var map=0;" );
          outputFile.WriteLine ( "function initialize()" );
          outputFile.WriteLine ( "{" );
@@ -1008,13 +1007,13 @@ namespace SquawkBox
          string directory = Path.GetDirectoryName(Application.ExecutablePath) + "\\GoogleMaps";
          string [] allJavaScriptFiles = Directory.GetFiles(directory, "*.jst");
          string javaScriptFile;
-         foreach (string javaLooper in allJavaScriptFiles)
+         foreach (string jstFile in allJavaScriptFiles)
          {
-            javaScriptFile = javaLooper.Replace(".jst", ".js");
+            javaScriptFile = jstFile.Replace(".jst", ".js");
             // The existing .js is deleted first because File.Move fails when the destination
             // exists.
             File.Delete(javaScriptFile);
-            File.Move(javaLooper, javaScriptFile);
+            File.Move(jstFile, javaScriptFile);
          }
       }
       string getIconBearing ( float heading )
@@ -1058,11 +1057,11 @@ namespace SquawkBox
          }
          catch ( IOException )
          {
-            DirectoryInfo stockImagesDirectory = new DirectoryInfo
+            DirectoryInfo mapImagesDirectoryInfo = new DirectoryInfo
                (
                 mapImagesDirectory
                );
-            foreach ( FileInfo file in stockImagesDirectory.GetFiles ( "*.png" ) )
+            foreach ( FileInfo file in mapImagesDirectoryInfo.GetFiles ( "*.png" ) )
             {
                File.Delete ( file.FullName );
             }
@@ -1089,7 +1088,7 @@ namespace SquawkBox
                   int paletteIndex = -1; // Start of the palette chunk's type field
                   int paletteLength = -1;
                   int paletteHexCodeStart = -1;
-                  int hasTransparantPalette = -1;
+                  int transparentPaletteIndex = -1;
                   while ( currentIndex < fileInfo.Length )
                   {
                      // The length counts only the data bytes. The type and CRC fields are skipped
@@ -1109,7 +1108,7 @@ namespace SquawkBox
                      }
                      if ( chunkNameString == @"tRNS" )
                      {
-                        hasTransparantPalette = readBuffer [ currentIndex ]; // Index nr for transparant picture-part
+                        transparentPaletteIndex = readBuffer [ currentIndex ]; // Index nr for transparant picture-part
                      }
                      currentIndex += dataLength;
 
@@ -1144,12 +1143,12 @@ namespace SquawkBox
                      ratioBlue = (float) colour.B / (float) originalBlue;
                   for ( int i = 0; i < paletteLength; i = i + 3 )
                   {
-                     if ( i != hasTransparantPalette )
+                     if ( i != transparentPaletteIndex )
                      {
                         float fCalcRed = 0.0f;
                         if ( ratioRed > 0.0001f )
                         {
-                           fCalcRed = (float)( readBuffer [ paletteHexCodeStart + i ] * ratioRed );
+                           fCalcRed = readBuffer [ paletteHexCodeStart + i ] * ratioRed;
                            // Scaling up can pass 255. The clamp stops the byte cast from wrapping,
                            // for example 300 to 44.
                            if ( fCalcRed > 255 )
@@ -1159,7 +1158,7 @@ namespace SquawkBox
                         float fCalcGreen = 0.0f;
                         if ( ratioGreen > 0.0001f )
                         {
-                           fCalcGreen = (float)( readBuffer [ paletteHexCodeStart + i + 1 ] * ratioGreen );
+                           fCalcGreen = readBuffer [ paletteHexCodeStart + i + 1 ] * ratioGreen;
                            if ( fCalcGreen > 255 )
                               fCalcGreen = 255;
                         }
@@ -1167,7 +1166,7 @@ namespace SquawkBox
                         float fCalcBlue = 0.0f;
                         if ( ratioBlue > 0.0001f )
                         {
-                           fCalcBlue = (float)( readBuffer [ paletteHexCodeStart + i + 2 ] * ratioBlue );
+                           fCalcBlue = readBuffer [ paletteHexCodeStart + i + 2 ] * ratioBlue;
                            if ( fCalcBlue > 255 )
                               fCalcBlue = 255;
                         }
