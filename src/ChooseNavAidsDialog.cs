@@ -25,7 +25,7 @@ namespace SquawkBox
 
             int num = 0;
             // Now go through and list that navAidFilename entries in the file list box.
-            DirectoryInfo d = new DirectoryInfo("NavAids");
+            DirectoryInfo d = new DirectoryInfo(GoogleEarthKML.KNavAidsDirectory);
 
             foreach (FileInfo fi in d.GetFiles("*" + filenameStem))
             {
@@ -34,17 +34,17 @@ namespace SquawkBox
                 string fullName = fi.Name;
                 
                 // Search for filenameStem
-                int diff = fullName.IndexOf(filenameStem);
+                int stemIndex = fullName.IndexOf(filenameStem);
                 // A file whose name starts with the stem has no entry name, so is skipped:
-                if (diff > 0)
+                if (stemIndex > 0)
                 {
                     // The first bit of the file name contains the name of the navAidFilename entry:
-                    String back = fullName.Remove(diff);
+                    String country = fullName.Remove(stemIndex);
 
-                    iNavAidListBox.Items.Add(back);
+                    iNavAidListBox.Items.Add(country);
 
                     // If this entry is in the NavAidsChosen list, select it:
-                    if(iNavAidsChosen.IndexOf(back) >= 0)
+                    if(iNavAidsChosen.IndexOf(country) >= 0)
                         iNavAidListBox.SelectedIndices.Add(num);
 
                     // num counts only the entries added, so it stays equal to the list box index

@@ -254,7 +254,7 @@ namespace SquawkBox
             {
                 get
                 {
-                    if (iAircraftRegistration == "<Unknown>")
+                    if (iAircraftRegistration == SquawkCodeDatabaseDef.KUnknownData)
                     {
                         return string.Empty;
                     }
@@ -266,7 +266,7 @@ namespace SquawkBox
             {
                 get 
                 {
-                    if (iAircraftType == "<Unknown>")
+                    if (iAircraftType == SquawkCodeDatabaseDef.KUnknownData)
                     {
                         return string.Empty;
                     }
@@ -287,7 +287,7 @@ namespace SquawkBox
             {
                 get
                 {
-                    if (iAircraftRoute == "<Unknown>")
+                    if (iAircraftRoute == SquawkCodeDatabaseDef.KUnknownData)
                     {
                         return string.Empty;
                     }
@@ -1090,7 +1090,7 @@ namespace SquawkBox
             string thisExePath = Application.StartupPath;
 
             // Check for override file...use it if found
-            string overrideLocalHostPath = thisExePath + @"\GoogleEarth" + @"\" + 
+            string overrideLocalHostPath = thisExePath + @"\" + KGoogleEarthOutputDir + @"\" + 
                 KOverrideLocalHostFile;
             // If the override file exists, its first line, trimmed of spaces, replaces the
             // detected localhost directory.
@@ -1588,7 +1588,7 @@ namespace SquawkBox
                             // Movie styles are picked by flight index modulo 6, which matches the
                             // six shades per colour defined in the header. This replaces the
                             // static per-flight colour index.
-                            int fNumColour = i % 6;
+                            int fNumColour = i % KNoOfColoursShadesToUse;
                             wr.WriteLine("<styleUrl>#" + fStyle + fNumColour.ToString("00") + "</styleUrl>");
                             if ((iDisplayOptions & GoogleEarthKMLDialog.DisplayOptions.ShowFlightPaths) ==
                                 GoogleEarthKMLDialog.DisplayOptions.ShowFlightPaths)
@@ -1703,13 +1703,13 @@ namespace SquawkBox
                                      string fileDescription)
         {
             wr = null;
-            if (!Directory.Exists("GoogleEarth"))
+            if (!Directory.Exists(KGoogleEarthOutputDir))
             {
                 MessageBox.Show("Directory: GoogleEarth" +
                                 " not available, can not save");
                 return false;
             }
-            wr = new StreamWriter("GoogleEarth\\" + filenameForSavingData + ".kml", false);
+            wr = new StreamWriter(KGoogleEarthOutputDir + "\\" + filenameForSavingData + ".kml", false);
             wr.WriteLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             wr.WriteLine("<kml xmlns=\"http://www.opengis.net/kml/2.2\">");
             wr.WriteLine("  <Document>");
@@ -1989,7 +1989,7 @@ namespace SquawkBox
              float sum = 0.0f;
              float squaredSum = 0.0f;
              float deviation = 0.0f;
-             float sqDeviation = 0.0f;
+             float altitudeDeviation = 0.0f;
              int index;
 
             // Despite its name, squaredSum holds the sum of altitudes during this first loop. For
@@ -2006,8 +2006,8 @@ namespace SquawkBox
             for (int i = 0; i < iKMLFlights[flightIndex].Coordinates.Count; i++)
             {
                 deviation = (i+1) - meanElement;
-                sqDeviation = iKMLFlights[flightIndex].Coordinates[i].Altitude - meanAltitude;
-                sum += (deviation * sqDeviation);
+                altitudeDeviation = iKMLFlights[flightIndex].Coordinates[i].Altitude - meanAltitude;
+                sum += (deviation * altitudeDeviation);
                 squaredSum += (deviation * deviation);
             }
             // With fewer than two fixes there is no spread in position, so the gradient is treated
@@ -2221,33 +2221,32 @@ namespace SquawkBox
                     maxRouteLength = iKMLFlights[i].AircraftRoute.Length;
                 }
             }
-            string strg = "Route";           
-            outputLine += strg.PadRight(maxRouteLength) + " ";
+            outputLine += "Route".PadRight(maxRouteLength) + " ";
             outputLine += "Reg.      Type  Country  Coords  Updated";
             wr.WriteLine(outputLine);
             for (int i = 0; i < iKMLFlights.Count; i++)
             {
                 outputLine = "";                
-                string winDir = "?";
+                string verticalVelocity = "?";
                 if (iKMLFlights[i].VerticalVelocity > int.MinValue)
                 {
                     if (iKMLFlights[i].VerticalVelocity != 0)
                     {
                         if (iKMLFlights[i].VerticalVelocity > 0)
                         {
-                            winDir = "+" + iKMLFlights[i].VerticalVelocity.ToString("#####");
+                            verticalVelocity = "+" + iKMLFlights[i].VerticalVelocity.ToString("#####");
                         } 
                         else
                         {
-                            winDir = iKMLFlights[i].VerticalVelocity.ToString("#####");
+                            verticalVelocity = iKMLFlights[i].VerticalVelocity.ToString("#####");
                         }
                     }
                     else
                     {
-                        winDir = "0";
+                        verticalVelocity = "0";
                     }
                 }
-                winDir = winDir.PadRight(5);
+                verticalVelocity = verticalVelocity.PadRight(5);
                 float altitude = iKMLFlights[i].CurrentAltitude / KMetresToFeet;
 
                 outputLine = outputLine + iKMLFlights[i].ModeS + " " +
@@ -2257,7 +2256,7 @@ namespace SquawkBox
                         "  " +
                     iKMLFlights[i].Heading.ToString("###.#").PadRight(8) + 
                         " " +
-                    winDir + " " +
+                    verticalVelocity + " " +
                     iKMLFlights[i].AircraftRoute.PadRight(maxRouteLength) + 
                         " " +
                     iKMLFlights[i].AircraftRegistration.PadRight(9) + " " +

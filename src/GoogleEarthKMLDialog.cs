@@ -114,7 +114,7 @@ namespace SquawkBox
         private CheckBox iShowFlightLevelsCheckBox;
         private CheckBox iShowAircraftRegistrationsCheckBox;
         private GroupBox iShowGroupBox;
-        private Button button1;
+        private Button iApplyFilterButton;
         private GroupBox iFilterGroupBox;
         private TextBox iFilterTextBox;
         private ComboBox iFilterItemsComboBox;
@@ -177,7 +177,7 @@ namespace SquawkBox
             this.iShowFlightLevelsCheckBox = new System.Windows.Forms.CheckBox();
             this.iShowAircraftRegistrationsCheckBox = new System.Windows.Forms.CheckBox();
             this.iShowGroupBox = new System.Windows.Forms.GroupBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.iApplyFilterButton = new System.Windows.Forms.Button();
             this.iFilterGroupBox = new System.Windows.Forms.GroupBox();
             this.iFilterHideRadioButton = new System.Windows.Forms.RadioButton();
             this.iFilterShowRadioButton = new System.Windows.Forms.RadioButton();
@@ -514,15 +514,15 @@ namespace SquawkBox
             this.iShowGroupBox.TabStop = false;
             this.iShowGroupBox.Text = "Show";
             // 
-            // button1
+            // iApplyFilterButton
             // 
-            this.button1.Location = new System.Drawing.Point(531, 11);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 3;
-            this.button1.Text = "Apply";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.OnApplyFilterButtonClicked);
+            this.iApplyFilterButton.Location = new System.Drawing.Point(531, 11);
+            this.iApplyFilterButton.Name = "iApplyFilterButton";
+            this.iApplyFilterButton.Size = new System.Drawing.Size(75, 23);
+            this.iApplyFilterButton.TabIndex = 3;
+            this.iApplyFilterButton.Text = "Apply";
+            this.iApplyFilterButton.UseVisualStyleBackColor = true;
+            this.iApplyFilterButton.Click += new System.EventHandler(this.OnApplyFilterButtonClicked);
             // 
             // iFilterGroupBox
             // 
@@ -531,7 +531,7 @@ namespace SquawkBox
             this.iFilterGroupBox.Controls.Add(this.iFilterItemsComboBox);
             this.iFilterGroupBox.Controls.Add(this.iRelationshipComboBox);
             this.iFilterGroupBox.Controls.Add(this.iFilterTextBox);
-            this.iFilterGroupBox.Controls.Add(this.button1);
+            this.iFilterGroupBox.Controls.Add(this.iApplyFilterButton);
             this.iFilterGroupBox.Location = new System.Drawing.Point(48, 92);
             this.iFilterGroupBox.Name = "iFilterGroupBox";
             this.iFilterGroupBox.Size = new System.Drawing.Size(640, 40);
@@ -886,12 +886,12 @@ namespace SquawkBox
             {
                 MyFlights[i].Extrude = false;
                 // if its climbing or descending
-                if ((MyFlights[i].Gradient > 30) || (MyFlights[i].Gradient < -30))
+                if ((MyFlights[i].Gradient > KDescendingGradientThreshold) || (MyFlights[i].Gradient < KAscendingGradientThreshold))
                 {
                     // if it's been below 15000ft on average
                     // or is at or below 5000ft now
-                    if ((MyFlights[i].AverageAltitude / 0.3048f < 15000) ||
-                        (MyFlights[i].CurrentAltitude / 0.3048f <= 5000))
+                    if ((MyFlights[i].AverageAltitude / KMetresToFeet < 15000) ||
+                        (MyFlights[i].CurrentAltitude / KMetresToFeet <= 5000))
                     {
                         if (MyFlights[i].Coordinates.Count >= 8)
                         {
@@ -977,7 +977,7 @@ namespace SquawkBox
                 {
                     return;
                 }
-                fltr_alt = fltr_alt * 0.3048f;
+                fltr_alt = fltr_alt * KMetresToFeet;
             }
             else
             {
@@ -1191,11 +1191,11 @@ namespace SquawkBox
             }
             if (iFlightsDataGridView.Columns[e.ColumnIndex].Name == "iCurrentAltitudeColumn")
             {
-                e.Value = (int)((iMyFlights[e.RowIndex].CurrentAltitude / 0.3048f) + 0.5);
+                e.Value = (int)((iMyFlights[e.RowIndex].CurrentAltitude / KMetresToFeet) + 0.5);
             }
             if (iFlightsDataGridView.Columns[e.ColumnIndex].Name == "iAverageAltitudeColumn")
             {
-                e.Value = (int)(((iMyFlights[e.RowIndex].AverageAltitude / 0.3048f)) + 0.5);
+                e.Value = (int)(((iMyFlights[e.RowIndex].AverageAltitude / KMetresToFeet)) + 0.5);
             }
         }
 

@@ -54,11 +54,11 @@ namespace SquawkBox
         /// invocation
         /// </summary>
         /// <param name="webServiceInUse"></param>
-        /// <param name="RememberWebService"></param>
-        public WebHosting(WebService webServiceInUse, bool RememberWebService)
+        /// <param name="rememberWebService"></param>
+        public WebHosting(WebService webServiceInUse, bool rememberWebService)
         {
             this.iCurrentService = webServiceInUse;
-            this.iRememberWebService = RememberWebService;
+            this.iRememberWebService = rememberWebService;
 
             // This constructor can show a WebHostingDialog when both servers are found and no
             // choice is remembered.
@@ -310,7 +310,7 @@ namespace SquawkBox
             if (subKey.Length > 0)
             {
                 // Open the subkey where a config parameter for Apache is kept. Get the value for it
-                services = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Services\\" + subKey);
+                services = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(KServicesLocation + "\\" + subKey);
                 string httpdConf = string.Empty;
                 if (services != null)
                 {

@@ -70,11 +70,11 @@ namespace SquawkBox.Tests
                     // A field chosen but no relationship yet filters nothing
                     Harness.Field<ComboBox>(d, "iFilterItemsComboBox").Text = "Flight ID";
                     Harness.Field<TextBox>(d, "iFilterTextBox").Text = "EIN";
-                    Harness.Click(d, "button1");
+                    Harness.Click(d, "iApplyFilterButton");
                     counts.Add(d.MyFlights.Count);
                     // With one, the flights that match stay
                     Harness.Field<ComboBox>(d, "iRelationshipComboBox").Text = "begins with";
-                    Harness.Click(d, "button1");
+                    Harness.Click(d, "iApplyFilterButton");
                     counts.Add(d.MyFlights.Count);
                 });
                 Harness.SendSysCommand(form, 6008);
