@@ -32,7 +32,7 @@ namespace SquawkBox
         /// Returns the longest label text itself, not its length; on a tie the earlier item wins.
         /// Of items 0 to 8 this is "Vert. Velocity" (14 characters).
         /// </summary>
-        public static string LongestStringLength()
+        public static string LongestString()
         {
             string longestStr = string.Empty;
             for (int i = 0; i < KNumOfLabelTypes; i++)

@@ -27,7 +27,7 @@ namespace SquawkBox
             this.iInterpolatePositionsCheckBox = new System.Windows.Forms.CheckBox();
             this.iUpdFreqSLabel = new System.Windows.Forms.Label();
             this.iUpdateFreqLablel = new System.Windows.Forms.Label();
-            this.iUpdateFrequencyUumericUpDown = new System.Windows.Forms.NumericUpDown();
+            this.iUpdateFrequencyNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.iFeetLabel = new System.Windows.Forms.Label();
             this.iTransitionAltTextBox = new System.Windows.Forms.TextBox();
             this.iTransitionLabel = new System.Windows.Forms.Label();
@@ -108,7 +108,7 @@ namespace SquawkBox
             this.iOKButton = new System.Windows.Forms.Button();
             this.iSecurityTabControl.SuspendLayout();
             this.iGeneralTabPage.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyUumericUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).BeginInit();
             this.iHomeLocationGroupBox.SuspendLayout();
             this.iAircrftColoursTabPage.SuspendLayout();
             this.iContrailsTabPage.SuspendLayout();
@@ -143,7 +143,7 @@ namespace SquawkBox
             this.iGeneralTabPage.Controls.Add(this.iInterpolatePositionsCheckBox);
             this.iGeneralTabPage.Controls.Add(this.iUpdFreqSLabel);
             this.iGeneralTabPage.Controls.Add(this.iUpdateFreqLablel);
-            this.iGeneralTabPage.Controls.Add(this.iUpdateFrequencyUumericUpDown);
+            this.iGeneralTabPage.Controls.Add(this.iUpdateFrequencyNumericUpDown);
             this.iGeneralTabPage.Controls.Add(this.iFeetLabel);
             this.iGeneralTabPage.Controls.Add(this.iTransitionAltTextBox);
             this.iGeneralTabPage.Controls.Add(this.iTransitionLabel);
@@ -227,23 +227,23 @@ namespace SquawkBox
             this.iUpdateFreqLablel.TabIndex = 38;
             this.iUpdateFreqLablel.Text = "Map update frequency:";
             // 
-            // iUpdateFrequencyUumericUpDown
+            // iUpdateFrequencyNumericUpDown
             // 
-            this.iUpdateFrequencyUumericUpDown.Location = new System.Drawing.Point(285, 196);
-            this.iUpdateFrequencyUumericUpDown.Maximum = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Location = new System.Drawing.Point(285, 196);
+            this.iUpdateFrequencyNumericUpDown.Maximum = new decimal(new int[] {
             99,
             0,
             0,
             0});
-            this.iUpdateFrequencyUumericUpDown.Minimum = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Minimum = new decimal(new int[] {
             2,
             0,
             0,
             0});
-            this.iUpdateFrequencyUumericUpDown.Name = "iUpdateFrequencyUumericUpDown";
-            this.iUpdateFrequencyUumericUpDown.Size = new System.Drawing.Size(36, 20);
-            this.iUpdateFrequencyUumericUpDown.TabIndex = 5;
-            this.iUpdateFrequencyUumericUpDown.Value = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Name = "iUpdateFrequencyNumericUpDown";
+            this.iUpdateFrequencyNumericUpDown.Size = new System.Drawing.Size(36, 20);
+            this.iUpdateFrequencyNumericUpDown.TabIndex = 5;
+            this.iUpdateFrequencyNumericUpDown.Value = new decimal(new int[] {
             2,
             0,
             0,
@@ -1093,7 +1093,7 @@ namespace SquawkBox
             this.iSecurityTabControl.ResumeLayout(false);
             this.iGeneralTabPage.ResumeLayout(false);
             this.iGeneralTabPage.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyUumericUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).EndInit();
             this.iHomeLocationGroupBox.ResumeLayout(false);
             this.iHomeLocationGroupBox.PerformLayout();
             this.iAircrftColoursTabPage.ResumeLayout(false);
@@ -1168,7 +1168,7 @@ namespace SquawkBox
         private System.Windows.Forms.TextBox iPasswordTextBox;
         private System.Windows.Forms.Label iUpdFreqSLabel;
         private System.Windows.Forms.Label iUpdateFreqLablel;
-        private System.Windows.Forms.NumericUpDown iUpdateFrequencyUumericUpDown;
+        private System.Windows.Forms.NumericUpDown iUpdateFrequencyNumericUpDown;
         private System.Windows.Forms.Button iResetToDefaultsButton;
         private System.Windows.Forms.CheckBox iEnableGoogleMapsCheckBox;
         private System.Windows.Forms.Button iCancelButton;

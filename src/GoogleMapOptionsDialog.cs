@@ -280,7 +280,7 @@ namespace SquawkBox
                 }
                 if (nextValue >= 0)
                 {
-                    iGoogleMapsOptions.AddLabelItem((GoogleMapLabelItem.LabelItem)GoogleMapLabelItem.LabelItem.NewLine);
+                    iGoogleMapsOptions.AddLabelItem(GoogleMapLabelItem.LabelItem.NewLine);
                 }
             }
             #region Picker
@@ -303,7 +303,7 @@ namespace SquawkBox
 
             // get update frequency
 
-            iGoogleMapsOptions.DataOutputUpdateFrequency = (int)iUpdateFrequencyUumericUpDown.Value;
+            iGoogleMapsOptions.DataOutputUpdateFrequency = (int)iUpdateFrequencyNumericUpDown.Value;
 
             // get password
             if (iGoogleMapsOptions.PasswordProtected = iPasswordCheckBox.Checked)
@@ -542,7 +542,7 @@ namespace SquawkBox
             {
                 return;
             }
-            string item = GoogleMapLabelItem.Item(iLabelElements[(int)e.Index]);
+            string item = GoogleMapLabelItem.Item(iLabelElements[e.Index]);
             e.DrawBackground();
             e.DrawFocusRectangle();
             e.Graphics.DrawString(item, e.Font, Brushes.Black, e.Bounds);
@@ -736,7 +736,7 @@ namespace SquawkBox
             iHideZoomPanControlCheckBox.Checked = iGoogleMapsOptions.HideZoomPanControl;
             iHideMapScaleCheckBox.Checked = iGoogleMapsOptions.HideScaleControl;
             
-            iUpdateFrequencyUumericUpDown.Value = (decimal)iGoogleMapsOptions.DataOutputUpdateFrequency;
+            iUpdateFrequencyNumericUpDown.Value = iGoogleMapsOptions.DataOutputUpdateFrequency;
             iInterpolatePositionsCheckBox.Checked = iGoogleMapsOptions.InterpolateLatLons;
             #region Picker
             // set contrail parameters
@@ -780,7 +780,7 @@ namespace SquawkBox
             DataGridViewCell cell = new DataGridViewTextBoxCell();
             Graphics g = iLabelDataGridView.CreateGraphics();
 
-            string longestString = GoogleMapLabelItem.LongestStringLength();
+            string longestString = GoogleMapLabelItem.LongestString();
             SizeF size = g.MeasureString(longestString, iLabelDataGridView.Font);
             // Adding 0.5 before the int cast rounds to the nearest pixel. For example, 71.6
             // becomes 72 and 71.4 becomes 71. Every column is as wide as the longest label item

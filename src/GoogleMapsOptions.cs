@@ -132,14 +132,14 @@ namespace SquawkBox
 
             // The same home coordinates are set again in ResetToDefaults. Change both places
             // together so a new object and a reset agree.
-            iHomeLatitude = (float)51.48147;
-            iHomeLongitude = (float)-0.449899;
-            iTransitionAltitude = (int)5000;
+            iHomeLatitude = 51.48147f;
+            iHomeLongitude = -0.449899f;
+            iTransitionAltitude = 5000;
             iUseLabelBoxBackgroundColour = true;
             iShowLabelBoxBorder = true;
-            iLabelTransparency = (int)30;
+            iLabelTransparency = 30;
             iLabelTextColour = Color.Black;
-            iTextSize = (int)65;
+            iTextSize = 65;
             iLabelBoxBackGroundColour = Color.LightYellow;   //#ffffaa - LightYellow
             iAscendingColour = Color.Red;
             iDescendingColour = Color.Green;
@@ -189,8 +189,8 @@ namespace SquawkBox
             // GEPlugin option, clouds, tilt, hide-control flags and spare fields keep their
             // current values.
             iGoogleMapsEnabled = false;     //Default is false
-            iHomeLatitude = (float)51.48147;
-            iHomeLongitude = (float)-0.449899;
+            iHomeLatitude = 51.48147f;
+            iHomeLongitude = -0.449899f;
             iAscendingColour = Color.Red;
             iDescendingColour = Color.Green;
             iLevelColour = Color.Blue;
@@ -484,8 +484,7 @@ namespace SquawkBox
         {
             // Throws ArgumentOutOfRangeException when index is negative or not below
             // NumberOfLabelItems().
-            GoogleMapLabelItem.LabelItem lLabelItem = iLabelItems[index];
-            return lLabelItem;
+            return iLabelItems[index];
         }
 
         //Checks to see if the item is in the list
@@ -503,7 +502,7 @@ namespace SquawkBox
             // The DateTime constructor needs a valid date, so year must be 1 to 9999, month 1 to
             // 12 and day in range. Defaults from DateTime.MinValue give 1/1/0001 00:00:00, which
             // is valid; all-zero fields would make this throw ArgumentOutOfRangeException.
-            get { return new DateTime((int)iYearMapsLastRun, (int)iMonthMapsLastRun, (int)iDayMapsLastRun, (int)iHoursMapsLastRun, (int)iMinsMapsLastRun, (int)iSecondsMapsLastRun); }
+            get { return new DateTime(iYearMapsLastRun, iMonthMapsLastRun, iDayMapsLastRun, iHoursMapsLastRun, iMinsMapsLastRun, iSecondsMapsLastRun); }
             set 
             {
                 // Only whole seconds are stored, so milliseconds and ticks are lost, and the Kind

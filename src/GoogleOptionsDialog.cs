@@ -871,25 +871,24 @@ namespace SquawkBox {
 			this.iTransitionAltTextBox.Text = this.iTransitionAltitude.ToString();
 
 			// set font size combo box
-			float fSize = (float)1.0;
+			float fSize = 1.0f;
 			// Replaces the designer's items so every entry is formatted the same way, in the
 			// current culture, as the save path parses it.
 			this.iFlightLabelFontSizeComboBox.Items.Clear();
 			// 13 steps of 0.05 give 1.00 down to 0.40. The float drift from repeated subtraction
 			// is hidden by the "0.00" format, for example 0.3999999 shows as "0.40".
 			for (int sizeCount = 0; sizeCount < 13; sizeCount++) {
-				string cbComboBoxTextItem = fSize.ToString("0.00");
-				this.iFlightLabelFontSizeComboBox.Items.Add(cbComboBoxTextItem);
-				fSize -= (float)0.05;
+				this.iFlightLabelFontSizeComboBox.Items.Add(fSize.ToString("0.00"));
+				fSize -= 0.05f;
 			}
 			int currentSize = -1;
 			for (int sizeCount = 0; sizeCount < this.iFlightLabelFontSizeComboBox.Items.Count; sizeCount++) {
-				float candidate = (float)0.0;
+				float candidate = 0.0f;
 				try {
 					candidate = float.Parse(this.iFlightLabelFontSizeComboBox.Items[sizeCount].ToString());
 				}
 				catch {
-					candidate = (float)0.0;
+					candidate = 0.0f;
 				}
 				// Compares within a tolerance because the parsed text and the stored float rarely
 				// match bit for bit. Any size not in the list leaves the index at -1.
@@ -917,23 +916,22 @@ namespace SquawkBox {
 		private void GetColorFromColorPicker(Com.Windows.Forms.ColorPicker colorPickerControl, ref int colourCode) {
 			Color candidateColour = colorPickerControl.Value;
 			// unchecked is needed because 0xFF000000 does not fit in an int as a constant.
-			int retluridex = colourCode & unchecked((int)0xFF000000);
-			retluridex = retluridex + candidateColour.R;
-			retluridex = retluridex + (candidateColour.G << 8);
-			retluridex = retluridex + (candidateColour.B << 16);
-			colourCode = retluridex;
+			int newColourCode = colourCode & unchecked((int)0xFF000000);
+			newColourCode = newColourCode + candidateColour.R;
+			newColourCode = newColourCode + (candidateColour.G << 8);
+			newColourCode = newColourCode + (candidateColour.B << 16);
+			colourCode = newColourCode;
 		}
 
 		/// <summary>
-		/// Unpacks the shade format, where the low byte is red. The local names are swapped against
-		/// the channels they hold, but the FromArgb argument order undoes the swap. For example,
-		/// 0x7F0000FF shows as pure red. The top byte is ignored.
+		/// Unpacks the shade format, where the low byte is red. For example, 0x7F0000FF shows as pure
+		/// red. The top byte is ignored.
 		/// </summary>
 		private void SetColorPickerWithColor(Com.Windows.Forms.ColorPicker colorPickerControl, int colorCode) {
-			byte redShade = (byte)((colorCode & 0x00FF0000) >> 16);
+			byte blueShade = (byte)((colorCode & 0x00FF0000) >> 16);
 			byte greenShade = (byte)((colorCode & 0x0000FF00) >> 8);
-			byte blueShade = (byte)(colorCode & 0x000000FF);
-			colorPickerControl.Value = Color.FromArgb(blueShade, greenShade, redShade);
+			byte redShade = (byte)(colorCode & 0x000000FF);
+			colorPickerControl.Value = Color.FromArgb(redShade, greenShade, blueShade);
 		}	
 
 		private void OnResetToDefaultsButtonClicked(object sender, System.EventArgs e) {
@@ -948,7 +946,7 @@ namespace SquawkBox {
 			this.iFlightLabelPosition = GoogleEarthKML.LabelPosition.InMiddle;
 			this.iShowHomeLocation = false;
 			this.iTransitionAltitude = 5000;
-			this.iFlightLabelFontSize = (float)1;
+			this.iFlightLabelFontSize = 1.0f;
 
 			// The top byte 0x7F is carried through picker edits, because GetColorFromColorPicker
 			// keeps the top byte.
@@ -992,7 +990,7 @@ namespace SquawkBox {
 			}
 			// Decimal.ToByte is safe here only because the spinner limits the value to 1 to 10.
 			this.iFlightPathWidth = Decimal.ToByte(this.iFlightPathWidthNumericUpDown.Value);
-			this.iFlightLabelFontSize = (float)1.0;
+			this.iFlightLabelFontSize = 1.0f;
 			try {
 				this.iFlightLabelFontSize = float.Parse(this.iFlightLabelFontSizeComboBox.Text);
 			}
@@ -1001,7 +999,7 @@ namespace SquawkBox {
 			}
 
 			// validate
-			this.iHomeLatitude = this.iHomeLongitude = (float)0.0;
+			this.iHomeLatitude = this.iHomeLongitude = 0.0f;
 			this.iShowHomeLocation = false;
 			if (this.iShowHomeCheckBox.Checked) {
 				if (this.iHomeLatitudeTextBox.Text.Length == 0 || this.iHomeLongitudeTextBox.Text.Length == 0) {

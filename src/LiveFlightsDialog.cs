@@ -34,7 +34,7 @@ namespace SquawkBox
         private System.Windows.Forms.CheckBox iShowAircraftTypeCheckBox;
         private System.Windows.Forms.Label iUpdFreqSLabel;
         private System.Windows.Forms.Label iUpdateFreqLablel;
-        private System.Windows.Forms.NumericUpDown iUpdateFrequencyUumericUpDown;
+        private System.Windows.Forms.NumericUpDown iUpdateFrequencyNumericUpDown;
         /// <summary>
         /// Seconds between data outputs. It is copied from the up-down control only when OK is
         /// accepted, so a cancelled dialog leaves the caller's value alone.
@@ -80,11 +80,11 @@ namespace SquawkBox
             this.iVORPanel = new SquawkBox.iVORPanel();
             this.iUpdFreqSLabel = new System.Windows.Forms.Label();
             this.iUpdateFreqLablel = new System.Windows.Forms.Label();
-            this.iUpdateFrequencyUumericUpDown = new System.Windows.Forms.NumericUpDown();
+            this.iUpdateFrequencyNumericUpDown = new System.Windows.Forms.NumericUpDown();
             this.iVapourTrailGroupBox.SuspendLayout();
             this.iLossOfContactGroupBox.SuspendLayout();
             this.iShowGroupBox.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyUumericUpDown)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).BeginInit();
             this.SuspendLayout();
             // 
             // iCancelButton
@@ -294,23 +294,23 @@ namespace SquawkBox
             this.iUpdateFreqLablel.TabIndex = 37;
             this.iUpdateFreqLablel.Text = "Data output update frequency:";
             // 
-            // iUpdateFrequencyUumericUpDown
+            // iUpdateFrequencyNumericUpDown
             // 
-            this.iUpdateFrequencyUumericUpDown.Location = new System.Drawing.Point(297, 181);
-            this.iUpdateFrequencyUumericUpDown.Maximum = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Location = new System.Drawing.Point(297, 181);
+            this.iUpdateFrequencyNumericUpDown.Maximum = new decimal(new int[] {
             99,
             0,
             0,
             0});
-            this.iUpdateFrequencyUumericUpDown.Minimum = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Minimum = new decimal(new int[] {
             2,
             0,
             0,
             0});
-            this.iUpdateFrequencyUumericUpDown.Name = "iUpdateFrequencyUumericUpDown";
-            this.iUpdateFrequencyUumericUpDown.Size = new System.Drawing.Size(36, 20);
-            this.iUpdateFrequencyUumericUpDown.TabIndex = 5;
-            this.iUpdateFrequencyUumericUpDown.Value = new decimal(new int[] {
+            this.iUpdateFrequencyNumericUpDown.Name = "iUpdateFrequencyNumericUpDown";
+            this.iUpdateFrequencyNumericUpDown.Size = new System.Drawing.Size(36, 20);
+            this.iUpdateFrequencyNumericUpDown.TabIndex = 5;
+            this.iUpdateFrequencyNumericUpDown.Value = new decimal(new int[] {
             2,
             0,
             0,
@@ -323,7 +323,7 @@ namespace SquawkBox
             this.ClientSize = new System.Drawing.Size(492, 281);
             this.Controls.Add(this.iUpdFreqSLabel);
             this.Controls.Add(this.iUpdateFreqLablel);
-            this.Controls.Add(this.iUpdateFrequencyUumericUpDown);
+            this.Controls.Add(this.iUpdateFrequencyNumericUpDown);
             this.Controls.Add(this.iShowGroupBox);
             this.Controls.Add(this.iVORPanel);
             this.Controls.Add(this.label1);
@@ -344,7 +344,7 @@ namespace SquawkBox
             this.iLossOfContactGroupBox.PerformLayout();
             this.iShowGroupBox.ResumeLayout(false);
             this.iShowGroupBox.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyUumericUpDown)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -366,7 +366,7 @@ namespace SquawkBox
             iDataUpdateFrequency = 5;
             // This must stay within the control's range of 2 to 99, or assigning Value throws
             // ArgumentOutOfRangeException.
-            iUpdateFrequencyUumericUpDown.Value = iDataUpdateFrequency;
+            iUpdateFrequencyNumericUpDown.Value = iDataUpdateFrequency;
         }
 
         /// <summary>
@@ -478,7 +478,7 @@ namespace SquawkBox
             set
             {
                 iDataUpdateFrequency = value;
-                iUpdateFrequencyUumericUpDown.Value = value;
+                iUpdateFrequencyNumericUpDown.Value = value;
             }
         }
 
@@ -639,7 +639,7 @@ namespace SquawkBox
 
                 // Final thing is update frequency. This cannot be invalid as the Numeric Up-Down control will invalidate,
                 //  so we can just read it and save it
-                iDataUpdateFrequency = (int)iUpdateFrequencyUumericUpDown.Value;
+                iDataUpdateFrequency = (int)iUpdateFrequencyNumericUpDown.Value;
                 this.DialogResult = DialogResult.OK;
             }
         }

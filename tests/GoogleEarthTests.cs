@@ -105,7 +105,7 @@ namespace SquawkBox.Tests
             {
                 Harness.WhenShown<LiveFlightsDialog>(d =>
                 {
-                    Harness.Field<NumericUpDown>(d, "iUpdateFrequencyUumericUpDown").Value = 7;
+                    Harness.Field<NumericUpDown>(d, "iUpdateFrequencyNumericUpDown").Value = 7;
                     Harness.Click(d, "iOKButton");
                 });
                 Harness.SendSysCommand(form, 6010);
