@@ -18,7 +18,7 @@ namespace SquawkBox
 			iProgramInUse = programInUse;
 			// Queries run against this copy in the startup folder, not against the file at
 			// radarBoxInstallLocation.
-			iCopiedDatabasePath = Application.StartupPath + @"\NavDataCopy.db3";
+			iCopiedDatabasePath = Application.StartupPath + @"\" + SquawkForm.iTemporaryDatabaseFilename;
 			File.Delete(iCopiedDatabasePath);
 
 			try
