@@ -175,10 +175,10 @@ namespace SquawkBox
         private const int kNeverTimeout = 999;
 
         /// Registry location of the RadarBox '09' install location
-        private const string kRadarBoxInstallLocation1 = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\AirNav RadarBox 2009_is1";
+        private const string kRadarBox2009InstallLocation = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\AirNav RadarBox 2009_is1";
 
         /// Registry location of the RadarBox '010' install location
-        private const string kRadarBoxInstallLocation2 = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\AirNav RadarBox 2010_is1";
+        private const string kRadarBox2010InstallLocation = @"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\AirNav RadarBox 2010_is1";
 
         /** Connection retry interval */
         private const int KConnectionAttemptInterval = 3000; // milliseconds
@@ -249,10 +249,10 @@ namespace SquawkBox
         public static System.Globalization.CultureInfo iUSNumberCulture = new System.Globalization.CultureInfo("en-US");
 
         /// Read permission for the RadarBox '09' install location
-        private static System.Security.Permissions.RegistryPermission kRadarBoxRegistryPermission1 = new System.Security.Permissions.RegistryPermission(System.Security.Permissions.RegistryPermissionAccess.Read, kRadarBoxInstallLocation1);
+        private static System.Security.Permissions.RegistryPermission kRadarBox2009RegistryPermission = new System.Security.Permissions.RegistryPermission(System.Security.Permissions.RegistryPermissionAccess.Read, kRadarBox2009InstallLocation);
 
         /// Read permission for the RadarBox '010' install location
-        private static System.Security.Permissions.RegistryPermission kRadarBoxRegistryPermission2 = new System.Security.Permissions.RegistryPermission(System.Security.Permissions.RegistryPermissionAccess.Read, kRadarBoxInstallLocation2);
+        private static System.Security.Permissions.RegistryPermission kRadarBox2010RegistryPermission = new System.Security.Permissions.RegistryPermission(System.Security.Permissions.RegistryPermissionAccess.Read, kRadarBox2010InstallLocation);
 
         private string    KLiveFlightsMenuText = "Watch/Broadcast live flights...";
 
@@ -415,18 +415,18 @@ namespace SquawkBox
             //
             // Check we have the root directories we need
             //
-            if( !System.IO.Directory.Exists("GoogleEarth"))
+            if( !System.IO.Directory.Exists(GoogleEarthKML.KGoogleEarthOutputDir))
             {
-                System.IO.Directory.CreateDirectory("GoogleEarth");
+                System.IO.Directory.CreateDirectory(GoogleEarthKML.KGoogleEarthOutputDir);
                 MessageBox.Show( "Directory: GoogleEarth is missing\n\n" + 
                                  "Did you forgot to unzip the archive with 'Use Folder Names' checked?\n\n" + 
                                  "This directory has now been created but you will need to place the file\n" + 
                                  "'WATCH_LIVE_FLIGHTS.kml' in it if you want to monitor live flights in\nGoogle Earth.", 
                                  "Missing directory warning", MessageBoxButtons.OK, MessageBoxIcon.Warning);
             }
-            if( !System.IO.Directory.Exists("NavAids"))
+            if( !System.IO.Directory.Exists(GoogleEarthKML.KNavAidsDirectory))
             {
-                System.IO.Directory.CreateDirectory("NavAids");
+                System.IO.Directory.CreateDirectory(GoogleEarthKML.KNavAidsDirectory);
                 MessageBox.Show( "Directory: NavAids is missing\n\n" +
                                  "Did you forgot to unzip the archive with 'Use Folder Names' checked?\n\n" + 
                                  "This directory has now been created but you will need to move the files\n" + 
@@ -2011,7 +2011,7 @@ namespace SquawkBox
                         openFileDialog.Filter = "Recorded data (*.rbl)|*.rbl";
                         // RadarBox recordings default to the Recorder folder of the RadarBox 2010
                         // install; a missing registry value leaves just "Recorder\\".
-                        openFileDialog.InitialDirectory = (String)Registry.GetValue( kRadarBoxInstallLocation2, "InstallLocation", "") + "Recorder\\" ;
+                        openFileDialog.InitialDirectory = (String)Registry.GetValue( kRadarBox2010InstallLocation, "InstallLocation", "") + "Recorder\\" ;
                     }
                     if( openFileDialog.ShowDialog() == DialogResult.OK )
                     {
@@ -2245,7 +2245,7 @@ namespace SquawkBox
                     {
                         // Reset all defaults deletes the options file and restarts, so ReadOptions
                         // then finds no file and keeps every default.
-                        string fullPath = Path.GetDirectoryName(Application.ExecutablePath) + @"\SquawkboxOptions.dat";
+                        string fullPath = Path.GetDirectoryName(Application.ExecutablePath) + @"\" + iOptionsFilename;
                         File.Delete(fullPath);
                         Application.Restart();
                     }
@@ -2696,12 +2696,12 @@ namespace SquawkBox
             //
             // Look for the RadarBox home directory in the registry
             //
-            iRadarBoxHomeDirectory = (String)Registry.GetValue( kRadarBoxInstallLocation1, "InstallLocation", "");
+            iRadarBoxHomeDirectory = (String)Registry.GetValue( kRadarBox2009InstallLocation, "InstallLocation", "");
             // Registry.GetValue returns null when the key is missing, so the 2010 install path is
             // tried only when the 2009 key is absent.
             if( iRadarBoxHomeDirectory == null )
             {
-                iRadarBoxHomeDirectory = (String)Registry.GetValue( kRadarBoxInstallLocation2, "InstallLocation", "");
+                iRadarBoxHomeDirectory = (String)Registry.GetValue( kRadarBox2010InstallLocation, "InstallLocation", "");
             }
 
             //
