@@ -18,7 +18,7 @@ namespace SquawkBox
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(GoogleMapOptionsDialog));
-            this.iSecurityTabControl = new System.Windows.Forms.TabControl();
+            this.iOptionsTabControl = new System.Windows.Forms.TabControl();
             this.iGeneralTabPage = new System.Windows.Forms.TabPage();
             this.iHideMapScaleCheckBox = new System.Windows.Forms.CheckBox();
             this.iHideZoomPanControlCheckBox = new System.Windows.Forms.CheckBox();
@@ -106,7 +106,7 @@ namespace SquawkBox
             this.iEnableGoogleMapsCheckBox = new System.Windows.Forms.CheckBox();
             this.iCancelButton = new System.Windows.Forms.Button();
             this.iOKButton = new System.Windows.Forms.Button();
-            this.iSecurityTabControl.SuspendLayout();
+            this.iOptionsTabControl.SuspendLayout();
             this.iGeneralTabPage.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).BeginInit();
             this.iHomeLocationGroupBox.SuspendLayout();
@@ -120,19 +120,19 @@ namespace SquawkBox
             this.iCockpitViewDimensionsGroupBox.SuspendLayout();
             this.SuspendLayout();
             // 
-            // iSecurityTabControl
+            // iOptionsTabControl
             // 
-            this.iSecurityTabControl.Controls.Add(this.iGeneralTabPage);
-            this.iSecurityTabControl.Controls.Add(this.iAircrftColoursTabPage);
-            this.iSecurityTabControl.Controls.Add(this.iContrailsTabPage);
-            this.iSecurityTabControl.Controls.Add(this.iLabelsTabPage);
-            this.iSecurityTabControl.Controls.Add(this.iSecurityTabPage);
-            this.iSecurityTabControl.Controls.Add(this.iCockpitViewTabPage);
-            this.iSecurityTabControl.Location = new System.Drawing.Point(0, 1);
-            this.iSecurityTabControl.Name = "iSecurityTabControl";
-            this.iSecurityTabControl.SelectedIndex = 0;
-            this.iSecurityTabControl.Size = new System.Drawing.Size(519, 295);
-            this.iSecurityTabControl.TabIndex = 0;
+            this.iOptionsTabControl.Controls.Add(this.iGeneralTabPage);
+            this.iOptionsTabControl.Controls.Add(this.iAircrftColoursTabPage);
+            this.iOptionsTabControl.Controls.Add(this.iContrailsTabPage);
+            this.iOptionsTabControl.Controls.Add(this.iLabelsTabPage);
+            this.iOptionsTabControl.Controls.Add(this.iSecurityTabPage);
+            this.iOptionsTabControl.Controls.Add(this.iCockpitViewTabPage);
+            this.iOptionsTabControl.Location = new System.Drawing.Point(0, 1);
+            this.iOptionsTabControl.Name = "iOptionsTabControl";
+            this.iOptionsTabControl.SelectedIndex = 0;
+            this.iOptionsTabControl.Size = new System.Drawing.Size(519, 295);
+            this.iOptionsTabControl.TabIndex = 0;
             // 
             // iGeneralTabPage
             // 
@@ -1084,13 +1084,13 @@ namespace SquawkBox
             this.Controls.Add(this.iCancelButton);
             this.Controls.Add(this.iOKButton);
             this.Controls.Add(this.iResetToDefaultsButton);
-            this.Controls.Add(this.iSecurityTabControl);
+            this.Controls.Add(this.iOptionsTabControl);
             this.Name = "GoogleMapOptionsDialog";
             this.ShowIcon = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "Google Map Options";
             this.Load += new System.EventHandler(this.OnDialogLoad);
-            this.iSecurityTabControl.ResumeLayout(false);
+            this.iOptionsTabControl.ResumeLayout(false);
             this.iGeneralTabPage.ResumeLayout(false);
             this.iGeneralTabPage.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.iUpdateFrequencyNumericUpDown)).EndInit();
@@ -1118,7 +1118,7 @@ namespace SquawkBox
 
         #endregion
 
-        private System.Windows.Forms.TabControl iSecurityTabControl;
+        private System.Windows.Forms.TabControl iOptionsTabControl;
         private System.Windows.Forms.TabPage iGeneralTabPage;
         private System.Windows.Forms.TabPage iAircrftColoursTabPage;
         private System.Windows.Forms.TabPage iContrailsTabPage;
